@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DecorFire : Decor{	
+	
+	public virtual void Start (){
+	}		
+}

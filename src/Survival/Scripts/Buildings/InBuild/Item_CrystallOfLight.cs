@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class Item_CrystallOfLight : Building, INeutral
+{
+	private int _timeToUpgrade;
+	public override void Start()
+	{
+		base.Start();
+		_timeToUpgrade = 1;
+	}
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		Aerin a = UnitsController.instance.MyAerin;
+		a.CurrentState = Aerin.UnitState.Pickup;
+		StartCoroutine_Auto(ReturnAfterWork());
+	}
+	public override IEnumerator ReturnAfterWork()
+	{
+		yield return new WaitForSeconds(TimeToUpgrade());
+		AerinFinished();
+	}
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+		int count = 0;
+		Building[] buildings = BuildingsController.instance.Buildings;
+		for (int i = 0; i < buildings.Length; i++) {
+			if (buildings[i] as Item_CrystallOfLight) {
+				count++;
+			}
+		}
+		windowItemMulty.instance.Show("crystalloflight" + (3 - count));
+	}
+	public override int TimeToUpgrade()
+	{
+		return _timeToUpgrade;
+	}
+	public override int[] NeedToUpgrade()
+	{
+		int[] resArray = new int[4];
+		return resArray;
+	}
+}

@@ -1,0 +1,123 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class NeutralLightCrystalAltar : Building, INeutral
+{
+public override void Initialize()
+{
+AccessLevels = new int[]{0,1};
+
+Transform t1 = transform.FindChild("Broken");//0
+Transform t2 = transform.FindChild("Worked");//1
+ObjectLevels = new Transform[]{t1,t2};
+Level = 0;
+LevelMax = MaxAccessLevels;
+
+}
+    
+public override void AerinReached()
+	{
+	base.AerinReached();
+
+	Aerin m = UnitsController.instance.MyAerin;
+	m.CurrentState = Aerin.UnitState.Work;
+
+	StartCoroutine(ReturnAfterWork());
+	}
+
+public override IEnumerator AnimFade()
+{
+int m1 = Level-1;
+int m2 = Level;
+
+
+ObjectLevels[m1].gameObject.active = true;
+
+	Component[] broken = ObjectLevels[m1].GetComponentsInChildren(typeof(tk2dSprite),true);
+	Component[] worked = ObjectLevels[m2].GetComponentsInChildren(typeof(tk2dSprite),true);
+
+	Component[] broken_ = ObjectLevels[m1].GetComponentsInChildren(typeof(SpriteRenderer),true);
+	Component[] worked_ = ObjectLevels[m2].GetComponentsInChildren(typeof(SpriteRenderer),true);
+
+	tk2dSprite spr = null;
+	SpriteRenderer spr_ = null;
+
+	float tmr = 0.0f;
+	while(tmr<1)
+	{
+	tmr += Time.deltaTime;	
+
+	foreach(tk2dSprite sp in broken)
+		{
+		spr = sp as tk2dSprite;
+		float a = 1-tmr;
+		spr.color = new Color(spr.color.r,spr.color.g,spr.color.b,a);	
+		}
+
+	foreach(tk2dSprite sp in worked)
+		{
+		spr = sp as tk2dSprite;
+		float a = tmr;
+		spr.color = new Color(spr.color.r,spr.color.g,spr.color.b,a);	
+		}
+
+	foreach(SpriteRenderer sp in broken_)
+		{
+		spr_ = sp as SpriteRenderer;
+		float a = 1-tmr;
+		spr_.color = new Color(spr_.color.r,spr_.color.g,spr_.color.b,a);	
+		}
+
+	foreach(SpriteRenderer sp in worked_)
+		{
+		spr_ = sp as SpriteRenderer;
+		float a = tmr;
+		spr_.color = new Color(spr_.color.r,spr_.color.g,spr_.color.b,a);	
+		}
+	yield return null;	
+	}
+ObjectLevels[m1].gameObject.active = false;
+}
+
+public override IEnumerator ReturnAfterWork()
+	{
+	float tmr = 0;	
+
+	while(tmr<4)
+		{
+		tmr += Time.deltaTime;
+		UpdateProgress(tmr/4);
+		yield return null;	
+		}
+
+AerinFinished();
+
+	}
+
+	public override void AerinFinished()
+	{
+	base.AerinFinished();
+	
+	Level++;
+	StartCoroutine(AnimFade());
+	Inventory.instance.Del("crystalloflight");
+	}
+
+public override void UpdateLevelState()
+{
+base.UpdateLevelState();
+NeutralSecretDoor doo = (NeutralSecretDoor)LevelController.instance.GetComponentInChildren(typeof(NeutralSecretDoor));
+if(doo)
+	{
+	doo.CheckAltarOfLight();
+	}
+}
+
+public override int[] NeedToUpgrade()
+	{
+	return new int[4];
+	}
+
+
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+
+[System.Serializable]
+public class NeutralStoneCrush : Building, INeutral {
+
+private int _timeToUpgrade;
+	// Use this for initialization
+	public override void Start () {
+		base.Start();
+		_timeToUpgrade = 9;		
+	}
+	
+	public override void Initialize () {
+		
+		AccessLevels = new int[]{0,1,2,3};	
+		Transform level0 = transform.FindChild("level0"); 
+		Transform level1 = transform.FindChild("level1"); 
+		Transform level2 = transform.FindChild("level2"); 		
+		ObjectLevels = new Transform[]{level0, level1, level2, null};
+		Level = 0;		
+		
+	}	
+
+		public override IEnumerator AnimFade(){
+		int num1 = Level-1;
+		int num2 = Level;		
+		ObjectLevels[num1].active = true;		
+		
+        Component[] broken = ObjectLevels[num1].GetComponentsInChildren (typeof(tk2dSprite), true);
+        Component[] worked = ObjectLevels[num2].GetComponentsInChildren (typeof(tk2dSprite), true);
+        
+        Component[] broken_ = ObjectLevels[num1].GetComponentsInChildren (typeof(SpriteRenderer), true);
+        Component[] worked_ = ObjectLevels[num2].GetComponentsInChildren (typeof(SpriteRenderer), true);        
+        
+        tk2dSprite spr = null;	
+        SpriteRenderer spr_ = null;	
+        float tmr = 0;
+        while (tmr<1){
+        	tmr+=Time.deltaTime;
+			foreach (Component c in broken){
+				spr = (tk2dSprite)c;
+				Color col = spr.color;
+				col.a = 1-tmr;
+				spr.color = col;
+			}		
+			foreach (Component c in worked){
+				spr = (tk2dSprite)c;
+				Color col = spr.color;
+				col.a = tmr;
+				spr.color = col;
+			}
+
+			foreach (Component c in broken_){
+				spr_ = (SpriteRenderer)c;
+				Color col = spr_.color;
+				col.a = 1-tmr;
+				spr_.color = col;
+			}		
+			foreach (Component c in worked_){
+				spr_ = (SpriteRenderer)c;
+				Color col = spr_.color;
+				col.a = tmr;
+				spr_.color = col;
+			}        	
+        	yield return null;
+        }        		
+		ObjectLevels[num1].active = false;	 
+ 
+	}	
+ 	
+	public override void WorkerReached(Worker worker){
+		base.WorkerReached(worker);	
+		worker.CurrentState = Worker.UnitState.WorkHummer;
+		StartCoroutine(ReturnAfterWork(worker));
+	}
+	
+	public override IEnumerator ReturnAfterWork(Worker worker){
+		float tmr = 0;
+		while (tmr<TimeToUpgrade()){
+			tmr+=Time.deltaTime;
+			UpdateProgress (tmr/TimeToUpgrade());
+			yield return null;
+		}		
+		
+		StartCoroutine(WorkerFinished(worker));
+	}	
+	
+	
+	
+	
+	public override IEnumerator WorkerFinished(Worker worker){
+		StartCoroutine(base.WorkerFinished(worker));
+		WaitingFor = null;
+		Level++;
+		if (Level == 3) BuildingsController.instance.Delete(this);
+		else StartCoroutine(AnimFade());
+		worker.WaitASec();
+		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
+	}
+	
+	
+	public override int TimeToUpgrade(){
+		return _timeToUpgrade;
+	}
+
+
+	public override int[] NeedToUpgrade(){
+		if (Level == 0)
+			return new int[]{0,20,0,0};
+		if (Level == 1)
+			return new int[]{0,20,0,0};
+		if (Level == 2)
+			return new int[]{0,20,0,0};
+		
+		return new int[4];
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class unitSoundsSoundsPlayer : MonoBehaviour {
+	public virtual void Start () {
+
+	}
+
+	public virtual void Update () {
+
+	}
+
+	public virtual void WorkPickAxe() {
+		bgMusic.inst.playforce("workPickAxe");
+	}
+
+	public virtual void WorkAxe() {
+		bgMusic.inst.playforce("workAxe");
+	}
+}
