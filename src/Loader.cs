@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using UnityEngine;
 
-[System.Serializable]
 public partial class Loader : MonoBehaviour {
 	public virtual System.Collections.IEnumerator Load (string levelName) {
 		if (levelName == string.Empty)
@@ -211,6 +210,8 @@ public partial class Loader : MonoBehaviour {
 					building = BuildingsController.instance.Add (BuildingsController.buildingType.water);
 				if (buildingNode.Attributes.GetNamedItem ("type").Value == "blockerpit")
 					building = BuildingsController.instance.Add (BuildingsController.buildingType.blockerpit);
+				if (buildingNode.Attributes.GetNamedItem ("type").Value == "blockerbrokenbridge")
+					building = BuildingsController.instance.Add (BuildingsController.buildingType.blockerbrokenbridge);
 				if (buildingNode.Attributes.GetNamedItem ("type").Value == "blockerstone")
 					building = BuildingsController.instance.Add (BuildingsController.buildingType.blockerstone);
 				if (buildingNode.Attributes.GetNamedItem ("type").Value == "blockerbigstone")
@@ -765,7 +766,8 @@ public partial class Loader : MonoBehaviour {
 						(building as NeutralLamp).LampNum = int.Parse (buildingNode.Attributes ["lampnum"].Value);						
 					}
 					if (buildingNode.Attributes.GetNamedItem ("stoneblocker") != null) {
-						(building as BlockerBush).stoneblocker = true;
+						if (building as NeutralSnow) (building as NeutralSnow).stoneblocker = true;
+						else (building as BlockerBush).stoneblocker = true;
 					}
 					if (buildingNode.Attributes.GetNamedItem ("lavina") != null) {
 						(building as NeutralSnow).lavina = true;

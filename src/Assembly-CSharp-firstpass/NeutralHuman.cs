@@ -21,7 +21,7 @@ public class NeutralHuman : Building {
 		this.CurrentHumanType = NeutralHuman.HumanType.Man;
 	}
 
-	public override NeutralHuman.HumanType CurrentHumanType
+	public NeutralHuman.HumanType CurrentHumanType
 	{
 		get
 		{
@@ -67,7 +67,7 @@ public class NeutralHuman : Building {
 			_human.gameObject.active = true;
 		}
 	}
-	public override void ClickAnim ()
+	public void ClickAnim ()
 	{
 		if(CurrentHumanType == NeutralHuman.HumanType.Gnom) return;
 		((Animator)_human.GetComponent(typeof(Animator))).Play("hello");

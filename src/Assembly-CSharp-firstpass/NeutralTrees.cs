@@ -3,7 +3,7 @@ using UnityEngine;
 
 
 [Serializable]
-public class NeutralTrees : Decor {
+public class NeutralTrees : Building {
 	private NeutralTrees.TreeType _currentTreeType;
 	private Transform _tree;
 
@@ -18,7 +18,7 @@ public class NeutralTrees : Decor {
 	}
 
 
-	public override NeutralTrees.TreeType CurrentTreeType
+	public NeutralTrees.TreeType CurrentTreeType
 	{
 		get
 		{

@@ -134,7 +134,7 @@ public class Pumphouse : Building, IResourceGenerator {
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
 
-    public override void Update()
+    public void Update()
     {
 		if(!boostFX.isPlaying && BonusController.instance.IsActiveBonus(BonusController.BonusType.incgenerate))
 		{
@@ -161,7 +161,7 @@ public class Pumphouse : Building, IResourceGenerator {
 		return timer >= (Economics.generate_time[this.Level]);
 	}
 
-	public override int ResourceGet()
+	public new int ResourceGet()
 	{
         int ret;
         if (this.Level == 0)

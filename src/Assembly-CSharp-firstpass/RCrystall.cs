@@ -25,7 +25,7 @@ public class RCrystall : Building, IResource
         Achievements.instance.IncResources(ResourceGet());
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
-	public override void AnimGlow()
+	public void AnimGlow()
 	{
 	}
 	

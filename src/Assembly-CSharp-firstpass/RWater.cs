@@ -32,7 +32,7 @@ public class RWater : Building, IResource
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
 	
-	public override IEnumerator AnimGlow()
+	public IEnumerator AnimGlow()
 	{
 		var glow = this.transform.FindChild("img_level0/glow");
 		while(true)

@@ -136,7 +136,7 @@ public class BonusController : UnityEngine.MonoBehaviour
 
     public virtual bool IsActiveBonus(BonusType b)
     {
-        return peltaviaTools.Contains((Array) activeBonuses, b);
+        return axiTools.Contains((Array) activeBonuses, b);
     }
 
     #endregion
@@ -420,6 +420,7 @@ public class BonusController : UnityEngine.MonoBehaviour
         else
         {
             AddActiveBonus(b.Type);
+            float length = bonusTime;
             yield return null;
             ParticleSystem ps = (ParticleSystem) b.Image.transform.FindChild("bonus_active_particles").GetComponent(typeof(ParticleSystem));
             ps.Play();
@@ -429,16 +430,16 @@ public class BonusController : UnityEngine.MonoBehaviour
             tk2dTextMesh txt = (tk2dTextMesh) b.Image.transform.FindChild("text").GetComponent(typeof(tk2dTextMesh));
             tk2dTextMesh txts = (tk2dTextMesh) b.Image.transform.FindChild("text").GetChild(0).GetComponent(typeof(tk2dTextMesh));
             txt.active = true;
-            while ( timer < bonusTime )
+            while ( timer < length )
             {
                 timer += Time.deltaTime;
                 if ( !txt )
                 {
                     yield break;
                 }
-                txt.text = "" + UnityBuiltins.parseInt(bonusTime - timer);
+                txt.text = "" + UnityBuiltins.parseInt(length - timer);
                 txt.Commit();
-                txts.text = "" + UnityBuiltins.parseInt(bonusTime - timer);
+                txts.text = "" + UnityBuiltins.parseInt(length - timer);
                 txts.Commit();
                 yield return null;
             }

@@ -76,7 +76,7 @@ public class Jim : Unit
         }
     }
 
-    public override UnitState CurrentState {
+    public virtual UnitState CurrentState {
         set {
             if (_unitState == value) return;
             if (tempState != UnitState.Undefined && value != UnitState.Hide)

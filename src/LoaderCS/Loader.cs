@@ -4,11 +4,18 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 using UnityScript.Lang;
+using BuildingBase = Building;
+using DecorBase = Decor;
 
 public partial class Loader : MonoBehaviour {
     internal sealed partial class aha : Boo.Lang.GenericGenerator<UnityEngine.WWW> {
+        private string __name;
+        public aha(string name) { __name = name; }
+        public IEnumerator<UnityEngine.WWW> GetEnumerator() { return new ahb(__name); }
         internal sealed partial class ahb : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WWW>, System.Collections.IEnumerator {
             private IEnumerator<UnityEngine.WWW> steps;
+            private string __name;
+            public ahb(string name) { __name = name; }
 
             public override bool MoveNext() {
                 if (steps == null) steps = LoadLevel();
@@ -680,7 +687,7 @@ public partial class Loader : MonoBehaviour {
                 CinemaController.instance.Clear();
                 if (config.SelectSingleNode("cinemations") != null) {
                     foreach (XmlNode cinNode in config.SelectSingleNode("cinemations").SelectNodes("cinemation")) {
-                        CinemaController.CinemaScript cinScript = CinemaController.instance.AddCinema(cinNode.Attributes.GetNamedItem("name").Value, UnityBuiltins.parseInt(cinNode.Attributes.GetNamedItem("length").Value));
+                        Cinemation cinScript = CinemaController.instance.AddCinema(cinNode.Attributes.GetNamedItem("name").Value, UnityBuiltins.parseInt(cinNode.Attributes.GetNamedItem("length").Value));
                         foreach (XmlNode evNode in cinNode.SelectNodes("event")) {
                             CinemaEvent ev = new CinemaEvent(evNode.Attributes.GetNamedItem("type").Value);
                             cinemaTypes evType = ev.type;

@@ -63,6 +63,7 @@ public class Inventory : MonoBehaviour
 	public GameObject ItemCrystallOfLight;
 	public GameObject ItemCrystallOfLightFull;
 	public GameObject ItemTorchFire;
+	public GameObject ItemMap;
 	private Item[] _items;
 	private bool tutorialPickup;
 

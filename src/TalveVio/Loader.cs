@@ -5,7 +5,7 @@ using System.Xml;
 // класс реализует загрузчик 
 public partial class Loader : MonoBehaviour {
 	// создать файл на основе текущей карты
-	public override void Save(string levelName) {
+	public virtual void Save(string levelName) {
 		string xmlPath = Path.Combine(Application.streamingAssetsPath, "Levels/" + levelName + ".xml");
 
 		XmlDocument xmlDoc = new XmlDocument();

@@ -351,7 +351,8 @@ public class Dialogue : MonoBehaviour {
     // Close
 	public virtual IEnumerator AnimClose()
 	{
-        person1.active = false;
+        if (person1)
+            person1.active = false;
         if (person2)
             person2.active = false;
             

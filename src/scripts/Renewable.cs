@@ -15,7 +15,7 @@ public class Renewable : Building, IResourcePostament {
 	private int renewable_generate_time = 5;
 	public Animator animator;
 	
-	public override IEnumerator animKostil (bool b){
+	public IEnumerator animKostil (bool b){
 		yield return null;
 		if (b)
 			t1 ();
@@ -23,16 +23,16 @@ public class Renewable : Building, IResourcePostament {
 			t2 ();
 	}
 		
-	public override int genTime{
+	public int genTime{
 		get{
 			return this.renewable_generate_time;
 		}
 	}
 	
-	public override void t1 (){
+	public void t1 (){
 	}
 		
-	public override void t2 (){
+	public void t2 (){
 	}
 	
 	public override void Start (){
@@ -76,7 +76,7 @@ public class Renewable : Building, IResourcePostament {
 		
 	}
 	
-	public override IEnumerator AnimFade (bool fadein){
+	public IEnumerator AnimFade (bool fadein){
 		if (animating)
 		{
 			animating = false;
@@ -138,9 +138,10 @@ public class Renewable : Building, IResourcePostament {
 				break;
 			}
 		}
+		else Renew();
 	}
 	
-	public override void  Renew (){
+	public void  Renew (){
 		timer = 5;
 		Level = 1;
 		animon = false;
@@ -188,11 +189,11 @@ public class Renewable : Building, IResourcePostament {
 		return timer;
 	}
 	
-	public override int GetResourceType (){
+	public int GetResourceType (){
 		return _resource;
 	}
 	
-	public override void SetResourceType (int value){
+	public void SetResourceType (int value){
 		if (value == _resource)
 			return;
 		_resource = value;

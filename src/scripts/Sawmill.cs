@@ -129,7 +129,7 @@ public class Sawmill : Building, IResourceGenerator {
 		yield break;
 	}
 	
-	public override void Update (){
+	public void Update (){
 		if (!boostFX.isPlaying&& BonusController.instance.IsActiveBonus(BonusController.BonusType.incgenerate))
 			boostFX.Play();
 		else if (boostFX.isPlaying&& !BonusController.instance.IsActiveBonus(BonusController.BonusType.incgenerate))
@@ -150,7 +150,7 @@ public class Sawmill : Building, IResourceGenerator {
 		return !(timer < Economics.generate_time[Level]);
 	}
 	
-	public override int ResourceGet (){
+	public new int ResourceGet (){
 		int result;
 		if (Level == 0)
 			result = 0;

@@ -20,7 +20,7 @@ public class BlockerBush : Building, INeutral
 		Level = 0;
 	}
 	
-	public override bool stoneblocker
+	public bool stoneblocker
 	{
 		get
 		{
@@ -74,7 +74,7 @@ public class BlockerBush : Building, INeutral
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
 	
-	public override System.Collections.IEnumerator del()
+	public System.Collections.IEnumerator del()
 	{
 		yield return null;
 		BuildingsController.instance.Delete(this, true);

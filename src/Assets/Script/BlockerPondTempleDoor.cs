@@ -57,7 +57,7 @@ public class BlockerPondTempleDoor :  Building, INeutral
 		yield break;
 	}
 
-	public override void makeDoorReachable()
+	public void makeDoorReachable()
 	{
 		var objs = LevelController.instance.GetComponentsInChildren(typeof(NeutralPondTemple));
 		NeutralPondTemple clock = null;

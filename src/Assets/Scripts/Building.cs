@@ -389,6 +389,64 @@ public class Building : MonoBehaviour
 	}
 	
 	public virtual void UpdateState(){}
+	
+	public virtual int[] NeedToUpgrade() {return new int[4];}	//стоимость перехода на следующий уровень
+	public virtual int TimeToUpgrade() {return 4;}
+	public virtual int[] NeedToRemove() {return new int[4];}	//стоимость удаления блокера
+	public virtual int TimeToRemove() {return TimeToUpgrade();}
+	public virtual int[] ResourceGet() {return new int[4];}
+	public virtual int ResourceForGet() {return 0;}
+	public virtual bool ResourceAvailable() {return false;}
+	public virtual int Resource() {return 0;}
+	public virtual float ResourceTime() {return 0;}
+	public virtual float TotalTime() {return 0;}
+	public virtual int GetAmount() {return 0;}
+	public virtual void SetAmount(int value) {}
+	
+	//работа рабочего: прогресс TimeToUpgrade секунд, затем WorkerFinished
+	public virtual IEnumerator ReturnAfterWork(Worker worker)
+	{
+		float tmr = 0;
+		while (tmr < TimeToUpgrade()) {tmr += Time.deltaTime; UpdateProgress(tmr / TimeToUpgrade()); yield return null;}
+		StartCoroutine(WorkerFinished(worker));
+	}
+	
+	//работа Джима, лекаря или Аэрин: прогресс, затем завершение того юнита, для которого строение
+	public virtual IEnumerator ReturnAfterWork()
+	{
+		float tmr = 0;
+		while (tmr < TimeToUpgrade()) {tmr += Time.deltaTime; UpdateProgress(tmr / TimeToUpgrade()); yield return null;}
+		if (BuildingsController.instance.ForJim(this)) JimFinished();
+		else if (BuildingsController.instance.ForHealer(this)) HealerFinished();
+		else AerinFinished();
+	}
+	
+	public virtual IEnumerator ReturnAfterWork_J() {yield break;}
+	
+	//плавная смена картинки предыдущего уровня на текущую
+	public virtual IEnumerator AnimFade()
+	{
+		if (_objectLevels == null || Level == 0) yield break;
+		var prev = _objectLevels[Level-1];
+		var curr = _objectLevels[Level];
+		if (!prev || !curr) yield break;
+		prev.active = true;
+		var sprOut = prev.GetComponentsInChildren(typeof(tk2dSprite), true);
+		var sprIn = curr.GetComponentsInChildren(typeof(tk2dSprite), true);
+		var rendOut = prev.GetComponentsInChildren(typeof(SpriteRenderer), true);
+		var rendIn = curr.GetComponentsInChildren(typeof(SpriteRenderer), true);
+		float tmr = 0;
+		while (tmr < 1)
+		{
+			tmr += Time.deltaTime;
+			foreach (tk2dSprite s in sprOut) {var c = s.color; c.a = 1-tmr; s.color = c;}
+			foreach (tk2dSprite s in sprIn) {var c = s.color; c.a = tmr; s.color = c;}
+			foreach (SpriteRenderer s in rendOut) {var c = s.color; c.a = 1-tmr; s.color = c;}
+			foreach (SpriteRenderer s in rendIn) {var c = s.color; c.a = tmr; s.color = c;}
+			yield return null;
+		}
+		prev.active = false;
+	}
 				
 	public virtual Vector3 Anchor {get {return _anchor;}}
 	
@@ -678,7 +736,7 @@ public class Building : MonoBehaviour
 	{	
 		if (Message) Message = false;
 		if (this as BlockerRoots && LevelController.instance.allResources[2] >= (this as BlockerRoots).NeedToRemove()[2] 
-        && LevelController.instance.allResources[3] >= (this as BlockerRoots).NeedToRemove()[2]) iUI.instance.AddScore(300);
+        && LevelController.instance.allResources[3] >= (this as BlockerRoots).NeedToRemove()[3]) iUI.instance.AddScore(300);
 		
 		var Aerin = UnitsController.instance.MyAerin;	
 		if (WaitingFor == Aerin)
@@ -1630,7 +1688,7 @@ public class Building : MonoBehaviour
 			if (this as MineLarge) st = "MineLarge";
 			if (this as WaterTower) st = "WaterTower";
 			if (this as NeutralWell) if (Level>0 && Level <4) st = "NeutralWell_header"; else st = "NeutralWell1_header";
-			if (this as NeutralWaterCamel) st = "NeutralWaterСamel_header";
+			if (this as NeutralWaterCamel) st = "NeutralWaterCamel_header";
 			return LanguageManager_js.GetText(st);
 		}
 		else if (this as IResourcePostament != null)
@@ -1778,7 +1836,7 @@ public class Building : MonoBehaviour
 			if (this as FishingPlace) result = "FishingPlace_info";
 			if (this as MineLarge) result = "MineLarge_info";
 			if (this as WaterTower) result = "WaterTower_info";
-			if (this as NeutralWaterCamel) result = "NeutralWaterСamel_info";
+			if (this as NeutralWaterCamel) result = "NeutralWaterCamel_info";
 			return LanguageManager_js.GetText(result).Replace("%d1", ((IResourceStorage) this).ResourceForGet().ToString())
 				.Replace("%d2", ((IResourceStorage) this).GetAmount().ToString());
 		}

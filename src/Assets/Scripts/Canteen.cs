@@ -121,7 +121,7 @@ public class Canteen : Building, IResourceGenerator
 	yield break ;
 }
 
-       public override  void  Update (){
+       public  void  Update (){
 	if (!this.boostFX.isPlaying && BonusController.instance.IsActiveBonus(BonusController.BonusType.incgenerate)){
 		this.boostFX.Play();
 	}else if (this.boostFX.isPlaying && !BonusController.instance.IsActiveBonus(BonusController.BonusType.incgenerate)){
@@ -155,7 +155,7 @@ public class Canteen : Building, IResourceGenerator
 	return true;
 }
 
-       public override  int  ResourceGet (){
+       public new  int  ResourceGet (){
 	var number=0;
 	if (this.Level>0){
 		timer=0;

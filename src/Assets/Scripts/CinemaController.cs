@@ -173,7 +173,7 @@ public class CinemaController : MonoBehaviour
 
         // назначаем клик
         clickable click = (clickable)iUI.instance.transform.FindChild("root/cinema_skip/btn").GetComponent(typeof(clickable));
-        click.OnClick = () => Skip();
+        click.OnClick = delegate { Skip(); };
     }
 
     public void Load()
@@ -236,7 +236,7 @@ public class CinemaController : MonoBehaviour
     {
         print(cmd);
         for (int i = 0; i < cinemations.Length; i++)
-            if ((cinemations[i].name == cmd) && (!cinemations[i].view))
+            if ((cinemations[i].name == cmd) && (!cinemations[i].view) && !cinemaPlaying)
             {
                 cinemationActive = i;
                 StartCoroutine(Play());
@@ -417,7 +417,7 @@ public class CinemaController : MonoBehaviour
         GUILayout.EndHorizontal();
 
         int i = 0;
-        foreach (CinemaEvent ev in cinemations[cinemationActive].cinema)
+        foreach (CinemaEvent ev in cinemations[cinemationActive].cinema.ToBuiltin(typeof(CinemaEvent)))
         {
             GUILayout.BeginHorizontal();
             // запоминаем текущий цвет
@@ -571,14 +571,14 @@ public class CinemaController : MonoBehaviour
             case 0:
                 break;
             case 1:
-                camEv.camStartPos.x = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - pos.x) * scale;
-                camEv.camStartPos.y = (Camera.main.ScreenToWorldPoint(Input.mousePosition).y - pos.y) * scale;
+                camEv.camStartPos.x = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - pos.x) / scale;
+                camEv.camStartPos.y = (Camera.main.ScreenToWorldPoint(Input.mousePosition).y - pos.y) / scale;
                 if (Input.GetMouseButton(0))
                     pickupPos = 0;
                 break;
             case 2:
-                camEv.camEndPos.x = Input.mousePosition.x - 683;
-                camEv.camEndPos.y = Input.mousePosition.y - 384;
+                camEv.camEndPos.x = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - pos.x) / scale;
+                camEv.camEndPos.y = (Camera.main.ScreenToWorldPoint(Input.mousePosition).y - pos.y) / scale;
                 if (Input.GetMouseButton(0))
                     pickupPos = 0;
                 break;
@@ -892,7 +892,7 @@ public class CinemaController : MonoBehaviour
                                         uW.CurrentState = Worker.UnitState.Idle;
                                         break;
                                     case 1:
-                                        uW.CurrentState = Worker.UnitState.Idle;
+                                        uW.CurrentState = Worker.UnitState.Talk;
                                         break;
                                     case 2:
                                         uW.CurrentState = Worker.UnitState.Happy;

@@ -34,12 +34,12 @@ public class Cinematic : MonoBehaviour {
 		c = null;
 		c = (clickable)transform.FindChild("back/btnNext").GetComponent(typeof(clickable));
 		c.OnIn = delegate (GameObject ob) { btnIn(ob); };
-		c.OnOut = delegate () { btnOut(); };
-		c.OnClick = delegate () {btnNext();};
+		c.OnOut = delegate { btnOut(); };
+		c.OnClick = delegate { btnNext(); };
 		c = (clickable)transform.FindChild("back/btnSkip").GetComponent(typeof(clickable));
 		c.OnIn = delegate (GameObject ob) { btnIn(ob); };
-		c.OnOut = delegate () { btnOut(); };
-		c.OnClick = delegate () {btnSkip();};
+		c.OnOut = delegate { btnOut(); };
+		c.OnClick = delegate { btnSkip(); };
 	
 		localfade = (SpriteRenderer)transform.FindChild("back/back/fade").GetComponent(typeof(SpriteRenderer));
 	}

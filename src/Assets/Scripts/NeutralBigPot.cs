@@ -54,7 +54,7 @@ public class NeutralBigPot : Building, INeutral
 		yield break;
 	}
 	
-	public override  IEnumerator GenerateResourses(){
+	public IEnumerator GenerateResourses(){
 		yield return new WaitForSeconds(0.5f);
 		UIAnim.instance.ResourceFly(true,Economics.water(),6,this);
 		Level++;

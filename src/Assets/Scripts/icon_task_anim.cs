@@ -6,12 +6,12 @@ public class icon_task_anim : icons
 {
 	private Transform ind;
     
-	public new void Awake()
+	public void Awake()
 	{
 		ind=transform.FindChild("ind");
 		show=true;
 	}
-	public new IEnumerator Delete()
+	public IEnumerator Delete()
 	{ 
 		show=false; 
 		iUI.instance.IconRearrange((Building)transform.parent.parent.GetComponent(typeof(Building))); 

@@ -20,8 +20,8 @@ public class ui_button : MonoBehaviour
 		cl=(clickable)GetComponent(typeof(clickable));
 		if(cl)
 		{
-			cl.OnDown=btnDown;
-  			cl.OnUp=btnUp;
+			cl.OnDown=ob => btnDown();
+  			cl.OnUp=ob => btnUp();
 		}
 	}	
 	public void btnDown() => transform.localScale=new Vector3(0.9f,0.9f,1); 

@@ -192,7 +192,7 @@ public class Aerin : Unit{
 		transform.FindChild("ModelHolder").localEulerAngles = new Vector3(0,180,0);
 	}
 
-	public override bool GoTo(WayPoint pos2){
+	public virtual bool GoTo(WayPoint pos2){
 		WayPoint pos1 = currentPosition;	
 		path = WayPointsController.instance.GetShortestPath(pos1,pos2);
 		if (path.Length>1){
@@ -224,7 +224,7 @@ public class Aerin : Unit{
 				return false;						
 			}
 			if (segmentFrom==ppath[1]){
-			}
+			} else pos1 = segmentFrom;
 			
 			pos = Vector2.Distance(pos1.transform.position,transform.position);			
 			path = new WayPoint[]{pos1}.Concat(ppath).ToArray();

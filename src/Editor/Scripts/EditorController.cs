@@ -8,7 +8,7 @@ public class EditorController : MonoBehaviour {
 	private bool _FastGameplay = false;
 	public virtual bool FastGameplay {
 		get { return _FastGameplay; }
-		set { _FastGameplay = value; Time.timeScale = TimeScale; }
+		set { if (_FastGameplay == value) return; _FastGameplay = value; Time.timeScale = TimeScale; }
 	}
 	public virtual float TimeScale {
 		get { return (FastGameplay == false ? 1 : 3); }
@@ -91,6 +91,15 @@ public class EditorController : MonoBehaviour {
 
 		instance = this;
 		cam = Camera.main.GetComponent(typeof(tk2dCamera)) as tk2dCamera;
+		string bgdir = System.IO.Path.Combine(Application.streamingAssetsPath, "Backgrounds");
+		backgrounds = System.IO.Directory.Exists(bgdir) ? System.IO.Directory.GetFiles(bgdir, "*.png").Select(System.IO.Path.GetFileNameWithoutExtension).Where(n => !n.EndsWith("_water")).ToArray() : new string[0];
+		DecorSprites = new Dictionary<string, string[]>[12];
+		for(int i=0;i<DecorSprites.Length;i++) DecorSprites[i] = new Dictionary<string, string[]>();
+		string[] tools = {"background","resources","waypoints","buildings","decor","time"};
+		for(int i=0;i<6;i++){
+			editorToolsPanelImages[i] = (Texture2D)Resources.Load("Editor_Icons/Tools/"+tools[i], typeof(Texture2D));
+			editorToolsBonusImages[i] = (Texture2D)Resources.Load("Editor_Icons/Bonuses/"+(BonusController.BonusType)(i+1), typeof(Texture2D));
+		}
 	}
 	
 	public void OnEnable(){
@@ -163,7 +172,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		}else if(selectedNeutralAnimal){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamNeutralAnimalEditor(), "Параметры (растения)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamNeutralAnimalEditor(), "Параметры (живность)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
         }else if(selectedNeutralHuman){
@@ -179,7 +188,7 @@ public class EditorController : MonoBehaviour {
 			show_param_window = true;
 			paramWindowRect.height = 200;
 		} else if(selectedWorkshop){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamWorkshopEditor(), "Параметры (Столовая)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamWorkshopEditor(), "Параметры (Мастерская)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedCanteen){
@@ -187,7 +196,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedPumphouse){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamPumphouseEditor(), "Параметры (Столовая)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamPumphouseEditor(), "Параметры (Насосная)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedSawmill){
@@ -255,7 +264,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;		
 		}else if(selectedStoneGiant){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamStoneGiantEditor(), "Параметры (Алтарь Друидов)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamStoneGiantEditor(), "Параметры (Каменный гигант)");
 			paramWindowRect.height = 200;
 			show_param_window = true;		
 		}
@@ -280,7 +289,7 @@ public class EditorController : MonoBehaviour {
 		for(int i=0;i<Tasks.instance.GetTasksCount();i++){
 			GUILayout.BeginHorizontal();
 			task = Tasks.instance.GetTask(i);
-			if(task==null) continue;
+			if(task==null){ GUILayout.EndHorizontal(); continue; }
 			GUILayout.TextField(task.building, GUILayout.Width(80));
 			task.condition = GUILayout.TextField(task.condition, GUILayout.Width(80));
 			task.text = GUILayout.TextField(task.text, GUILayout.Width(80));
@@ -1127,7 +1136,8 @@ public class EditorController : MonoBehaviour {
         }
         GUILayout.BeginHorizontal();
         GUILayout.Label("Количество ресурса:");
-        (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
+        try { (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
+        } catch (System.Exception) { (selectedResStore as IResourceStorage).SetAmount(0); }
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal();
         selectedResStore.Inverted = GUILayout.Toggle(selectedResStore.Inverted, "Отразить");
@@ -1400,7 +1410,8 @@ public class EditorController : MonoBehaviour {
 		var nlamp = (selectedNeutral as NeutralLamp);
 		if(nlamp){
 			GUILayout.Label("Туман №:");
-			nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
+			try{ nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
+			}catch (System.Exception){ nlamp.LampNum = 0; }
 		}
 		var nsnow = (selectedNeutral as NeutralSnow);
 		if(nsnow){

@@ -29,8 +29,9 @@ public class NeutralForest : Building, INeutral
 		base.WorkerReached(worker);
 	}
 	
-	public override void ReturnAfterWork(Worker worker)
+	public override System.Collections.IEnumerator ReturnAfterWork(Worker worker)
 	{
+		yield break;
 	}
 	
 	public override System.Collections.IEnumerator WorkerFinished(Worker worker)
@@ -48,7 +49,7 @@ public class NeutralForest : Building, INeutral
 			BuildingsController.instance.Delete(this);
 	}
 	
-	public override void RemoveForest()
+	public void RemoveForest()
 	{
 		Level += 1;
 	}

@@ -70,7 +70,7 @@ public class NeutralCapturedWorker : Building, INeutral{
     }
 
 
-    public override IEnumerator Run (){
+    public IEnumerator Run (){
 
         MainBuilding b = (MainBuilding)FindObjectOfType(typeof(MainBuilding));
         if (!b) {

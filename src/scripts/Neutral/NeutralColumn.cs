@@ -10,7 +10,7 @@ public class NeutralColumn : Building, INeutral{
     }
     int _timeToUpgrade;
     int _neutralcolumntype;
-    public override int NeutralColumnType{
+    public int NeutralColumnType{
         get {return _neutralcolumntype; }
         set {
             _neutralcolumntype = value;

@@ -119,7 +119,7 @@ public class windowItemMulty : ui_window
 	
 	public override void Start()
 	{
-		((clickable) ((Component) ((Component) transform.FindChild("window/footer/button_ok")).GetComponent(typeof(clickable)))).OnClick = Ok;
+		((clickable) ((Component) ((Component) transform.FindChild("window/footer/button_ok")).GetComponent(typeof(clickable)))).OnClick = ob => Ok();
 		sunLights = transform.FindChild("window/content/crystall/sunLights");
 	}
 	

@@ -17,10 +17,10 @@ public class windowWinner : ui_window
     public override void Start()
     {
         var okbtn = (clickable)transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable));
-        okbtn.OnClick = Ok;
+        okbtn.OnClick = ob => Ok();
 
         var replaybtn = (clickable)transform.FindChild("window/footer/button_replay").GetComponent(typeof(clickable));
-        replaybtn.OnClick = Restart; 
+        replaybtn.OnClick = ob => Restart(); 
     }
 
     public override void Restart()

@@ -4,7 +4,7 @@ using System.Collections;
 using System;
 
 [System.Serializable]
-public class BlockerStoneBush : Building, INeutral
+public class BlockerStoneBush : Building, IBlocker
 {
     private int _timeToRemove;
     

@@ -26,7 +26,7 @@ public class BlockerTree : Building, IBlocker, IResource
 		StartCoroutine_Auto(PlayShakeAnim());
     }
 	
-	public override IEnumerator PlayShakeAnim()
+	public IEnumerator PlayShakeAnim()
 	{
 		yield return new WaitForSeconds(0.5f);
 
@@ -37,7 +37,7 @@ public class BlockerTree : Building, IBlocker, IResource
         }
 	}
 	
-	public override IEnumerator PlayFallAnim(Worker worker)
+	public IEnumerator PlayFallAnim(Worker worker)
 	{
         ((Animator)transform.FindChild("Broken/tree shaking_Object/tree shaking").GetComponent(typeof(Animator))).Play("idle");
         ((Animator)transform.FindChild("Broken/tree shaking_Object").GetComponent(typeof(Animator))).Play("tree_shaking_fell");

@@ -97,7 +97,7 @@ public class NeutralHiddenTample : Building, INeutral{
 		AerinFinished();
 	}
 	
-	public override
+	public
 	System.Collections.IEnumerator
 	Show()
 	{

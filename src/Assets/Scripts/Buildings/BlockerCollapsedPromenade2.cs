@@ -7,7 +7,7 @@ public class BlockerCollapsedPromenade2 : Building, INeutral
 	private int _timeToUpgrade;
 	private int _promenadetype;
 	
-	public override int PromenadeType{
+	public int PromenadeType{
 		get{
 			return _promenadetype;
 		}

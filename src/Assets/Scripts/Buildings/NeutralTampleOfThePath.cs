@@ -40,7 +40,7 @@ public class NeutralTampleOfThePath : Building, INeutral
     {
         base.AerinFinished();
     }
-    public override void ShowTample()
+    public void ShowTample()
     {
         Level = Level + 1;       
     }

@@ -26,7 +26,7 @@ public class NeutralTorch : Building, INeutral
         jim.CurrentState = Jim.UnitState.Use;
         StartCoroutine(ReturnAfterWork_Jim());
     }
-    public override IEnumerator ReturnAfterWork_Jim()
+    public IEnumerator ReturnAfterWork_Jim()
     {
         float timer = 0;
         while (timer < TimeToUpgrade())
@@ -46,7 +46,7 @@ public class NeutralTorch : Building, INeutral
         else _h.active = Level == 2;
         if(_h.active) StartCoroutine(AnimSkyOut());        
     }  
-    public override IEnumerator AnimSkyOut()
+    public IEnumerator AnimSkyOut()
     {        
         int k = 0; Building bulk = null; NeutralTorch torch = null;
         if (LevelController.instance.LevelName == "L30")
@@ -131,7 +131,7 @@ public class NeutralTorch : Building, INeutral
         aerin.CurrentState = Aerin.UnitState.Pickup;
         StartCoroutine(ReturnAfterWork_Anna());
     }
-    public override IEnumerator ReturnAfterWork_Anna()
+    public IEnumerator ReturnAfterWork_Anna()
     {
         float timer = 0;
         while (timer < TimeToUpgrade())

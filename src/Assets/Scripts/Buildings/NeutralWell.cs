@@ -157,8 +157,9 @@ public class NeutralWell : Building, IResourceStorage
 		}
 		else
 		{
-			worker.BringResourceAmount = new int[] {0, 0, 0, 0};
-			worker.BringResourceAmount[Resource()] = ResourceGet();
+			int[] bring = new int[] {0, 0, 0, 0};
+			bring[Resource()] = ResourceGet();
+			worker.BringResourceAmount = bring;
 			worker.CurrentState = Worker.UnitState.GoBackWithItem;
 			
 			WaitingFor = null;
@@ -226,7 +227,7 @@ public class NeutralWell : Building, IResourceStorage
 	/// <summary>
 	/// Функция обработки необходимого ресурса
 	/// </summary>
-	public override int ResourceGet()
+	public new int ResourceGet()
 	{
 		if (Level != 4)
 		{ return 0; }

@@ -15,15 +15,15 @@ public class windowTutorial : ui_window
         instance = this;
 
         var btnX = (clickable) transform.FindChild("window/header/button_x").GetComponent(typeof(clickable));
-        btnX.OnClick = Close;
+        btnX.OnClick = ob => Close();
         btnX.OnIn = btnIn;
-        btnX.OnOut = btnOut;
+        btnX.OnOut = ob => btnOut();
 
         checkbox = transform.FindChild("window/content/dontshow/cb");
         var cb = (clickable) checkbox.GetComponent(typeof(clickable));
         cb.OnIn = btnIn;
-        cb.OnOut = btnOut;
-        cb.OnClick = Switch;
+        cb.OnOut = ob => btnOut();
+        cb.OnClick = ob => Switch();
     }
 
     public override void btnIn(GameObject ob)

@@ -14,7 +14,7 @@ public class windowTutorialBrif : ui_window
     public override void Start()
     {
         var okbtn = (clickable)transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable));
-        okbtn.OnClick = Ok;
+        okbtn.OnClick = ob => Ok();
     }
 
     public override void Show()

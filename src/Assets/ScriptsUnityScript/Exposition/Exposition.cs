@@ -37,7 +37,7 @@ public class Exposition : MonoBehaviour
 		
 		foreach (string name in colorEnum)
 		{			
-			animPlay = peltaviaTools.Contains(stack, name) && !Exposition_anim[n];			
+			animPlay = axiTools.Contains(stack, name) && !Exposition_anim[n];			
 			
 			b = back.FindChild("a/"+name);	
 			float cl = (animPlay)?0.5f:(GetAchievementLevel(name) == 0)?0.3f:1;			
@@ -403,7 +403,7 @@ public class Exposition : MonoBehaviour
 		
 	public virtual IEnumerator FirstAnim(string s)
 	{		
-		peltaviaTools.Lock(true);
+		axiTools.Lock(true);
 		bgMusic.inst.play("achivment");
 		tk2dSprite spr1 = back.FindChild("a/"+s).GetComponent<tk2dSprite>();
 		tk2dSprite spr2 = spr1.transform.FindChild("HL").GetComponent<tk2dSprite>();
@@ -448,6 +448,6 @@ public class Exposition : MonoBehaviour
 		
 		SetAlpha(spr1, 1);
 		SetAlpha(spr2, 0);
-		peltaviaTools.Lock(false);
+		axiTools.Lock(false);
 	}
 }

@@ -23,7 +23,7 @@ public class NeutralPhotoCamera : Building, INeutral
 		StartCoroutine(Anim());
 	}
 
-	public override IEnumerator Anim (){
+	public IEnumerator Anim (){
 		var spr = (tk2dSprite)transform.FindChild("img").GetComponent(typeof(tk2dSprite));
 		while (true){
 			spr.active = Level == 0;

@@ -11,6 +11,54 @@ public class Unit : MonoBehaviour {
 	
 	}
 
+	// what the units below share; each unit overrides what it does
+	public virtual void Awake () {}
+	public virtual void Show () {}
+	public virtual void Hide () {}
+	public virtual void InCinema () {}
+	public virtual void OutCinema () {}
+	public virtual void UpdateState () {}
+	public virtual void UpdateStay () {}
+	public virtual void GoTo (WayPoint pos2) {}
+	public virtual bool Run (Building building) { return false; }
+	public virtual bool Run (WayPoint pos2) { return false; }
+	public virtual IEnumerator Run2 (WayPoint pos2) { yield break; }
+	public virtual IEnumerator TargetRaeched () { yield break; }
+	public virtual void AttackFX (Building b) {}
+	public virtual void AnimSpellFX () {}
+
+	// puts the unit at distance pos along path, turned toward its way; returns the index of the segment's end point
+	protected int Walk (WayPoint[] path, float pos) {
+		int i = 1;
+		for (; i < path.Length - 1; i++) {
+			float dist = Vector2.Distance(path[i - 1].transform.position, path[i].transform.position);
+			if (pos <= dist) break;
+			pos -= dist;
+		}
+		Vector2 begin = path[i - 1].transform.position, end = path[i].transform.position;
+		if (begin == end) return i;
+		transform.position = Vector2.Lerp(begin, end, pos / Vector2.Distance(begin, end));
+		transform.localPosition = transform.localPosition.With(z: 0);
+		Transform holder = transform.FindChild("ModelHolder");
+		float from = holder.localEulerAngles.y, to = axiTools.Angle(begin, end);
+		if (Mathf.Abs(from - to) > 180) { if (from > to) from -= 360; else to -= 360; }
+		holder.localEulerAngles = new Vector3(0, Mathf.Lerp(from, to, Time.deltaTime * 10), 0);
+		return i;
+	}
+
+	// stands the unit on the point, facing the camera
+	protected void StandOn (WayPoint wp) {
+		transform.position = wp.transform.position;
+		transform.localPosition = transform.localPosition.With(z: 0);
+		transform.FindChild("ModelHolder").localEulerAngles = new Vector3(0, 180, 0);
+	}
+
+	protected static float Length (WayPoint[] path) {
+		float length = 0;
+		for (int i = 1; i < path.Length; i++) length += Vector3.Distance(path[i].transform.position, path[i - 1].transform.position);
+		return length;
+	}
+
 	public virtual IEnumerator Rotate (int from, int to) {
 		Vector3 localPos = transform.localPosition;
 		localPos.z = 0;

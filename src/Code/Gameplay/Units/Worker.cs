@@ -461,6 +461,7 @@ public class Worker : Unit {
 			{
 				//отменяем текущую цель (на случай если мы идём в ее направлении)
 				targetPosition = pos2;
+				if(work) building.WaitingFor = this;
 				StartCoroutine(TargetRaeched());
 				return true;
 			}

@@ -6,7 +6,7 @@ using UnityScript.Lang;
 [Serializable]
 public class BlockerCfaBrokenBridge : Building, IBlocker
 {
-	public override int BridgeType
+	public int BridgeType
 	{
 		get
 		{

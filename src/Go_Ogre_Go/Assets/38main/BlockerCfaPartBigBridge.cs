@@ -16,7 +16,7 @@ public class BlockerCfaPartBigBridge : Building, IBlocker
 		_timeToRemove = 9;
 	}
 
-	public override int BridgeType
+	public int BridgeType
 	{
 		get
 		{

@@ -11,8 +11,8 @@ public class windowAreYou : ui_window
         if(!Application.isPlaying)
             return;
 
-        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = Ok;
-        transform.FindChild("window/footer/button_cancel").GetComponent<clickable>().OnClick = Cancel;
+        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = ob => Ok();
+        transform.FindChild("window/footer/button_cancel").GetComponent<clickable>().OnClick = ob => Cancel();
     }
 
     public override void Show()

@@ -21,7 +21,7 @@ public class windowCompleteItem : ui_window
         _item = string.Empty;
 
         var but = transform.FindChild("window/footer/button_ok").GetComponent<clickable>();
-        but.OnClick = Ok;
+        but.OnClick = ob => Ok();
 	}
 
     public virtual void Show( string item )

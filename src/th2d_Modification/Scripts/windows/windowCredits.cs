@@ -10,7 +10,7 @@ public class windowCredits : ui_window
     {
         if(!Application.isPlaying)
             return;
-        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = Ok;
+        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = ob => Ok();
     }
 
     public override void Show()

@@ -71,6 +71,8 @@ public class Rainfall : UnityEngine.MonoBehaviour
 	public virtual void  End ()
 	{
 		if (ps) ps.Stop();
+		bgMusic.inst.stop("rain");
+		raining = false;
 	}
 	
 	public virtual void  Reset ()

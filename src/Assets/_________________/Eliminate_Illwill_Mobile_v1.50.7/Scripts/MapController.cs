@@ -6,7 +6,7 @@ public class MapController : MonoBehaviour {
 
 	[System.NonSerialized]
 	public static MapController instance;
-	public Location[] Locations = new Location[40];
+	public Location[] Locations = new Location[45];
 
 	[DoNotSerialize]
 	public int LocationCount;
@@ -360,12 +360,20 @@ public class MapController : MonoBehaviour {
 	#endregion
 
 	public void Play() {
-		if(selectedLevel!="") LoadLevel(transform.FindChild("Screen/back/Buttons"+page+"/"+selectedLevel).gameObject);
+		if(selectedLevel!="") LoadLevel(LevelButton(selectedLevel).gameObject);
+	}
+
+	// the level's button, on whichever page it is
+	Transform LevelButton(string name) {
+		Transform button = transform.FindChild("Screen/back/Buttons0/"+name);
+		if(!button) button = transform.FindChild("Screen/back/Buttons1/"+name);
+		if(!button) button = transform.FindChild("Screen/back/Buttons2/"+name);
+		return button;
 	}
 
 	public void UpdateSelect() {
 		if(selectedLevel=="") selectedLevel = "L01";
-		selected.transform.position = transform.FindChild("Screen/back/Buttons"+page+"/"+selectedLevel).transform.position + new Vector3(0,0,-4);
+		selected.transform.position = LevelButton(selectedLevel).position + new Vector3(0,0,-4);
 		StartCoroutine(StartSelectedAnim());
 	}
 

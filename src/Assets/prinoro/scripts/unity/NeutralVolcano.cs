@@ -48,7 +48,7 @@ public class NeutralVolcano : Building, INeutral
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
 	
-	public override void ManualUpgrade()
+	public void ManualUpgrade()
 	{
 		Level++;
 	}
@@ -60,7 +60,7 @@ public class NeutralVolcano : Building, INeutral
 		if(Level == 2) StartCoroutine_Auto(ShowColdLava());
 	}
 	
-	public override System.Collections.IEnumerator RemoveForest()
+	public System.Collections.IEnumerator RemoveForest()
 	{
 		tk2dSprite forest = (tk2dSprite)LevelController.instance.transform.FindChild("Map/level9/forest").GetComponent(typeof(tk2dSprite));
 		float tmr = 0;
@@ -79,7 +79,7 @@ public class NeutralVolcano : Building, INeutral
 		forest.active = false;
 	}
 
-	public override System.Collections.IEnumerator ShowHotLava()
+	public System.Collections.IEnumerator ShowHotLava()
 	{
 		yield return null;
 		bgMusic.inst.play("volcano");
@@ -136,7 +136,7 @@ public class NeutralVolcano : Building, INeutral
 		transform.FindChild("Level1/Lava_back").active = true;
 	}
 	
-	public override System.Collections.IEnumerator ShowColdLava()
+	public System.Collections.IEnumerator ShowColdLava()
 	{
 		UnityEngine.SpriteRenderer lava = (UnityEngine.SpriteRenderer)transform.FindChild("Level2/Lava_black").GetComponent(typeof(UnityEngine.SpriteRenderer));
 		UnityEngine.SpriteRenderer blast = (UnityEngine.SpriteRenderer)transform.FindChild("Level2/Blasts").GetComponent(typeof(UnityEngine.SpriteRenderer));

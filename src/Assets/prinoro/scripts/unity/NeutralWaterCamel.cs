@@ -83,7 +83,7 @@ public class NeutralWaterCamel : Building, IResourceStorage
 		return amount > 0;
 	}
 	
-	public override int ResourceGet()
+	public new int ResourceGet()
 	{
 		if (Level == 0)
 			return 0;

@@ -25,7 +25,7 @@ public class Item_FullPage : Building, INeutral
 			obj_1
 		};
 	}
-	public override void MakePageVisible()
+	public virtual void MakePageVisible()
 	{
 		Level += 1;
 	}

@@ -13,7 +13,7 @@ public class Item_Rune : Building, INeutral
 		_timeToUpgrade = 1;
 		transform.FindChild("Rune" + _itemrunetype).gameObject.active = true;
 	}
-	public override int Item_RuneType
+	public virtual int Item_RuneType
 	{
 		get {
 			return _itemrunetype;

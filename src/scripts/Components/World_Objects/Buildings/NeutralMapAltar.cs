@@ -21,7 +21,7 @@ public override void AerinReached()
 	StartCoroutine(ReturnAfterWork());
 	}
 
-public override IEnumerator CheckColumn()
+public IEnumerator CheckColumn()
 	{
 		Component[] columns = LevelController.instance.GetComponentsInChildren(typeof(NeutralColumn));
 		NeutralColumn column=null;

@@ -766,7 +766,7 @@ public class BuildingsController : MonoBehaviour
 			}
 			g = f;
 		}
-		return Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(g);
+		return Boo.Lang.Runtime.RuntimeServices.ToBool(g);
 	}
 	public virtual bool ForJim(Building building)
 	{
@@ -2525,7 +2525,7 @@ public class BuildingsController : MonoBehaviour
 		UnityEngine.Component[] c = a;
 		for (int e = c.Length; b < e; b++) 
 		{
-			if (((NeutralWorker)c[b]).state == NeutralWorker.STATE.WAITING)
+			if (((NeutralWorker)c[b]).state == 0)
 			{
 				StartCoroutine_Auto(((NeutralWorker)c[b]).Run());
 			}

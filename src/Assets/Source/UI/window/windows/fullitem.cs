@@ -17,7 +17,7 @@ public class windowFullItem : ui_window
 	{
 		if(!Application.isPlaying) return;
 		_item = string.Empty;
-		((clickable)transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable))).OnClick = Ok;
+		((clickable)transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable))).OnClick = ob => Ok();
 	}
 
 	public override void Show(string item)
@@ -74,7 +74,7 @@ public class windowFullItem : ui_window
 		_item = string.Empty;
 	}
 	
-	public override void _OnShow()
+	public new void _OnShow()
 	{
 	}
 	

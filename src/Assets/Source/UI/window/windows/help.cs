@@ -17,10 +17,10 @@ public class windowHelp : ui_window
 	public override void Start()
 	{
 		if(!Application.isPlaying) return;
-		((clickable)transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable))).OnClick = Ok;
-		((clickable)transform.FindChild("window/header/button_x").GetComponent(typeof(clickable))).OnClick = Hide;
-		((clickable)transform.FindChild("window/footer/arrow_left").GetComponent(typeof(clickable))).OnClick = Left;
-		((clickable)transform.FindChild("window/footer/arrow_right").GetComponent(typeof(clickable))).OnClick = Right;
+		((clickable)transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable))).OnClick = ob => Ok();
+		((clickable)transform.FindChild("window/header/button_x").GetComponent(typeof(clickable))).OnClick = ob => Hide();
+		((clickable)transform.FindChild("window/footer/arrow_left").GetComponent(typeof(clickable))).OnClick = ob => Left();
+		((clickable)transform.FindChild("window/footer/arrow_right").GetComponent(typeof(clickable))).OnClick = ob => Right();
 	
 	}		
 	

@@ -10,13 +10,13 @@ public class windowInGameMenu : ui_window
 	public override void Awake() { instance = this;	}
 	public override void Start()
 	{
-		((clickable)transform.FindChild("window/content/button_resume").GetComponent(typeof(clickable))).OnClick = Resume;
-		((clickable)transform.FindChild("window/content/button_map").GetComponent(typeof(clickable))).OnClick = Map;
-		((clickable)transform.FindChild("window/content/button_options").GetComponent(typeof(clickable))).OnClick = Options;
-		((clickable)transform.FindChild("window/content/button_records").GetComponent(typeof(clickable))).OnClick = Records;
-		((clickable)transform.FindChild("window/content/button_exit").GetComponent(typeof(clickable))).OnClick = Exit;
-		((clickable)transform.FindChild("window/content/button_replay").GetComponent(typeof(clickable))).OnClick = Replay;
-		((clickable)transform.FindChild("window/content/button_gamemode").GetComponent(typeof(clickable))).OnClick = GameMode;
+		((clickable)transform.FindChild("window/content/button_resume").GetComponent(typeof(clickable))).OnClick = ob => Resume();
+		((clickable)transform.FindChild("window/content/button_map").GetComponent(typeof(clickable))).OnClick = ob => Map();
+		((clickable)transform.FindChild("window/content/button_options").GetComponent(typeof(clickable))).OnClick = ob => Options();
+		((clickable)transform.FindChild("window/content/button_records").GetComponent(typeof(clickable))).OnClick = ob => Records();
+		((clickable)transform.FindChild("window/content/button_exit").GetComponent(typeof(clickable))).OnClick = ob => Exit();
+		((clickable)transform.FindChild("window/content/button_replay").GetComponent(typeof(clickable))).OnClick = ob => Replay();
+		((clickable)transform.FindChild("window/content/button_gamemode").GetComponent(typeof(clickable))).OnClick = ob => GameMode();
 	}
 
 	public override void Show()

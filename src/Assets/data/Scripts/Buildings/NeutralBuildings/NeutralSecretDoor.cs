@@ -37,7 +37,7 @@ public class NeutralSecretDoor : Building, INeutral {
 
 	}
 
-	public override IEnumerator show(SpriteRenderer spr) {
+	public IEnumerator show(SpriteRenderer spr) {
 		if (spr.color.a == 1) yield break;
 		float tmr = 0;
 		while (tmr < 1) {
@@ -49,7 +49,7 @@ public class NeutralSecretDoor : Building, INeutral {
 			yield return null;
 		}
 	}
-	public override IEnumerator hide(SpriteRenderer spr) {
+	public IEnumerator hide(SpriteRenderer spr) {
 		if (spr.color.a == 0) yield break;
 		float tmr = 0;
 		while (tmr < 1) {
@@ -135,7 +135,7 @@ public class NeutralSecretDoor : Building, INeutral {
 		worker.WaitASec();
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
-	public override void CheckAltarOfLight () {
+	public void CheckAltarOfLight () {
 		Object[] crystalAltars = LevelController.instance.GetComponentsInChildren(typeof(NeutralLightCrystalAltar));  
 		NeutralLightCrystalAltar crystalAltar = null;  
 		foreach (Object crystalAlt in crystalAltars) {

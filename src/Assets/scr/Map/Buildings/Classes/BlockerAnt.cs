@@ -43,7 +43,7 @@ public class BlockerAnt : Building, IBlocker {
     
   }
   
-  public override IEnumerator AnimTransform(){    
+  public IEnumerator AnimTransform(){    
     var anim=transform.FindChild("ModelHolder").GetChild(0).animation;    
 
     bgMusic.inst.play("treant");

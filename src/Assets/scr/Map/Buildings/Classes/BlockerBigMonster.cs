@@ -23,7 +23,7 @@ public class BlockerBigMonster : Building, IBlocker {
     Model3d=true;
   }
 
-  public override MonsterType CurrentMonsterType
+  public MonsterType CurrentMonsterType
   {
     get { return _currentMonsterType; }
     set

@@ -58,7 +58,7 @@ public class NeutralWorker : Building, INeutral {
 
   }
    
-  public override IEnumerator Run () {
+  public IEnumerator Run () {
     var place=(MainBuilding)FindObjectOfType(typeof(MainBuilding));
     if (!place) {
       print("** работнику некуда идти");

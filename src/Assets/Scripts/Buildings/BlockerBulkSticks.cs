@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+public class BlockerBulkSticks : Building, IBlocker, IResource
+{
+	public int TreeType;
+
+	public override void WorkerReached(Worker worker)
+	{
+		base.WorkerReached(worker);
+		worker.CurrentState = Worker.UnitState.WorkAxe;
+		StartCoroutine(ReturnAfterWork(worker));
+	}
+
+	public override IEnumerator WorkerFinished(Worker worker)
+	{
+		StartCoroutine(base.WorkerFinished(worker));
+		worker.BringResourceAmount = ResourceGet();
+		worker.CurrentState = Worker.UnitState.GoBackWithItem;
+		worker.Run(BuildingsController.instance.GetMainBuilding());
+		BuildingsController.instance.Delete(this);
+		Achievements.instance.IncResources(ResourceGet());
+		yield break;
+	}
+
+	public override int[] NeedToRemove() {return new int[]{0,2,0,0};}
+	public override int[] ResourceGet() {return new int[]{3,0,0,0};}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections;
+
+public class BlockerGnomKing : Building, IBlocker
+{
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Work;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralDam2 : Building, INeutral
+{
+	public override void Initialize()
+	{
+		AccessLevels = new int[]{0,1,2,3};
+	}
+
+	public override void WorkerReached(Worker worker)
+	{
+		base.WorkerReached(worker);
+		worker.CurrentState = Worker.UnitState.WorkHummer;
+		StartCoroutine(ReturnAfterWork(worker));
+	}
+
+	public override IEnumerator WorkerFinished(Worker worker)
+	{
+		StartCoroutine(base.WorkerFinished(worker));
+		WaitingFor = null;
+		WaitASec(worker);
+		Level++;
+		yield break;
+	}
+
+	public override int[] NeedToUpgrade() {return Economics.dam_cost[Level+1];}
+}

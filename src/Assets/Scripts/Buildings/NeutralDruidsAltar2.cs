@@ -1,0 +1,3 @@
+public class NeutralDruidsAltar2 : NeutralDruidsAltar
+{
+}

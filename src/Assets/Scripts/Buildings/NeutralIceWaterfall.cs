@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralIceWaterfall : Building, INeutral
+{
+
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Work;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+	}
+
+	public override int[] NeedToUpgrade() {return Economics.icewaterfall_cost;}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralJungleAltar : Building, INeutral
+{
+	public enum AltarType {t1, t2, t3, t4}
+	public AltarType altarType;
+
+	public override void Initialize()
+	{
+		AccessLevels = new int[]{0,1};
+		ObjectLevels = new Transform[]{transform.FindChild("Broken"), transform.FindChild("Worked")};
+	}
+
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Work;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		Level++;
+		StartCoroutine(AnimFade());
+	}
+}

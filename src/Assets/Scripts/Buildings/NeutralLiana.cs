@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralLiana : Building, INeutral
+{
+	public override void Initialize()
+	{
+		AccessLevels = new int[]{0,1,2,3};
+	}
+
+	public override void HealerReached()
+	{
+		base.HealerReached();
+		UnitsController.instance.MyHealer.CurrentState = Healer.UnitState.Heal;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void HealerFinished()
+	{
+		base.HealerFinished();
+		Level++;
+	}
+
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Work;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		Level++;
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralLianaCage : Building, INeutral
+{
+	public override void Initialize()
+	{
+		AccessLevels = new int[]{0,1,2,3};
+	}
+
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Work;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		Level++;
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralNest : Building, INeutral
+{
+	public override void Initialize()
+	{
+		AccessLevels = new int[]{0,1,2,3,4};
+	}
+
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Work;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		Inventory.instance.Del("egg");
+		Level++;
+	}
+
+	public override int[] NeedToUpgrade() {return Economics.nest_cost;}
+}

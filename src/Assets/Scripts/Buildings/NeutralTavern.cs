@@ -1,0 +1,19 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralTavern : Building, INeutral
+{
+
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Speak;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		Inventory.instance.Add("tea");
+	}
+}

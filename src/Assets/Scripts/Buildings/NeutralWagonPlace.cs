@@ -1,0 +1,11 @@
+using UnityEngine;
+using System.Collections;
+
+public class NeutralWagonPlace : Building
+{
+	public IEnumerator Run()
+	{
+		Level = 1;
+		yield break;
+	}
+}

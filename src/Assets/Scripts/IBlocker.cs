@@ -1,0 +1,5 @@
+//блокер, который можно убрать
+public interface IBlocker
+{
+	int[] NeedToRemove();
+}

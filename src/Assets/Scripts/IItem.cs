@@ -1,0 +1,4 @@
+//предмет, который подбирают
+public interface IItem
+{
+}

@@ -1,0 +1,5 @@
+//нейтральное строение, которое можно улучшить
+public interface INeutral
+{
+	int[] NeedToUpgrade();
+}

@@ -1,0 +1,5 @@
+//кучка ресурса
+public interface IResource
+{
+	int[] ResourceGet();
+}

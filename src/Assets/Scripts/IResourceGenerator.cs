@@ -1,0 +1,7 @@
+//здание, которое производит ресурс
+public interface IResourceGenerator
+{
+	int ResourceForGet();
+	float ResourceTime();
+	float TotalTime();
+}

@@ -1,0 +1,203 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+// The player's units (workers, Aerin, Jim the griffin, the healer) and the buildings clicked while their unit was busy.
+[System.Serializable]
+public class UnitsController : MonoBehaviour {
+
+	[System.NonSerialized]
+	public static UnitsController instance;
+	public GameObject fx_aerin;	// Aerin's spell effect
+	public Worker[] Workers = new Worker[0];
+	public Aerin MyAerin;
+	public Jim MyJim;
+	public Healer MyHealer;
+	private List<Building> buildingStack = new List<Building>();
+
+	public virtual void Awake () {
+		instance = this;
+	}
+
+	// a loaded level gets its units: workers as many as the town hall's level, Aerin unless a pit holds her,
+	// Jim and the healer once their houses stand
+	public virtual void Update () {
+		MainBuilding main = BuildingsController.instance.GetMainBuilding();
+		if (!iUI.instance.LevelLoaded || !main || !main.ConnectedPoint) return;
+		if (Workers.Length == 0) for (int i = 0; i < Mathf.Max(1, main.Level); i++) AddWorker();
+		Building pit = BuildingsController.instance.GetAnnaPit();
+		if (!MyAerin && (!pit || pit.Level == 1)) SetAerin(true);
+		if (!MyJim && BuildingsController.instance.GetJimPlace()) SetJim(true);
+		if (!MyHealer && BuildingsController.instance.GetHealerPlace()) SetHealer(true);
+	}
+
+	private Unit Create (string prefab, WayPoint at) {
+		Transform t = ((GameObject)Instantiate(Resources.Load("Prefabs/Units/" + prefab, typeof(GameObject)))).transform;
+		t.parent = transform;
+		t.position = at.transform.position;
+		t.localPosition = t.localPosition.With(z: 0);
+		return (Unit)t.GetComponent(typeof(Unit));
+	}
+
+	public virtual Worker AddWorker () {
+		WayPoint home = BuildingsController.instance.GetMainBuilding().ConnectedPoint;
+		Worker w = (Worker)Create("worker", home);
+		w.currentPosition = home;
+		Workers = Workers.Concat(new Worker[] { w }).ToArray();
+		return w;
+	}
+
+	public virtual void DelWorker (Worker w) {
+		Workers = Workers.Where(x => x != w).ToArray();
+		Destroy(w.fx.gameObject);
+		Destroy(w.gameObject);
+	}
+
+	public virtual void DeleteAllWorkers () {
+		foreach (Worker w in Workers) DelWorker(w);
+	}
+
+	// a worker at home, idling or going home empty-handed
+	public virtual Worker GetFreeWorker () {
+		return Workers.FirstOrDefault(w => w.CurrentState == Worker.UnitState.Wait || w.CurrentState == Worker.UnitState.Idle || w.CurrentState == Worker.UnitState.GoBackWithoutItem);
+	}
+
+	public virtual void SetAerin (bool on) {
+		if (on && !MyAerin) {
+			WayPoint home = BuildingsController.instance.GetMainBuilding().ConnectedPoint;
+			MyAerin = (Aerin)Create("aerin", home);
+			MyAerin.currentPosition = home;
+		}
+		else if (!on && MyAerin) {
+			Destroy(MyAerin.gameObject);
+			MyAerin = null;
+		}
+	}
+
+	public virtual void SetJim (bool on) {
+		if (on && !MyJim) MyJim = (Jim)Create("jim", BuildingsController.instance.GetJimPlace().ConnectedPoint);
+		else if (!on && MyJim) {
+			Destroy(MyJim.gameObject);
+			MyJim = null;
+		}
+	}
+
+	public virtual void DelJim () {
+		SetJim(false);
+	}
+
+	public virtual void SetHealer (bool on) {
+		if (on && !MyHealer) {
+			WayPoint home = BuildingsController.instance.GetHealerPlace().ConnectedPoint;
+			MyHealer = (Healer)Create("healer", home);
+			MyHealer.currentPosition = home;
+		}
+		else if (!on && MyHealer) {
+			Destroy(MyHealer.gameObject);
+			MyHealer = null;
+		}
+	}
+
+	// the pit that holds Aerin: closed, she is not in the level; opened while playing, she climbs out and stands by it
+	public virtual IEnumerator SetAnnaPit (bool opened) {
+		SetAerin(opened && iUI.instance.LevelLoaded);
+		if (!MyAerin) yield break;
+		WayPoint at = BuildingsController.instance.GetAnnaPit().ConnectedPoint;
+		MyAerin.currentPosition = at;
+		yield return null;
+		MyAerin.CurrentState = Aerin.UnitState.Happy;
+		Vector3 from = MyAerin.transform.position;
+		for (float t = 0; t < 1 && MyAerin.CurrentState == Aerin.UnitState.Happy; t += Time.deltaTime) {
+			MyAerin.transform.position = Vector3.Lerp(from, at.transform.position, t);
+			yield return null;
+		}
+		if (MyAerin.CurrentState == Aerin.UnitState.Happy) MyAerin.CurrentState = Aerin.UnitState.Idle;
+	}
+
+	private IEnumerable<Unit> Units () {
+		foreach (Worker w in Workers) yield return w;
+		if (MyAerin) yield return MyAerin;
+		if (MyJim) yield return MyJim;
+		if (MyHealer) yield return MyHealer;
+	}
+
+	public virtual void UpdateUnits () {
+		foreach (Unit u in Units().ToArray()) u.UpdateState();
+	}
+
+	public virtual void InCinema () {
+		foreach (Unit u in Units()) u.InCinema();
+	}
+
+	public virtual void OutCinema () {
+		foreach (Unit u in Units()) u.OutCinema();
+	}
+
+	public virtual void Reset () {
+		buildingStack.Clear();
+		AnimHappy = false;
+	}
+
+	// the level's tasks are done: the workers head for the exit, the first one there wins it
+	public virtual bool AnimHappy { get; set; }
+
+	// sends the next free worker to the exit, unless one is on the way; with no exit the level is won at once
+	public virtual void RunNext () {
+		WayPoint exit = LevelController.instance.WayOut;
+		if (!exit) {
+			AnimHappy = false;
+			GameController.instance.Win();
+			return;
+		}
+		if (Workers.Any(w => w.targetPosition == exit)) return;
+		foreach (Worker w in Workers) {
+			Worker.UnitState s = w.CurrentState;
+			if ((s == Worker.UnitState.Wait || s == Worker.UnitState.Idle || s == Worker.UnitState.GoBackWithItem || s == Worker.UnitState.GoBackWithoutItem) && w.GoTo(exit)) return;
+		}
+	}
+
+	// which unit can walk from where it is (a worker: from the town hall) to the building
+	public virtual bool CanRun (Building building, System.Type unitType) {
+		WayPoint from = null;
+		if (unitType == typeof(Jim)) from = MyJim.currentPosition;
+		else if (unitType == typeof(Aerin)) from = MyAerin.currentPosition;
+		else if (unitType == typeof(Healer)) from = MyHealer.currentPosition;
+		else if (BuildingsController.instance.GetMainBuilding()) from = BuildingsController.instance.GetMainBuilding().ConnectedPoint;
+		return WayPointsController.instance.GetShortestPath(from, building.ConnectedPoint).Length > 0;
+	}
+
+	// buildings clicked while their unit was busy, taken in turn when it is free
+	public virtual bool IsBuildingInStack (Building building) {
+		return buildingStack.Contains(building);
+	}
+
+	public virtual void buildingStackAdd (Building building) {
+		if (!buildingStack.Contains(building)) buildingStack.Add(building);
+	}
+
+	public virtual void buildingStackDel (Building building) {
+		buildingStack.Remove(building);
+	}
+
+	private Building buildingStackGet (System.Func<Building, bool> forUnit) {
+		buildingStack.RemoveAll(b => !b);
+		return buildingStack.FirstOrDefault(forUnit);
+	}
+
+	public virtual Building buildingStackGet () {
+		return buildingStackGet(BuildingsController.instance.ForWorker);
+	}
+
+	public virtual Building buildingStackGet_jim () {
+		return buildingStackGet(BuildingsController.instance.ForJim);
+	}
+
+	public virtual Building buildingStackGet_aerin () {
+		return buildingStackGet(BuildingsController.instance.ForAerin);
+	}
+
+	public virtual Building buildingStackGet_healer () {
+		return buildingStackGet(BuildingsController.instance.ForHealer);
+	}
+}

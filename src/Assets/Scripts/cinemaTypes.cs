@@ -1,0 +1,8 @@
+// names are the "type" strings of <event> in the level XML
+public enum cinemaTypes
+{
+    fade,
+    cameraMove,
+    unitMove,
+    dialogue
+}

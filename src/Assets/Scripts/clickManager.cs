@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+// Keeps clicks inside the window locked last; tells AfterClick of every click.
+public class clickManager
+{
+	public static clickManager instance = new clickManager();
+
+	public CompilerGenerated.aoc AfterClick;
+	private List<Transform> locked = new List<Transform>();
+
+	public void Lock(Transform window)
+	{
+		locked.Remove(window);
+		locked.Add(window);
+	}
+
+	public void Unlock()
+	{
+		if (locked.Count > 0) locked.RemoveAt(locked.Count - 1);
+	}
+
+	// true when the object is not shut out by a locked window
+	public bool Accepts(Transform t)
+	{
+		return locked.Count == 0 || t.IsChildOf(locked[locked.Count - 1]);
+	}
+
+	public void Clicked(GameObject ob)
+	{
+		if (AfterClick != null) AfterClick(ob);
+	}
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+// A button on a collider: turns the engine's mouse messages into handler calls.
+[System.Serializable]
+public class clickable : MonoBehaviour
+{
+	public CompilerGenerated.aoc OnClick;
+	public CompilerGenerated.aoc OnIn;
+	public CompilerGenerated.aoc OnOut;
+	public CompilerGenerated.aoc OnDown;
+	public CompilerGenerated.aoc OnUp;
+	public bool MouseOver;
+	private bool entered;
+
+	void OnMouseEnter()
+	{
+		if (!clickManager.instance.Accepts(transform)) return;
+		entered = MouseOver = true;
+		if (OnIn != null) OnIn(gameObject);
+	}
+
+	void OnMouseExit()
+	{
+		if (!entered) return;
+		entered = MouseOver = false;
+		if (OnOut != null) OnOut(gameObject);
+	}
+
+	void OnMouseDown()
+	{
+		if (!clickManager.instance.Accepts(transform)) return;
+		if (OnDown != null) OnDown(gameObject);
+	}
+
+	void OnMouseUp()
+	{
+		if (OnUp != null) OnUp(gameObject);
+	}
+
+	void OnMouseUpAsButton()
+	{
+		if (!clickManager.instance.Accepts(transform)) return;
+		if (OnClick != null) OnClick(gameObject);
+		clickManager.instance.Clicked(gameObject);
+	}
+}

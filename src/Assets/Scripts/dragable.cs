@@ -1,0 +1,68 @@
+using UnityEngine;
+
+// A collider that can be clicked and dragged; unless freezed it follows the pointer while dragged.
+[System.Serializable]
+public class dragable : MonoBehaviour
+{
+	public CompilerGenerated.aoc OnClick;
+	public CompilerGenerated.aoc OnIn;
+	public CompilerGenerated.aoc OnOut;
+	public CompilerGenerated.aoc OnDown;
+	public CompilerGenerated.aob OnDragBegin;
+	public System.Action<Vector2> OnDrag;
+	public CompilerGenerated.aob OnDragEnd;
+	public bool freezed;
+	private bool entered;
+	private bool pressed;
+	private bool dragged;
+	private Vector3 downAt;
+
+	void OnMouseEnter()
+	{
+		if (!clickManager.instance.Accepts(transform)) return;
+		entered = true;
+		if (OnIn != null) OnIn(gameObject);
+	}
+
+	void OnMouseExit()
+	{
+		if (!entered) return;
+		entered = false;
+		if (OnOut != null) OnOut(gameObject);
+	}
+
+	void OnMouseDown()
+	{
+		if (!clickManager.instance.Accepts(transform)) return;
+		pressed = true;
+		dragged = false;
+		downAt = Input.mousePosition;
+		if (OnDown != null) OnDown(gameObject);
+	}
+
+	void OnMouseDrag()
+	{
+		if (!pressed || (!dragged && Input.mousePosition == downAt)) return;
+		if (!dragged)
+		{
+			dragged = true;
+			if (OnDragBegin != null) OnDragBegin();
+		}
+		Vector2 p = cursor.pos_main();
+		if (!freezed) transform.position = new Vector3(p.x, p.y, transform.position.z);
+		if (OnDrag != null) OnDrag(p);
+	}
+
+	void OnMouseUp()
+	{
+		pressed = false;
+		if (dragged && OnDragEnd != null) OnDragEnd();
+	}
+
+	void OnMouseUpAsButton()
+	{
+		if (dragged || !clickManager.instance.Accepts(transform)) return;
+		if (OnClick != null) OnClick(gameObject);
+		clickManager.instance.Clicked(gameObject);
+	}
+}

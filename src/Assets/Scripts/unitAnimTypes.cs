@@ -1,0 +1,7 @@
+public enum unitAnimTypes
+{
+    stay,
+    go,
+    anim,
+    rotate
+}

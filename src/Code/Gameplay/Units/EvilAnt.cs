@@ -1,0 +1,53 @@
+using UnityEngine;
+
+// The evil tree-ant of the cut-scenes: stands or walks between waypoints.
+[System.Serializable]
+public class EvilAnt : Unit {
+
+	public enum UnitState { Undefined, Wait, Idle, Walk }
+
+	public WayPoint currentPosition;
+	public WayPoint[] path;
+	public float pos;
+	public float length;
+	UnitState _unitState = UnitState.Undefined;
+	Animator animator;
+
+	public override void Awake () {
+		animator = (Animator)transform.FindChild("ModelHolder/EvilAnt").GetComponent(typeof(Animator));
+		CurrentState = UnitState.Wait;
+	}
+
+	public virtual UnitState CurrentState {
+		get { return _unitState; }
+		set {
+			if (_unitState == value) return;
+			_unitState = value;
+			active = value != UnitState.Wait;
+			if (active) animator.Play(value.ToString());
+		}
+	}
+
+	public override void UpdateState () {
+		if (CurrentState != UnitState.Walk) return;
+		pos = Mathf.Min(pos + Time.deltaTime * 250, length);
+		if (pos < length) currentPosition = path[Walk(path, pos)];
+		else {
+			currentPosition = path[path.Length - 1];
+			CurrentState = UnitState.Idle;
+			UpdateStay();
+		}
+	}
+
+	public override void UpdateStay () {
+		StandOn(currentPosition);
+	}
+
+	public override void GoTo (WayPoint pos2) {
+		path = WayPointsController.instance.GetShortestPath(currentPosition, pos2);
+		if (path.Length < 2) return;
+		pos = 0;
+		length = Length(path);
+		CurrentState = UnitState.Walk;
+	}
+}

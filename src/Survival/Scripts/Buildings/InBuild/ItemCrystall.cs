@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class ItemCrystall : Building, INeutral
+{
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Pickup;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+		Inventory.instance.Add("crystall");
+	}
+
+	public override int TimeToUpgrade() {return 1;}
+}

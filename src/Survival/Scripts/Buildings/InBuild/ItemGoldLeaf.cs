@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections;
+
+public class ItemGoldLeaf : Building, INeutral, IItem
+{
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Pickup;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+	}
+
+	public override int TimeToUpgrade() {return 1;}
+}

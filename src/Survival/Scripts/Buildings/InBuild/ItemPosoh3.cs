@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class ItemPosoh3 : Building, INeutral, IItem
+{
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Pickup;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+		Inventory.instance.Add("posoh3");
+	}
+
+	public override int TimeToUpgrade() {return 1;}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+
+public class ItemPosoh5 : Building, INeutral, IItem
+{
+	public int chains;	//сколько цепей (NeutralChains) снято
+
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Pickup;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+		Inventory.instance.Add("posoh5");
+	}
+
+	public override int TimeToUpgrade() {return 1;}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class Item_ex_stoneDummy : Building, INeutral
+{
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Pickup;
+		StartCoroutine(ReturnAfterWork());
+	}
+
+	public override void AerinFinished()
+	{
+		base.AerinFinished();
+		BuildingsController.instance.Delete(this);
+		UIAnim.instance.ExpositionUnlock("stoneDummy", 0);
+	}
+
+	public override int TimeToUpgrade() {return 1;}
+}

@@ -1,0 +1,5 @@
+// языки, для которых есть файлы строк и диалогов
+public enum Language_js
+{
+	Russian
+}
