@@ -114,7 +114,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) => b == 0 && mouseHeld;
     }
 
-    // The player's part: drives frames, input and assets for the start program and the tests.
+    // The player's part: drives frames, input and assets.
     public static class Host
     {
         public static bool Placeholders = true;
@@ -129,9 +129,9 @@ namespace UnityEngine
             .SelectMany(g => g.comps.ToArray()).OfType<MonoBehaviour>().ToArray();
         static bool Running(MonoBehaviour mb) => !mb.destroyed && mb.onEnabled && mb.go.activeInHierarchy;
 
-        static void Pass(string message)
+        static void Pass(MonoBehaviour[] scripts, string message)
         {
-            foreach (var mb in Scripts())
+            foreach (var mb in scripts)
                 if (mb.started && Running(mb) && Scene.Has(mb, message)) Scene.Call(mb, message);
         }
 
@@ -154,13 +154,14 @@ namespace UnityEngine
             moves.Clear();
             presses.Clear();
 
-            foreach (var mb in Scripts())
+            var scripts = Scripts();
+            foreach (var mb in scripts)
                 if (!mb.started && Running(mb)) { mb.started = true; Scene.Call(mb, "Start"); }
-            Pass("Update");
+            Pass(scripts, "Update");
 
             Coroutine.RunFrame();
-            Pass("LateUpdate");
-            Pass("OnGUI");
+            Pass(scripts, "LateUpdate");
+            Pass(scripts, "OnGUI");
 
             foreach (var d in Scene.destroyQueue.ToArray())
                 if (d.at <= Time.time + 1e-4f) { Scene.destroyQueue.Remove(d); Scene.DestroyNow(d.obj); }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public static Object Load(string path) => Scene.assets.TryGetValue(path, out var o) && !o.destroyed ? o : null;
         public static Object Load(string path, Type type) { var o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
     }
 
     public static class Application

@@ -35,8 +35,9 @@ namespace UnityEngine
         public static Object Instantiate(Object original) => Scene.Clone(original);
 
         public static Object FindObjectOfType(Type t) => Scene.FindAll(t, false).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type t) => Scene.FindAll(t, false).ToArray();
-        public static Object[] FindObjectsOfTypeAll(Type t) => Scene.FindAll(t, true).ToArray();
+        public static Object[] FindObjectsOfType(Type t) => Typed(t, Scene.FindAll(t, false).ToArray());
+        public static Object[] FindObjectsOfTypeAll(Type t) => Typed(t, Scene.FindAll(t, true).ToArray());
+        static Object[] Typed(Type t, Object[] a) { var r = (Object[])System.Array.CreateInstance(t, a.Length); a.CopyTo(r, 0); return r; }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

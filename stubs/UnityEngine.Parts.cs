@@ -23,6 +23,8 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    public class SkinnedMeshRenderer : Renderer { }
+
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;

@@ -204,31 +204,31 @@ public class BonusController : UnityEngine.MonoBehaviour
         switch( type )
         {
             case BonusType.speed:
-            cl.OnClick = ActivateSpeed;
+            cl.OnClick = delegate { ActivateSpeed(); };
             cl.OnIn = ActivateSpeedIn;
             break;
             case BonusType.freeze:
-            cl.OnClick = ActivateFreeze;
+            cl.OnClick = delegate { ActivateFreeze(); };
             cl.OnIn = ActivateFreezeIn;
             break;
             case BonusType.worker:
-            cl.OnClick = ActivateWorker;
+            cl.OnClick = delegate { ActivateWorker(); };
             cl.OnIn = ActivateWorkerIn;
             break;
             case BonusType.incpickup:
-            cl.OnClick = ActivateIncPickup;
+            cl.OnClick = delegate { ActivateIncPickup(); };
             cl.OnIn = ActivateIncPickupIn;
             break;
             case BonusType.renew:
-            cl.OnClick = ActivateRenew;
+            cl.OnClick = delegate { ActivateRenew(); };
             cl.OnIn = ActivateRenewIn;
             break;
             case BonusType.incgenerate:
-            cl.OnClick = ActivateIncGenerate;
+            cl.OnClick = delegate { ActivateIncGenerate(); };
             cl.OnIn = ActivateIncGenerateIn;
             break;
         }
-        cl.OnOut = BonusOut;
+        cl.OnOut = delegate { BonusOut(); };
         System.Array.Resize(ref Bonuses, Bonuses.Length + 1);
         Bonuses[Bonuses.Length - 1] = newb;
         return newb;

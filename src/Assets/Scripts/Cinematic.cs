@@ -74,7 +74,7 @@ public class Cinematic : MonoBehaviour {
 	
 	public virtual void btnSkip(){
 		bgMusic.inst.stop("Voiceover."+selectedLevel+"."+(page+1));
-		if(!fade.instance.fading) if(selectedLevel != "Outro") StartCoroutine(fade.instance.In(new System.Action( _Loading ))); else StartCoroutine(fade.instance.In(new System.Action( _MenuOpen )));
+		if(!fade.instance.fading) if(selectedLevel != "Outro") StartCoroutine(fade.instance.In(_Loading)); else StartCoroutine(fade.instance.In(_MenuOpen));
 	}
 	
 	public virtual void _Loading(){ Loading.instance.Open(); }

@@ -20,12 +20,12 @@ public class UnitsController : MonoBehaviour {
 		instance = this;
 	}
 
-	// a loaded level gets its units: workers as many as the town hall's level, Aerin unless a pit holds her,
-	// Jim and the healer once their houses stand
+	// a loaded level gets its units: a worker for each level of the town hall (besides the bonus one),
+	// Aerin unless a pit holds her, Jim and the healer once their houses stand
 	public virtual void Update () {
 		MainBuilding main = BuildingsController.instance.GetMainBuilding();
 		if (!iUI.instance.LevelLoaded || !main || !main.ConnectedPoint) return;
-		if (Workers.Length == 0) for (int i = 0; i < Mathf.Max(1, main.Level); i++) AddWorker();
+		for (int i = Workers.Count(w => w != BonusController.instance.bonusWorker); i < main.Level; i++) AddWorker();
 		Building pit = BuildingsController.instance.GetAnnaPit();
 		if (!MyAerin && (!pit || pit.Level == 1)) SetAerin(true);
 		if (!MyJim && BuildingsController.instance.GetJimPlace()) SetJim(true);

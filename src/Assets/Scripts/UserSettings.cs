@@ -4,12 +4,14 @@ using System.Xml;
 using UnityEngine;
 
 // настройки и прогресс игроков (settings.xml):
-// <settings><player name mode leafs level><location name locked stars score/>*<achievement name count level/>*</player>*</settings>
+// <settings><player name sound music mode leafs level><location name locked stars score/>*<achievement name count level/>*</player>*</settings>
 [Serializable]
 public class UserSettings : MonoBehaviour
 {
 	[NonSerialized]
 	public static UserSettings instance;
+	public bool sound = true;
+	public bool music = true;
 	private XmlDocument xml = new XmlDocument();
 
 	string FilePath
@@ -36,6 +38,8 @@ public class UserSettings : MonoBehaviour
 		MapController map = MapController.instance;
 		XmlElement p = xml.CreateElement("player");
 		p.SetAttribute("name", Players.instance.CurrentName);
+		p.SetAttribute("sound", sound ? "1" : "0");
+		p.SetAttribute("music", music ? "1" : "0");
 		p.SetAttribute("mode", iUI.instance.GameMode.ToString());
 		p.SetAttribute("leafs", iUI.instance.GoldLeafs.ToString());
 		p.SetAttribute("level", map.selectedLevel);
@@ -73,6 +77,7 @@ public class UserSettings : MonoBehaviour
 			map.Locations[i].score = 0;
 		}
 		map.selectedLevel = "L01";
+		sound = music = true;
 		iUI.instance.GameMode = 0;
 		iUI.instance.GoldLeafs = 0;
 		Achievements.instance.Counts = new int[Achievements.Names.Length];
@@ -80,6 +85,8 @@ public class UserSettings : MonoBehaviour
 		XmlNode p = PlayerNode(Players.instance.CurrentName);
 		if (p != null)
 		{
+			sound = p.Attributes["sound"].Value == "1";
+			music = p.Attributes["music"].Value == "1";
 			iUI.instance.GameMode = int.Parse(p.Attributes["mode"].Value);
 			iUI.instance.GoldLeafs = int.Parse(p.Attributes["leafs"].Value);
 			map.selectedLevel = p.Attributes["level"].Value;

@@ -40,9 +40,9 @@ public class WayPoint : MonoBehaviour {
 	}
 
 	// Editor: clickable, draggable, ringed
+	private Transform ring;
 	public virtual void EnableEditor (bool enable) {
 		collider.enabled = enable;
-		Transform ring = transform.FindChild("circle");
 		if (enable && !ring) {
 			ring = ((GameObject)Instantiate(Resources.Load("Prefabs/Editor/circle", typeof(GameObject)))).transform;
 			ring.name = "circle";

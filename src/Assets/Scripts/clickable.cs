@@ -10,6 +10,7 @@ public class clickable : MonoBehaviour
 	public CompilerGenerated.aoc OnDown;
 	public CompilerGenerated.aoc OnUp;
 	public bool MouseOver;
+	public string command;
 	private bool entered;
 
 	void OnMouseEnter()

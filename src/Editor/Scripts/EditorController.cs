@@ -1617,35 +1617,35 @@ public class EditorController : MonoBehaviour {
 
 	public virtual void CircleSetColor(WayPoint wp, Color color){
 		if(!wp) return;
-		(((((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color)));
+		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).SetColor(color);
 	}
 	public virtual void CircleActivate(WayPoint wp){
 		if(!wp) return;
-		((((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate());
+		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).Activate();
 	}
 	public virtual void CircleDeactivate(WayPoint wp){
 		if(!wp) return;
-		((((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate());
+		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).Deactivate();
 	}
 	public virtual void CircleSetColor(Building building, Color color){
 		if(!building) return;
-		((((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color)));
+		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).SetColor(color);
 	}
 	public virtual void CircleActivate(Building building){
 		if(!building) return;
-		((((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate()));
+		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).Activate();
 	}
 	public virtual void CircleDeactivate(Building building){
 		if(!building) return;
-		((((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate()));
+		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).Deactivate();
 	}
 	public virtual void CircleConnected(Building building){
 		if(!building) return;
-		((((building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Connected()));
+		((circle)building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))).Connected();
 	}
 	public virtual void CircleDisconnected(Building building){
 		if(!building) return;
 		if(!building.ConnectedPoint) return;
-		((((building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Disconnected()));
+		((circle)building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))).Disconnected();
 	}
 }

@@ -5,6 +5,7 @@ public class NeutralCatapult : Building, INeutral
 {
 	public override void Initialize()
 	{
+		Model3d = true;
 		AccessLevels = new int[]{0,1};
 		ObjectLevels = new Transform[]{transform.FindChild("Broken"), transform.FindChild("Worked")};
 	}

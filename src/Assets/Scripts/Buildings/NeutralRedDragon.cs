@@ -6,7 +6,11 @@ public class NeutralRedDragon : Building, INeutral
 {
 	public bool IsKilled {get {return Level == 1;}}
 
-	public override void Initialize() {AccessLevels = new int[]{0,1};}
+	public override void Initialize()
+	{
+		Model3d = true;
+		AccessLevels = new int[]{0,1};
+	}
 
 	public override void UpdateLevelState()
 	{

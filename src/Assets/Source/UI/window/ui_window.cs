@@ -15,6 +15,12 @@ public class ui_window : MonoBehaviour
 	public virtual void Awake() {}
 	public virtual void Start() {}
 
+	// a closed window shows nothing
+	public void OnEnable()
+	{
+		if (windowState == WindowState.closed) transform.FindChild("window").active = false;
+	}
+
 	public virtual void Show()
 	{
 		if (BeginShow()) StartCoroutine(ScaleIn(anim));

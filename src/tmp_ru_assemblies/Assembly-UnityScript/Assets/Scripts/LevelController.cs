@@ -686,7 +686,7 @@ public class LevelController : MonoBehaviour
         obj.name = "Background";
         obj.AddComponent(typeof(BoxCollider));
         if (EditorController.instance)
-            ((clickable)obj.AddComponent(typeof(clickable))).OnClick = ((EditorController)EditorController.instance).backgroundClick;
+            ((clickable)obj.AddComponent(typeof(clickable))).OnClick = delegate { ((EditorController)EditorController.instance).backgroundClick(); };
         background = obj;
         backgroundSpriteCollection = ((tk2dSprite)obj.GetComponent(typeof(tk2dSprite))).Collection.gameObject;
         // water loader

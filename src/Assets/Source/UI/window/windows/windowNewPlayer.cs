@@ -46,7 +46,7 @@ public class windowNewPlayer : ui_window
 	public override void Ok()
 	{
 		if (typed == string.Empty) return;
-		if (capital) Capital.instance.SetName(typed);
+		if (capital) Write(Capital.instance.transform.FindChild("name"), typed);
 		else Players.instance.Add(typed);
 		capital = false;
 		Hide();
@@ -54,8 +54,13 @@ public class windowNewPlayer : ui_window
 
 	private void ShowTyped()
 	{
-		tk2dTextMesh t = (tk2dTextMesh)transform.FindChild("window/content/name").GetComponent(typeof(tk2dTextMesh));
-		t.text = typed;
+		Write(transform.FindChild("window/content/name"), typed);
+	}
+
+	private void Write(Transform ob, string text)
+	{
+		tk2dTextMesh t = (tk2dTextMesh)ob.GetComponent(typeof(tk2dTextMesh));
+		t.text = text;
 		t.Commit();
 	}
 }
