@@ -118,6 +118,8 @@ namespace UnityEngine
     public static class Host
     {
         public static bool Placeholders = true;
+        // Child names that no scene or prefab holds (the game makes them at run time): looking one up never invents it.
+        public static readonly HashSet<string> Absent = new HashSet<string>();
         public static bool QuitRequested;
 
         static GameObject hovered;

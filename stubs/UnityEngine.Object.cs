@@ -242,7 +242,7 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) => lr = lr * Quaternion.Euler(x, y, z);
         public bool IsChildOf(Transform p) { for (var t = this; (object)t != null; t = t.parentT) if (t == p) return true; return false; }
 
-        public Transform Find(string path) => Path(path, Host.Placeholders);
+        public Transform Find(string path) => Path(path, Host.Placeholders && !Host.Absent.Contains(path.Substring(path.LastIndexOf('/') + 1)));
         public Transform FindChild(string path) => Find(path);
         internal Transform Path(string path, bool create)
         {

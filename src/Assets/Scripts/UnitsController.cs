@@ -23,8 +23,9 @@ public class UnitsController : MonoBehaviour {
 	// a loaded level gets its units: a worker for each level of the town hall (besides the bonus one),
 	// Aerin unless a pit holds her, Jim and the healer once their houses stand
 	public virtual void Update () {
+		if (!iUI.instance.LevelLoaded) return;
 		MainBuilding main = BuildingsController.instance.GetMainBuilding();
-		if (!iUI.instance.LevelLoaded || !main || !main.ConnectedPoint) return;
+		if (!main || !main.ConnectedPoint) return;
 		for (int i = Workers.Count(w => w != BonusController.instance.bonusWorker); i < main.Level; i++) AddWorker();
 		Building pit = BuildingsController.instance.GetAnnaPit();
 		if (!MyAerin && (!pit || pit.Level == 1)) SetAerin(true);
