@@ -1252,7 +1252,7 @@ public class Building : MonoBehaviour
 									if (BuildingsController.instance.IsEnoughResourcesForUpgrade(this) && !isBO)
 										upgrade = true;}
 								else
-								if (this as NeutralPondTemple){
+								if (this as NeutralPondTemple || this as BlockerPondTempleDoor || this as NeutralGoldenDoor || this as NeutralVolcano){
 									if (BuildingsController.instance.IsEnoughResourcesForUpgrade(this) && !isBO)
 										upgrade = true;}
 								else
@@ -1352,7 +1352,7 @@ public class Building : MonoBehaviour
 									}
 									else UnityEngine.MonoBehaviour.print("рабочий не смог");
 								} 
-								else if (reachableType == ReachableType.noworkers) UnitsController.instance.buildingStackAdd(this);	
+								else if (reachableType == ReachableType.noworkers) {UnitsController.instance.buildingStackAdd(this); if (upgrade) BuildingsController.instance.TakeResourcesForUpgrade(this);}	// paid when queued: the replay (isBO) is not
 							}
 						}
 					}

@@ -35,6 +35,6 @@ public class MainBuilding : Building
 
 	public virtual void ResourceFly(bool inc, int resType, int amount)
 	{
-		UIAnim.instance.ResourceFly(inc, resType, amount, this);
+		UIAnim.instance.StartCoroutine(UIAnim.instance.ResourceFly(inc, resType, amount, this, false));	// the worker counts them
 	}
 }

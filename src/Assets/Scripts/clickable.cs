@@ -41,7 +41,7 @@ public class clickable : MonoBehaviour
 	void OnMouseUpAsButton()
 	{
 		if (!clickManager.instance.Accepts(transform)) return;
-		if (OnClick != null) OnClick(gameObject);
 		clickManager.instance.Clicked(gameObject);
+		if (OnClick != null) OnClick(gameObject);
 	}
 }

@@ -305,7 +305,7 @@ public class Worker : Unit {
 	public virtual void OutCinema () {
 		Show();
 	}
-	public virtual void UpdateState () {
+	public override void UpdateState () {
 		//bonus effect from dude
 		if(CurrentState == UnitState.Run || CurrentState == UnitState.GoBackWithItem || CurrentState == UnitState.GoBackWithoutItem || CurrentState == UnitState.RunWithCamera)
 		{

@@ -1,0 +1,36 @@
+// The Unity player's part: loads the scene, runs the frames and turns typed commands into input.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+static class Program
+{
+	static void Main()
+	{
+		Scene.Build();
+		Host.Step();
+		Console.WriteLine("commands: wait SECONDS | click ID|PATH | hover ID|PATH | key NAME | gui LABEL | type TEXT | show [ID|PATH] | quit");
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			var cmd = line.Trim().Split(new[] { ' ' }, 2);
+			var arg = cmd.Length > 1 ? cmd[1].Trim() : "";
+			var target = arg == "" ? null : Scene.Find(arg);
+			switch (cmd[0])
+			{
+				case "": break;
+				case "quit": return;
+				case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "key": Host.Key(Enum.Parse<KeyCode>(arg, true)); Host.Step(); break;
+				case "gui": Host.PressGui(arg); Host.Step(); break;
+				case "type": Host.TypeText(arg); Host.Step(); break;
+				case "click" when target != null: Host.Click(Scene.Clickable(target)); break;
+				case "hover" when target != null: Host.Hover(Scene.Clickable(target)); break;
+				case "show" when arg == "": foreach (var r in Host.Roots.Where(r => r.activeInHierarchy)) Console.WriteLine(r.GetInstanceID() + " " + r.name); break;
+				case "show" when target != null: foreach (var l in Scene.Show(target)) Console.WriteLine(l); break;
+				default: Console.WriteLine("? " + line); break;
+			}
+		}
+	}
+}
