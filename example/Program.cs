@@ -10,7 +10,7 @@ static class Program
 	{
 		Scene.Build();
 		Host.Step();
-		Console.WriteLine("commands: wait SECONDS | click ID|PATH | hover ID|PATH | key NAME | gui LABEL | type TEXT | show [ID|PATH] | quit");
+		Console.WriteLine("commands: wait SECONDS | click ID|PATH | hover ID|PATH | key NAME | gui LABEL | type [#N] TEXT | activate ID|PATH|ROOT | drag ID|PATH X Y [SECONDS] | show [ID|PATH] | quit");
 		string line;
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -24,7 +24,18 @@ static class Program
 				case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "key": Host.Key(Enum.Parse<KeyCode>(arg, true)); Host.Step(); break;
 				case "gui": Host.PressGui(arg); Host.Step(); break;
+				case "type" when arg.StartsWith("#"):
+					var f = arg.Split(new[] { ' ' }, 2);
+					Host.TypeText(f.Length > 1 ? f[1] : "", int.Parse(f[0].Substring(1))); Host.Step(); break;
 				case "type": Host.TypeText(arg); Host.Step(); break;
+				case "activate":	// as the Unity editor's active box: an inactive root by name
+					(target ?? Host.Roots.FirstOrDefault(r => r.name == arg))?.SetActive(true); Host.Step(); break;
+				case "drag":
+					var d = arg.Split(' ');
+					var from = Scene.Find(d[0]);
+					if (from != null) Host.Drag(Scene.Clickable(from), new Vector3(float.Parse(d[1], CultureInfo.InvariantCulture), float.Parse(d[2], CultureInfo.InvariantCulture)),
+						d.Length > 3 ? float.Parse(d[3], CultureInfo.InvariantCulture) : 0);
+					break;
 				case "click" when target != null: Host.Click(Scene.Clickable(target)); break;
 				case "hover" when target != null: Host.Hover(Scene.Clickable(target)); break;
 				case "show" when arg == "": foreach (var r in Host.Roots.Where(r => r.activeInHierarchy)) Console.WriteLine(r.GetInstanceID() + " " + r.name); break;

@@ -159,6 +159,7 @@ public static class Scene
 	{
 		var g = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		Host.Register(path, g);
+		if (scripts.Contains(typeof(icon_pers_anim))) new GameObject("circle").transform.parent = g.transform;
 		foreach (var t in scripts) Inspect(g.AddComponent(t));
 		if (g.GetComponents<icon_time_anim>().Length > 0)
 		{
@@ -295,7 +296,12 @@ public static class Scene
 			xml.Load(file);
 			Node("Level/Map/" + xml.SelectSingleNode("config/backgroundimage").Attributes["filename"].Value).SetActive(false);
 		}
-		Node("Level/Map/Level11");
+		// what level scripts look up on their layers: the darkness a torch lifts, the golden door's rays, the sandstorm, the forest the volcano burns
+		Add<SpriteRenderer>("Level/Map/level6/darkness");
+		Node("Level/Map/level6/Block");
+		for (int i = 0; i < 3; i++) Node("Level/Map/level12/rays/" + i).SetActive(false);
+		Add<Animator>("Level/Map/level22/sandstorm");
+		Add<tk2dSprite>("Level/Map/level9/forest");
 		foreach (var (actor, t) in new[] { ("worker", typeof(Worker)), ("healer", typeof(Healer)), ("aerin", typeof(Aerin)), ("jim", typeof(Jim)),
 			("mortess", typeof(Mortessa)), ("troll", typeof(Troll)), ("ship", typeof(Ship)), ("evilant", typeof(EvilAnt)), ("monk", typeof(Monk)), ("car", typeof(Car)) })
 			Add(t, "Level/CinemaUnits/actor_" + actor);
@@ -303,7 +309,8 @@ public static class Scene
 		Add<WayPointsController>("Level/WayPoints");
 		Add<DecorsController>("Level/Decors");
 		Add<UnitsController>("Level/Units");
-		Add<Rainfall>("Level/Rainfall");
+		var rain = Add<Rainfall>("Level/Rainfall");
+		(rain.min_raining_pause, rain.max_raining_pause, rain.min_raining_length, rain.max_raining_length) = (5, 20, 10, 30);
 		Add<LevelController>("Level");
 	}
 
@@ -320,6 +327,7 @@ public static class Scene
 			var g = Prefab("Prefabs/Buildings/" + name);
 			foreach (var c in new[] { "c0", "c1" }) g.transform.Find("_colliders/" + c).gameObject.AddComponent<BoxCollider>().size = new Vector3(80, 80, 1);
 			g.transform.Find("_anchor");
+			if (new[] { "water", "food", "blockerbulksticks", "blockerpit", "itemglasses_g2", "itemboxes" }.Contains(name)) g.transform.Find("hl").gameObject.AddComponent<tk2dSprite>();
 			Inspect(g.AddComponent(cls));
 		}
 		foreach (var (name, t) in new[] { ("worker", typeof(Worker)), ("aerin", typeof(Aerin)), ("jim", typeof(Jim)), ("healer", typeof(Healer)) })
@@ -335,6 +343,20 @@ public static class Scene
 			}
 		}
 		Prefab("Prefabs/Editor/circle", typeof(circle));
+		// decorations by collection (the wind animates the Animator under main) and the editor's icons, named as its buttons
+		foreach (var (path, t) in new[] { ("EL1_1/decorpalm", typeof(DecorPalm)), ("EL1_1/decorbaobab", typeof(DecorBaobab)), ("EL1_1/decorgrass1", typeof(DecorGrass1)),
+			("EL1_1/decorgrass2", typeof(DecorGrass2)), ("EL1_2/decorrush", typeof(DecorRush)), ("EL1_2/decorrollingstone", typeof(DecorRollingStone)),
+			("EL1_2/decorfoam", typeof(DecorFoam)), ("EL1_2/decorwater", typeof(DecorWater)), ("EL1_2/decorfire", typeof(DecorFire)) })
+		{
+			var g = Prefab("Prefabs/Decors/" + path, typeof(tk2dSprite), t);
+			g.GetComponent<tk2dSprite>().SetSprite(g.name);
+			g.transform.Find("main").gameObject.AddComponent<Animator>();
+			Host.Register("Editor_Icons/" + path, new Texture2D(60, 60) { name = g.name });
+		}
+		foreach (var icon in new[] { "Tools/background", "Tools/resources", "Tools/waypoints", "Tools/buildings", "Tools/decor", "Tools/time", "Bonuses/speed", "Bonuses/freeze",
+			"Bonuses/worker", "Bonuses/incpickup", "Bonuses/renew", "Bonuses/incgenerate", "Buildings/main", "Buildings/sawmill", "Buildings/farm", "Buildings/mine",
+			"Buildings/well", "Buildings/griffin", "Buildings/renewable" })
+			Host.Register("Editor_Icons/" + icon, new Texture2D(60, 60) { name = icon.Substring(icon.IndexOf('/') + 1) });
 	}
 
 	static string Key(string name) => name.Replace("_", "").ToLowerInvariant();
@@ -360,6 +382,7 @@ public static class Scene
 		foreach (var t in g.GetComponents<tk2dTextMesh>()) line += $" text \"{t.text.Replace("\n", "\\n")}\"";
 		foreach (var t in g.GetComponents<TextMesh>()) line += $" text \"{t.text}\"";
 		foreach (var s in g.GetComponents<tk2dBaseSprite>()) if (s.CurrentSprite != null) line += " sprite " + s.CurrentSprite.name;
+		foreach (var s in g.GetComponents<SpriteRenderer>()) line += $" alpha {s.color.a:0.##}";
 		foreach (var a in g.GetComponents<Animation>()) if (a.isPlaying) line += " anim " + a.playing;
 		foreach (var a in g.GetComponents<Animator>()) if (a.state != null) line += " state " + a.state;
 		if (g.GetComponents<Collider>().Length > 0) line += " [click]";

@@ -208,10 +208,26 @@ namespace UnityEngine
             Step();
         }
 
+        // Presses the mouse on the object, moves it to a world point, holds it there (at least two frames), releases.
+        public static void Drag(GameObject g, Vector3 to, float hold = 0)
+        {
+            MoveMouse(g);
+            presses.Add((g, "OnMouseDown"));
+            Input.mouseHeld = true;
+            Step();
+            var cam = Camera.main;
+            Input.mousePosition = cam != null ? cam.WorldToScreenPoint(to) : to;
+            for (int n = Math.Max(2, (int)Math.Ceiling(hold / Time.Step - 1e-3)); n > 0; n--) { presses.Add((g, "OnMouseDrag")); Step(); }
+            presses.Add((g, "OnMouseUp"));
+            Input.mouseHeld = false;
+            Step();
+        }
+
         // Key, PressGui and TypeText take effect in the next Step.
         public static void Key(KeyCode k) => Input.pending.Add(k);
         public static void PressGui(string label) => GUI.pendingPress = label;
-        public static void TypeText(string text) => GUI.pendingText = text;
+        // field: the n-th text field drawn in that frame (1 = first); 0 = every field
+        public static void TypeText(string text, int field = 0) { GUI.pendingText = text; GUI.pendingField = field; }
 
         public static void Register(string path, Object asset)
         {

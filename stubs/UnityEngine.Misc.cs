@@ -2,6 +2,7 @@
 // a button reports the press the host made for this frame).
 using System;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,6 +10,7 @@ namespace UnityEngine
     {
         public static Object Load(string path) => Scene.assets.TryGetValue(path, out var o) && !o.destroyed ? o : null;
         public static Object Load(string path, Type type) { var o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
+        public static Object[] LoadAll(string path) => Scene.assets.Keys.Where(k => k.StartsWith(path + "/")).Select(k => Load(k)).Where(o => o != null).ToArray();
     }
 
     public static class Application
@@ -75,15 +77,18 @@ namespace UnityEngine
     public static class GUI
     {
         internal static string pendingPress, pendingText, pressed, typed;
+        internal static int pendingField, typedField, fields;
         public delegate void WindowFunction(int id);
         public static Color backgroundColor = Color.white;
         public static GUISkin skin = new GUISkin();
 
         internal static void BeginFrame()
         {
-            pressed = pendingPress; typed = pendingText;
-            pendingPress = pendingText = null;
+            pressed = pendingPress; typed = pendingText; typedField = pendingField;
+            pendingPress = pendingText = null; pendingField = fields = 0;
         }
+        // the typed text goes to the aimed field (n-th drawn this frame) or, if none is aimed, to every field
+        internal static string Field(string text) => typed != null && (typedField == 0 || typedField == ++fields) ? typed : text;
         internal static bool Press(string label)
         {
             if (pressed == null || label != pressed) return false;
@@ -110,8 +115,8 @@ namespace UnityEngine
         public static void Label(string text, params GUILayoutOption[] o) { }
         public static void Label(Texture image, params GUILayoutOption[] o) { }
         public static void Box(string text, params GUILayoutOption[] o) { }
-        public static string TextField(string text, params GUILayoutOption[] o) => GUI.typed ?? text;
-        public static string TextArea(string text, params GUILayoutOption[] o) => GUI.typed ?? text;
+        public static string TextField(string text, params GUILayoutOption[] o) => GUI.Field(text);
+        public static string TextArea(string text, params GUILayoutOption[] o) => GUI.Field(text);
         public static float HorizontalSlider(float value, float left, float right, params GUILayoutOption[] o) => value;
         public static bool Toggle(bool value, string text, params GUILayoutOption[] o) => GUI.Press(text) ? !value : value;
         public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] o) => Choice(selected, texts);

@@ -27,6 +27,12 @@ public class JimPlace : Building, IBlocker
 		yield break;
 	}
 
+	public override void JimReached()
+	{
+		base.JimReached();
+		UnitsController.instance.MyJim.CurrentState = Jim.UnitState.Wait;	//вернулся в гнездо
+	}
+
 	public override int TimeToUpgrade() {return Economics.jim_upgrade_time;}
 	public override int[] NeedToRemove() {return Economics.jim_cost;}
 }

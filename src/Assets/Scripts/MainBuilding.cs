@@ -22,6 +22,12 @@ public class MainBuilding : Building
 		StartCoroutine(ReturnAfterWork(worker));
 	}
 
+	public override void AerinReached()
+	{
+		base.AerinReached();
+		UnitsController.instance.MyAerin.CurrentState = Aerin.UnitState.Wait;	//вернулась домой
+	}
+
 	public override IEnumerator WorkerFinished(Worker worker)
 	{
 		StartCoroutine(base.WorkerFinished(worker));

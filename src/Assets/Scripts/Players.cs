@@ -86,7 +86,7 @@ public class Players : MonoBehaviour
 		System.Array.Copy(Users, 0, rest, 0, selected);
 		System.Array.Copy(Users, selected + 1, rest, selected, rest.Length - selected);
 		Users = rest;
-		if (Current == selected) Current = Users.Length > 0 ? 0 : -1;
+		if (Current == selected) { Current = Users.Length > 0 ? 0 : -1; UserSettings.instance.Load(); }
 		else if (Current > selected) Current--;
 		selected = Mathf.Max(Current, 0);
 		SaveList();

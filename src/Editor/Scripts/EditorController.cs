@@ -93,8 +93,13 @@ public class EditorController : MonoBehaviour {
 		cam = Camera.main.GetComponent(typeof(tk2dCamera)) as tk2dCamera;
 		string bgdir = System.IO.Path.Combine(Application.streamingAssetsPath, "Backgrounds");
 		backgrounds = System.IO.Directory.Exists(bgdir) ? System.IO.Directory.GetFiles(bgdir, "*.png").Select(System.IO.Path.GetFileNameWithoutExtension).Where(n => !n.EndsWith("_water")).ToArray() : new string[0];
+		DecorCollectionName = new string[]{"EL1_1","EL1_2","EL1_3","EL1_4","EL1_5","EL2_1","EL2_2","EL2_3","EL2_4","CFA_1","CFA_2","CFA_3"};
 		DecorSprites = new Dictionary<string, string[]>[12];
-		for(int i=0;i<DecorSprites.Length;i++) DecorSprites[i] = new Dictionary<string, string[]>();
+		for(int i=0;i<DecorSprites.Length;i++){
+			DecorSprites[i] = new Dictionary<string, string[]>();
+			DecorSprites[i][DecorCollectionName[i]] = Resources.LoadAll("Prefabs/Decors/"+DecorCollectionName[i]).Select(o => o.name).ToArray();
+		}
+		sliderDecor = new Vector2[1];
 		string[] tools = {"background","resources","waypoints","buildings","decor","time"};
 		for(int i=0;i<6;i++){
 			editorToolsPanelImages[i] = (Texture2D)Resources.Load("Editor_Icons/Tools/"+tools[i], typeof(Texture2D));

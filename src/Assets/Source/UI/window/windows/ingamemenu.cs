@@ -23,12 +23,14 @@ public class windowInGameMenu : ui_window
 	{
 		if(LevelController.instance.LevelTime == 0) return;
 		clickManager.instance.Lock(transform);
+		iUI.instance.lockedwindow = true;
 		base.Show();
 	}
 
 	public override void Hide()
 	{
 		clickManager.instance.Unlock();
+		iUI.instance.lockedwindow = false;
 		base.Hide();
 	}
 	

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jim, the healer and Aerin serve the buildings given to them; a hero not in the level refuses the click.
+public class HeroTests
+{
+	static UnitsController U => UnitsController.instance;
+
+	static void Play(string level)
+	{
+		Host.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "heroes-" + Guid.NewGuid());
+		Scene.Build();
+		Host.Step();
+		Click("/Intro/btn", 4); Click("/Menu/buttons/btnPlay", 4);
+		Host.Key(KeyCode.F4); Host.Step();	// cheat mode opens a locked level
+		Click("/Map/Screen/back/Buttons0/" + level, 1); Click("/Map/Screen/back/Buttons0/" + level, 10);
+		Click("/UI_windows/windowBriffing/window/footer/button", 4);
+	}
+	static void Click(string path, float wait) => Click(Scene.Find(path), wait);
+	static void Click(GameObject g, float wait) { Host.Click(Scene.Clickable(g)); Host.Run(wait); }
+	static void Click(Building b, float wait = 0) => Click(b.gameObject, wait);
+	static T Get<T>(int n = 0) where T : Building => BuildingsController.instance.Buildings.OfType<T>().ElementAt(n);
+	static bool Has(Building b) => BuildingsController.instance.Buildings.Contains(b);
+
+	[Fact]
+	public void JimDrivesOffMonstersOnlyOnceHisNestStandsQueuedOneNextThenGoesHome()
+	{
+		Play("L07");
+		var troll = Get<BlockerMonster>(0);
+		var wolf = Get<BlockerMonster>(2);
+		Click(troll, 1);
+		Assert.Equal(Building.ReachableType.nopath, troll.reachableType);
+		Assert.Equal(cursor.CursorState.jim, troll.CursorState);
+		Assert.Null(U.MyJim);
+		Assert.Null(troll.WaitingFor);
+		Assert.Equal(new[] { 0, 20, 12, 12 }, LevelController.instance.allResources);
+
+		Click(Get<JimPlace>(), 12);
+		Assert.Equal(1, Get<JimPlace>().Level);
+		var jim = U.MyJim;
+		Assert.Equal(Jim.UnitState.Wait, jim.CurrentState);
+
+		Click(troll, 1);
+		Assert.Equal(Jim.UnitState.Fly, jim.CurrentState);
+		Assert.Equal(jim, troll.WaitingFor);
+		Assert.Equal(new[] { 0, 13, 8, 7 }, LevelController.instance.allResources);
+		Click(wolf);
+		Assert.Equal(Building.ReachableType.nojim, wolf.reachableType);
+		Assert.True(U.IsBuildingInStack(wolf));
+		Assert.Null(wolf.WaitingFor);
+
+		Host.Run(9);
+		Assert.False(Has(troll));
+		Assert.Equal(jim, wolf.WaitingFor);
+		Host.Run(15);
+		Assert.False(Has(wolf));
+		Assert.True(Has(Get<BlockerMonster>()));	// the healer's flower is not Jim's
+		Assert.Equal(Jim.UnitState.Wait, jim.CurrentState);
+		Assert.False(jim.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void HealerAbsentRefusesTheFlowerAerinFetchesTheBoxAndGoesIn()
+	{
+		Play("L07");
+		var venus = Get<BlockerMonster>(1);
+		Click(venus, 1);
+		Assert.Equal(Building.ReachableType.nopath, venus.reachableType);
+		Assert.Equal(cursor.CursorState.healer, venus.CursorState);
+		Assert.Null(venus.WaitingFor);
+
+		var box = Get<Item_Boxes>();
+		Click(box, 1);
+		Assert.Equal(U.MyAerin, box.WaitingFor);
+		Host.Run(6);
+		Assert.False(Has(box));
+		Click("/UI_windows/windowItemMulty/window/footer/button_ok", 4);
+		Assert.Equal(Aerin.UnitState.Wait, U.MyAerin.CurrentState);
+		Assert.False(U.MyAerin.gameObject.activeSelf);
+	}
+}
