@@ -16,6 +16,7 @@ public static class Scene
 	public static void Build()
 	{
 		roots.Clear();
+		clickManager.instance = new clickManager();	// a new run starts with no window holding the clicks
 		foreach (var n in new[] { "icons", "icon_repair", "icon_upgrade", "icon_time", "icon_progress", "icon_check", "icon_task", "icon_pers", "!Message",
 			"circle", "fx_repair", "fx_deleteblocker", "fx_axe_particle", "Background", "Background_water", "!input_lock!", "!buildingsHL!", "!avatar_rt!" })
 			Host.Absent.Add(n);
@@ -59,7 +60,13 @@ public static class Scene
 		Button("Exposition/back/btnMenu");
 		foreach (var a in new[] { "stoneDummy", "solarDisk", "crystalOfLight", "dragoClaw", "amuletOfTears", "birdAutomata", "vialOfLife",
 			"capturedLightning", "flyingEarth", "evergrowingBush", "stoneFocil", "pieceOfBuilding" })
+		{
+			Add<tk2dSprite>("Exposition/back/a/" + a).SetSprite(a);
+			var hl = Add<tk2dSprite>("Exposition/back/a/" + a + "/HL");
+			hl.SetSprite(a + "_hl");
+			hl.color = new Color(1, 1, 1, 0);
 			Button("Exposition/back/a/" + a + "/box");
+		}
 		Add<Exposition>("Exposition");
 
 		Node("fade/black").SetActive(false);
@@ -160,6 +167,7 @@ public static class Scene
 		var g = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		Host.Register(path, g);
 		if (scripts.Contains(typeof(icon_pers_anim))) new GameObject("circle").transform.parent = g.transform;
+		if (path == "BonusController.BonusPrefab") g.transform.Find("text/shadow").parent.gameObject.SetActive(false);
 		foreach (var t in scripts) Inspect(g.AddComponent(t));
 		if (g.GetComponents<icon_time_anim>().Length > 0)
 		{
@@ -206,6 +214,7 @@ public static class Scene
 			foreach (var b in w.Value.Split(' ')) Button(path + "/window/" + b);
 			Add(w.Key, path);
 		}
+		Add<tk2dTextMesh>("UI_windows/windowFullItem/window/header/itemname");
 		Add<BoxCollider>("UI_windows/windowAchivments/window/content/slider");
 		Add<dragable>("UI_windows/windowAchivments/window/content/slider");
 		for (int i = 0; i < 4; i++)
@@ -238,6 +247,7 @@ public static class Scene
 		Node("UI/root/buildingInfo_panel").SetActive(false);
 		Node("UI/root/buttons/cheatmode").SetActive(false);
 		Add<Inventory>("UI/root/items");
+		Add<tk2dSprite>("UI/root/items/back");
 		Add<tk2dTextMesh>("UI/root/itemInfo/panel/text");
 		Add<tk2dSlicedSprite>("UI/root/bonus_panel/back/fill");
 		Add<tk2dTextMesh>("UI/root/bonus_panel/bonusInfo/panel/text");
@@ -251,8 +261,17 @@ public static class Scene
 		Add<Capital>("UI/root/capital");
 
 		Node("UI/root/cinema_bottom/Dialogue/window").SetActive(false);
+		Node("UI/root/cinema_bottom/Dialogue/window").transform.localPosition = new Vector3(0, -150, 0);
 		Button("UI/root/cinema_bottom/Dialogue/window/frame/bg");
+		Add<tk2dSprite>("UI/root/cinema_bottom/Dialogue/window/frame/back");
+		Add<tk2dTextMesh>("UI/root/cinema_bottom/Dialogue/window/frame/text_back/text");
+		foreach (var p in new[] { "abraham", "anna", "jim", "monk", "scientist" })
+		{
+			Add<tk2dSprite>("UI/root/cinema_bottom/Dialogue/window/frame/" + p).SetSprite("avatar_" + p);
+			Node("UI/root/cinema_bottom/Dialogue/window/frame/" + p).SetActive(false);
+		}
 		Button("UI/root/cinema_bottom/Dialogue/window/btnSkip");
+		Add<tk2dSprite>("UI/root/cinema_bottom/Dialogue/window/btnSkip/hl");
 		Add<Dialogue>("UI/root/cinema_bottom/Dialogue");
 
 		var arrows = new Transform[3];
@@ -327,7 +346,13 @@ public static class Scene
 			var g = Prefab("Prefabs/Buildings/" + name);
 			foreach (var c in new[] { "c0", "c1" }) g.transform.Find("_colliders/" + c).gameObject.AddComponent<BoxCollider>().size = new Vector3(80, 80, 1);
 			g.transform.Find("_anchor");
-			if (new[] { "water", "food", "blockerbulksticks", "blockerpit", "itemglasses_g2", "itemboxes" }.Contains(name)) g.transform.Find("hl").gameObject.AddComponent<tk2dSprite>();
+			if (new[] { "water", "food", "blockerbulksticks", "blockerpit", "itemglasses_g2", "itemboxes" }.Contains(name))
+			{
+				var hl = g.transform.Find("hl").gameObject.AddComponent<tk2dSprite>();
+				hl.SetSprite(name + "_hl");
+				hl.color = new Color(1, 1, 1, 0);
+			}
+			if (name == "neutralstonebridge") g.transform.Find("Broken/0");	// the bridge animates its span among Broken's children
 			Inspect(g.AddComponent(cls));
 		}
 		foreach (var (name, t) in new[] { ("worker", typeof(Worker)), ("aerin", typeof(Aerin)), ("jim", typeof(Jim)), ("healer", typeof(Healer)) })
@@ -381,10 +406,13 @@ public static class Scene
 		var line = $"{new string(' ', depth * 2)}{g.GetInstanceID()} {g.name} ({p.x:0},{p.y:0})";
 		foreach (var t in g.GetComponents<tk2dTextMesh>()) line += $" text \"{t.text.Replace("\n", "\\n")}\"";
 		foreach (var t in g.GetComponents<TextMesh>()) line += $" text \"{t.text}\"";
-		foreach (var s in g.GetComponents<tk2dBaseSprite>()) if (s.CurrentSprite != null) line += " sprite " + s.CurrentSprite.name;
+		foreach (var s in g.GetComponents<tk2dBaseSprite>()) if (s.CurrentSprite != null) line += " sprite " + s.CurrentSprite.name + (s.color.a < 1 ? $" alpha {s.color.a:0.##}" : "");
+		foreach (var s in g.GetComponents<tk2dSlicedSprite>()) line += $" size {s.dimensions.x:0}x{s.dimensions.y:0}";
 		foreach (var s in g.GetComponents<SpriteRenderer>()) line += $" alpha {s.color.a:0.##}";
 		foreach (var a in g.GetComponents<Animation>()) if (a.isPlaying) line += " anim " + a.playing;
 		foreach (var a in g.GetComponents<Animator>()) if (a.state != null) line += " state " + a.state;
+		foreach (var ps in g.GetComponents<ParticleSystem>()) if (ps.isPlaying) line += " playing";
+		foreach (var a in g.GetComponents<Animator>()) foreach (var kv in a.parameters) line += $" {kv.Key}={kv.Value}";
 		if (g.GetComponents<Collider>().Length > 0) line += " [click]";
 		yield return line;
 		foreach (Transform c in g.transform)

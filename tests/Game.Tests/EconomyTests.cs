@@ -21,8 +21,9 @@ public class EconomyTests
 		foreach (var path in paths.Append("/UI_windows/windowBriffing/window/footer/button"))
 		{
 			if (path == "/Menu/buttons/btnPlay") Host.Key(KeyCode.F4);
-			Host.Click(Scene.Clickable(Scene.Find(path) ?? throw new Exception("no " + path)));
-			Host.Run(4);
+			for (int t = 0; t < 40 && !Scene.Find(path); t++) Host.Run(0.5f);
+			Host.Click(Scene.Clickable(Scene.Find(path)));
+			Host.Run(1);
 		}
 	}
 
@@ -77,7 +78,7 @@ public class EconomyTests
 		Assert.Equal(0, mine.Level);
 		Assert.Null(mine.WaitingFor);
 		Assert.Equal(new[] { 6, 0, 4, 5 }, L.allResources);
-		Assert.Contains("Не хватает: 4 дерева", Scene.Show(Scene.Find("/UI/root/buildingInfo_panel")).Aggregate("", (a, l) => a + l));
+		Assert.Contains("Не хватает: 4 дерева", string.Concat(Scene.Show(Scene.Find("/UI/root/buildingInfo_panel"))));
 
 		Host.Run(13);
 		Assert.Equal(7, L.treeResource);

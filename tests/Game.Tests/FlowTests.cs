@@ -19,7 +19,6 @@ public class FlowTests
 	static void StartToMenu()
 	{
 		Host.Reset();
-		clickManager.instance = new clickManager();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "flow-" + Guid.NewGuid());
 		Scene.Build();
 		Host.Step();

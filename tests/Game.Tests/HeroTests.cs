@@ -49,9 +49,11 @@ public class HeroTests
 		Assert.Equal(jim, troll.WaitingFor);
 		Assert.Equal(new[] { 0, 13, 8, 7 }, LevelController.instance.allResources);
 		Click(wolf);
+		Click(wolf);
 		Assert.Equal(Building.ReachableType.nojim, wolf.reachableType);
 		Assert.True(U.IsBuildingInStack(wolf));
 		Assert.Null(wolf.WaitingFor);
+		Assert.Equal(new[] { 0, 11, 4, 7 }, LevelController.instance.allResources);	// paid once, when queued
 
 		Host.Run(9);
 		Assert.False(Has(troll));
@@ -61,6 +63,7 @@ public class HeroTests
 		Assert.True(Has(Get<BlockerMonster>()));	// the healer's flower is not Jim's
 		Assert.Equal(Jim.UnitState.Wait, jim.CurrentState);
 		Assert.False(jim.gameObject.activeSelf);
+		Assert.Equal(new[] { 0, 11, 4, 7 }, LevelController.instance.allResources);
 	}
 
 	[Fact]

@@ -4,9 +4,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// Items: picked up by Aerin, combined in windowItemMulty, needed by the building that uses them (level L08).
 public class ItemTests
 {
-	static void Start(string level)
+	internal static void Start(string level)
 	{
 		Host.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "items-" + Guid.NewGuid());
@@ -17,28 +18,36 @@ public class ItemTests
 		Click("/Map/Screen/back/Buttons0/" + level, 1); Click("/Map/Screen/back/Buttons0/" + level, 6);
 		Click("/UI_windows/windowBriffing/window/footer/button");
 	}
-	static void Click(string path, float wait = 4) => Click(Scene.Find(path), wait);
-	static void Click(GameObject g, float wait)
+	internal static void Click(string path, float wait = 4) => Click(Scene.Find(path), wait);
+	internal static void Click(GameObject g, float wait)
 	{
 		Host.Click(Scene.Clickable(g));
 		Host.Run(wait);
 	}
-	static T[] All<T>() where T : Building => BuildingsController.instance.Buildings.OfType<T>().ToArray();
+	static void Click(Building b, float wait) => Click(b.transform.Find("_colliders/c0").gameObject, wait);
+	static T One<T>() where T : Building => BuildingsController.instance.Buildings.OfType<T>().Single();
 
 	[Fact]
-	public void Probe()
+	public void TorchPartsMakeTheTorchFireThatTheTorchNeeds()
 	{
 		Start("L08");
-		foreach (var b in new Building[] { All<Item_Tar>()[0], All<Item_Vine>()[0], All<Item_Moss>()[0] })
+		var torch = One<NeutralTorch>();
+		Click(torch, 3);
+		Assert.Equal(Aerin.UnitState.Wait, UnitsController.instance.MyAerin.CurrentState);
+		Assert.Equal(1, torch.Level);
+
+		foreach (var part in new Building[] { One<Item_Tar>(), One<Item_Vine>(), One<Item_Moss>() })
 		{
-			Click(b.transform.Find("_colliders/c0").gameObject, 8);
+			Assert.False(Inventory.instance.Get("TorchFire"));
+			Click(part, 8);
+			Assert.True(windowItemMulty.instance.IsShown());
 			Click("/UI_windows/windowItemMulty/window/footer/button_ok", 2);
 		}
-		Click(All<NeutralTorch>()[0].transform.Find("_colliders/c0").gameObject, 25);
-		var p = All<Item_SmallPage>()[0];
-		var before = "" + p.TryReach() + " " + p.WaitingFor + " " + clickManager.instance.Accepts(p.transform)+ UnitsController.instance.MyAerin.CurrentState;
-		var c = p.transform.Find("_colliders/c0");
-		Host.Click(c.gameObject);
-		Assert.Equal("x", before + " | " + UnitsController.instance.MyAerin.CurrentState + " " + p.WaitingFor + " " + Input.mousePosition + " " + c.position + " " + p.Level + " " + p.TryReach() + " " + BuildingsController.instance.ForAerin(p) + " " + UnitsController.instance.MyAerin.CurrentState);
+		Assert.True(Inventory.instance.Get("TorchFire"));
+		Assert.Equal(1, Inventory.instance.GetItemsCount());
+
+		Click(torch, 10);
+		Assert.Equal(2, torch.Level);
+		Assert.False(Inventory.instance.Get("TorchFire"));
 	}
 }

@@ -1061,7 +1061,7 @@ public class Building : MonoBehaviour
 					else if (BuildingsController.instance.ForJim(this))
 					{
 						if (reachableType == ReachableType.nojim) 
-                          UnitsController.instance.buildingStackAdd(this);
+                          {UnitsController.instance.buildingStackAdd(this); if (!isBO) BuildingsController.instance.TakeResourcesForUpgrade(this);}
 						else if (reachableType == ReachableType.reachable)
 						{							
 							if (UnitsController.instance.MyJim.Run(this) && !isBO)
@@ -1073,7 +1073,7 @@ public class Building : MonoBehaviour
 						else {}	//попытка приклика к объекту юнита, к которому нельзя приблизиться		
 					}
 					else if (BuildingsController.instance.ForAerin(this))
-						if (reachableType == ReachableType.noaerin) UnitsController.instance.buildingStackAdd(this);
+						if (reachableType == ReachableType.noaerin) {UnitsController.instance.buildingStackAdd(this); if (!isBO && !(this as NeutralCitizen && !((NeutralCitizen) this).FirstAerinPass)) BuildingsController.instance.TakeResourcesForUpgrade(this);}
 						else if (reachableType == ReachableType.reachable)
 							if (Aerin.Run(this))
 							{
@@ -1097,7 +1097,7 @@ public class Building : MonoBehaviour
 							else UnityEngine.Debug.Log("Аэрин не смогла1 : "+reachableType);	
 						else{}
 					else if (BuildingsController.instance.ForHealer(this))
-						if (reachableType == ReachableType.nohealer) UnitsController.instance.buildingStackAdd(this);
+						if (reachableType == ReachableType.nohealer) {UnitsController.instance.buildingStackAdd(this); if (!isBO) BuildingsController.instance.TakeResourcesForUpgrade(this);}
 						else if (reachableType == ReachableType.reachable)
 						{							
 							if (Healer.Run(this) && !isBO)
