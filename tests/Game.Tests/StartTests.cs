@@ -16,6 +16,7 @@ public class StartTests
 		foreach (var path in new[] { "/Intro/btn", "/Menu/buttons/btnPlay", "/Map/Screen/back/Buttons0/L01", "/Cinematic/back/btnSkip",
 			"/UI_windows/windowBriffing/window/footer/button" })
 		{
+			for (int i = 0; i < 30 && Scene.Find(path) == null; i++) Host.Run(1);
 			Host.Click(Scene.Clickable(Scene.Find(path)));
 			Host.Run(4);
 		}

@@ -17,7 +17,7 @@ public class WeatherTests
 		Click(button);
 		Click(button);
 		Host.Run(3);
-		if (Scene.Find("/Cinematic/back/btnSkip") != null) Click("/Cinematic/back/btnSkip");
+		if (Scene.Find("/Cinematic/back/btnSkip") != null) { Click("/Cinematic/back/btnSkip"); Host.Run(3); }
 		Click("/UI_windows/windowBriffing/window/footer/button");
 	}
 
