@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The troll of the cut-scenes: stands or walks between waypoints.
+// The troll of the cut-scenes (and, under their own models, the ship and the evil tree-ant): stands or walks between waypoints.
 [System.Serializable]
 public class Troll : Unit {
 
@@ -14,7 +14,7 @@ public class Troll : Unit {
 	Animator animator;
 
 	public override void Awake () {
-		animator = (Animator)transform.FindChild("ModelHolder/Troll").GetComponent(typeof(Animator));
+		animator = (Animator)transform.FindChild("ModelHolder/" + GetType().Name).GetComponent(typeof(Animator));
 		CurrentState = UnitState.Wait;
 	}
 

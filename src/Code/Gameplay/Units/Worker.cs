@@ -38,7 +38,7 @@ public class Worker : Unit {
 	//res
 	public ParticleSystem fx;
 
-	public virtual void Awake () {
+	public override void Awake () {
 		fx = (ParticleSystem)transform.FindChild("worker_speedup_particles").GetComponent(typeof(ParticleSystem));
 		fx.transform.parent = transform.parent;
 
@@ -90,14 +90,14 @@ public class Worker : Unit {
 		}
 	}
 
-	public virtual void Show () {
+	public override void Show () {
 		if(CurrentState != UnitState.Hide) return;
 		UnitState state = tempState;
 		tempState = UnitState.Undefined;
 		CurrentState = state;
 	}
 
-	public virtual void Hide () {
+	public override void Hide () {
 		if(!active) return;
 		tempState = CurrentState;
 		CurrentState = UnitState.Hide;
@@ -299,10 +299,10 @@ public class Worker : Unit {
 		}
 	}
 	
-	public virtual void InCinema () {
+	public override void InCinema () {
 		Hide();
 	}
-	public virtual void OutCinema () {
+	public override void OutCinema () {
 		Show();
 	}
 	public override void UpdateState () {
@@ -405,7 +405,7 @@ public class Worker : Unit {
 		
 	}
 
-	public virtual void UpdateStay () {
+	public override void UpdateStay () {
 		transform.position = currentPosition.transform.position;
 		Vector3 localPos = transform.localPosition;
 		localPos.z = 0;
@@ -430,7 +430,7 @@ public class Worker : Unit {
 		return path.Length > 1;
 	}
 
-	public virtual bool Run (Building building) {
+	public override bool Run (Building building) {
 		if(UnitsController.instance.AnimHappy)
 		{
 			UnitsController.instance.RunNext();
@@ -548,7 +548,7 @@ public class Worker : Unit {
 		return Run(BuildingsController.instance.GetConnected(pos2)[0]);
 	}
 
-	public virtual IEnumerator TargetRaeched () {
+	public override IEnumerator TargetRaeched () {
 		//если дошли до выхода с уровня
 		if(targetPosition != null && targetPosition == LevelController.instance.WayOut) 
 		{
@@ -584,7 +584,7 @@ public class Worker : Unit {
 		building.WorkerReached(this);
 	}
 	
-	public virtual IEnumerator Run2 (WayPoint pos2) {
+	public override IEnumerator Run2 (WayPoint pos2) {
 		
 		WayPoint pos1 = currentPosition;
 		
