@@ -1,4 +1,4 @@
-// The evil tree-ant of the cut-scenes: stands or walks between waypoints, as the troll does.
+// The evil tree-ant of the cut-scenes: stands or walks between waypoints, as Mortessa does.
 [System.Serializable]
-public class EvilAnt : Troll {
+public class EvilAnt : Mortessa {
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 // Mortessa in the cut-scenes: stands, gestures, laughs, casts, talks or walks between waypoints.
+// The troll, the ship and the evil tree-ant of the cut-scenes act the same under their own models.
 [System.Serializable]
 public class Mortessa : Unit {
 
@@ -14,7 +15,7 @@ public class Mortessa : Unit {
 	Animator animator;
 
 	public override void Awake () {
-		animator = (Animator)transform.FindChild("ModelHolder/Mortessa").GetComponent(typeof(Animator));
+		animator = (Animator)transform.FindChild("ModelHolder/" + GetType().Name).GetComponent(typeof(Animator));
 		CurrentState = UnitState.Wait;
 	}
 

@@ -1,4 +1,4 @@
-// The ship of the cut-scenes: stays or sails between waypoints, as the troll walks.
+// The ship of the cut-scenes: stays or sails between waypoints, as Mortessa walks.
 [System.Serializable]
-public class Ship : Troll {
+public class Ship : Mortessa {
 }
