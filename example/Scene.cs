@@ -207,6 +207,7 @@ public static class Scene
 			[typeof(windowTutorial)] = "header/button_x content/dontshow/cb",
 			[typeof(windowTutorialBrif)] = "footer/button_ok",
 		};
+		Node("UI_windows").transform.position = new Vector3(683, 384, 0);	// 2D Toolkit's screen: (0,0) bottom-left, centre (683,384)
 		foreach (var w in buttons)
 		{
 			var path = "UI_windows/" + w.Key.Name;
@@ -279,6 +280,9 @@ public static class Scene
 		Button("UI/root/tutorial/click");
 		Node("UI/root/tutorial/hole").SetActive(false);
 		Add<Tutorial>("UI/root/tutorial").arrows = arrows;
+		// the game keeps the hint window under the tutorial, which sits at the screen's centre as the windows do
+		Node("UI/root/tutorial").transform.localPosition = new Vector3(683, 384, 0);
+		Node("UI_windows/windowTutorial").transform.SetParent(Node("UI/root/tutorial").transform, false);
 
 		Add<iUI>("UI");
 		Add<BonusController>("UI");
@@ -331,6 +335,7 @@ public static class Scene
 		var rain = Add<Rainfall>("Level/Rainfall");
 		(rain.min_raining_pause, rain.max_raining_pause, rain.min_raining_length, rain.max_raining_length) = (5, 20, 10, 30);
 		Add<LevelController>("Level");
+		Node("Level").transform.position = new Vector3(683, 384, 0);	// where its camera anchor holds it
 	}
 
 	// Prefabs loaded by path: every building type whose class exists, units, cinematic pages, the editor's ring.

@@ -158,7 +158,8 @@ namespace UnityEngine
             }
         }
         float Scale => orthographicSize > 0 ? Screen.height / (2f * orthographicSize) : 1f;
-        Vector3 Center => new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        // 2D Toolkit's camera puts its position at the screen's bottom-left corner, Unity's at the centre
+        Vector3 Center => GetComponent<tk2dCamera>() != null ? Vector3.zero : new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             var d = p - transform.position;

@@ -10,7 +10,7 @@ public class StoryTests
 	static void Click(GameObject g) => Host.Click(Scene.Clickable(g));
 	static void Click(string path) => Click(Scene.Find(path) ?? throw new Exception("no " + path));
 	static string Text(string path) => Scene.Find(path).GetComponent<tk2dTextMesh>().text;
-	static string Hint => Text("/UI_windows/windowTutorial/window/content/text1");
+	static string Hint => Text("/UI/root/tutorial/windowTutorial/window/content/text1");
 
 	static void RunUntil(Func<bool> done, float seconds)
 	{
@@ -70,7 +70,9 @@ public class StoryTests
 	public void ClickElsewhereClosesTheHintAndDontShowAgainStopsTheNext()
 	{
 		EnterL01();
-		Click("/UI_windows/windowTutorial/window/content/dontshow/cb");
+		Click("/UI/root/tutorial/windowTutorial/window/content/dontshow/cb");
+		Host.Run(1);
+		Assert.True(Tutorial.instance.IsShown() && Tutorial.instance.dontshowagain);
 		Click(BuildingsController.instance.Buildings.OfType<RTree>().First().gameObject);
 		Host.Run(1);
 		Assert.False(Tutorial.instance.IsShown());
@@ -89,6 +91,8 @@ public class StoryTests
 		var level = LevelController.instance.transform;
 		var actor = level.Find("CinemaUnits/actor_aerin").GetComponent<Aerin>();
 		RunUntil(() => cinema.IsPlaying, 15);
+		var main = BuildingsController.instance.Buildings.OfType<MainBuilding>().First().transform;
+		var before = main.position;
 		Host.Run(1);
 		Assert.Equal(Aerin.UnitState.Walk, actor.CurrentState);
 		Assert.False(Dialogue.instance.IsShown());
@@ -97,6 +101,8 @@ public class StoryTests
 		Assert.Equal(1.2f, level.localScale.x, 3);
 		Assert.Equal("Джим, смотри: дорогу к деревне завалило.", Text("/UI/root/cinema_bottom/Dialogue/window/frame/text_back/text"));
 		Assert.True(Scene.Find("/UI/root/cinema_bottom/Dialogue/window/frame/anna"));
+		var frame = iUI.instance.camUI.WorldToScreenPoint(Scene.Find("/UI/root/cinema_bottom/Dialogue/window/frame").transform.position);
+		Assert.True(frame.x >= 0 && frame.x <= Screen.width && frame.y >= 0 && frame.y <= Screen.height);
 		Host.Run(5);
 		Assert.True(Dialogue.instance.IsShown() && cinema.IsPlaying);
 		Assert.Equal(1.2f, level.localScale.x, 3);
@@ -109,6 +115,7 @@ public class StoryTests
 		Assert.False(Dialogue.instance.IsShown());
 		RunUntil(() => !cinema.IsPlaying, 10);
 		Assert.Equal(1f, level.localScale.x, 3);
+		Assert.Equal(before, main.position);
 		Assert.False(actor.gameObject.activeSelf);
 		Host.Run(1);
 		Assert.True(windowBriffing.instance.IsShown());
