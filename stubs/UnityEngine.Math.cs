@@ -207,6 +207,6 @@ namespace UnityEngine
         static System.Random rnd = new System.Random();
         public static float value => (float)rnd.NextDouble();
         public static float Range(float min, float max) => min + (float)rnd.NextDouble() * (max - min);
-        public static int Range(int min, int max) => max <= min ? min : rnd.Next(min, max);
+        public static int Range(int min, int max) => max == min ? min : rnd.Next(Math.Min(min, max), Math.Max(min, max));
     }
 }
