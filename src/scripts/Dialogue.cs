@@ -351,8 +351,7 @@ public class Dialogue : MonoBehaviour {
     // Close
 	public virtual IEnumerator AnimClose()
 	{
-        if (person1)
-            person1.active = false;
+        person1.active = false;
         if (person2)
             person2.active = false;
             

@@ -236,7 +236,7 @@ public class CinemaController : MonoBehaviour
     {
         print(cmd);
         for (int i = 0; i < cinemations.Length; i++)
-            if ((cinemations[i].name == cmd) && (!cinemations[i].view) && !cinemaPlaying)
+            if ((cinemations[i].name == cmd) && (!cinemations[i].view))
             {
                 cinemationActive = i;
                 StartCoroutine(Play());
@@ -571,14 +571,14 @@ public class CinemaController : MonoBehaviour
             case 0:
                 break;
             case 1:
-                camEv.camStartPos.x = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - pos.x) / scale;
-                camEv.camStartPos.y = (Camera.main.ScreenToWorldPoint(Input.mousePosition).y - pos.y) / scale;
+                camEv.camStartPos.x = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - pos.x) * scale;
+                camEv.camStartPos.y = (Camera.main.ScreenToWorldPoint(Input.mousePosition).y - pos.y) * scale;
                 if (Input.GetMouseButton(0))
                     pickupPos = 0;
                 break;
             case 2:
-                camEv.camEndPos.x = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - pos.x) / scale;
-                camEv.camEndPos.y = (Camera.main.ScreenToWorldPoint(Input.mousePosition).y - pos.y) / scale;
+                camEv.camEndPos.x = Input.mousePosition.x - 683;
+                camEv.camEndPos.y = Input.mousePosition.y - 384;
                 if (Input.GetMouseButton(0))
                     pickupPos = 0;
                 break;
@@ -892,7 +892,7 @@ public class CinemaController : MonoBehaviour
                                         uW.CurrentState = Worker.UnitState.Idle;
                                         break;
                                     case 1:
-                                        uW.CurrentState = Worker.UnitState.Talk;
+                                        uW.CurrentState = Worker.UnitState.Idle;
                                         break;
                                     case 2:
                                         uW.CurrentState = Worker.UnitState.Happy;

@@ -71,8 +71,6 @@ public class Rainfall : UnityEngine.MonoBehaviour
 	public virtual void  End ()
 	{
 		if (ps) ps.Stop();
-		bgMusic.inst.stop("rain");
-		raining = false;
 	}
 	
 	public virtual void  Reset ()
