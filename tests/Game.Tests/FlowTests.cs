@@ -38,10 +38,12 @@ public class FlowTests
 	}
 
 	// the task: both stones removed (food from the two piles pays for the second); the worker then runs to the exit
-	static void ClearL11(float idle)
+	static void ClearL11(float idle) => Play(idle, ("blockerstone", 12), ("food", 8), ("food", 8), ("blockerstone", 20));
+
+	static void Play(float idle, params (string b, int wait)[] clicks)
 	{
 		Host.Run(idle);
-		foreach (var (b, wait) in new[] { ("blockerstone", 12), ("food", 8), ("food", 8), ("blockerstone", 20) })
+		foreach (var (b, wait) in clicks)
 		{
 			Click("/Level/Buildings/" + b + "(Clone)/_colliders/c0");
 			Host.Run(wait);
@@ -56,7 +58,7 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void StarsFollowTheTimeLeftAndRunningOutOfTimeLoses()
+	public void StarsFollowTheTimeLeftRunningOutOfTimeLosesAndADeliveryCanMeetTheGoal()
 	{
 		StartToMenu();
 		EnterL11();
@@ -74,6 +76,17 @@ public class FlowTests
 		Host.Run(140);
 		Assert.True(windowLooser.instance.IsShown());
 		Assert.False(windowWinner.instance.IsShown());
+
+		// L01's goal, 8 water, is met when the worker brings the second pile home; he then runs to the exit
+		Click("/UI_windows/windowLooser/window/footer/button_ok");
+		Click("/Map/Screen/back/Buttons0/L01");
+		Click("/Map/Screen/back/Buttons0/L01");
+		Click("/Cinematic/back/btnSkip");
+		Host.Run(8);
+		Click("/UI_windows/windowBriffing/window/footer/button");
+		Click("/UI_windows/windowTutorial/window/content/dontshow/cb");
+		Play(0, ("water", 12), ("blockerbulksticks", 14), ("blockerpit", 14), ("water", 20));
+		Assert.True(windowWinner.instance.IsShown());
 	}
 
 	[Fact]

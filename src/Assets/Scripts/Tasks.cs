@@ -101,6 +101,5 @@ public class Tasks : MonoBehaviour
 		foreach (Task t in tasks)
 			if (!t.done) return;
 		UnitsController.instance.AnimHappy = true;
-		UnitsController.instance.RunNext();
 	}
 }

@@ -24,6 +24,7 @@ public class UnitsController : MonoBehaviour {
 	// Aerin unless a pit holds her, Jim and the healer once their houses stand
 	public virtual void Update () {
 		if (!iUI.instance.LevelLoaded) return;
+		if (AnimHappy) RunNext();
 		MainBuilding main = BuildingsController.instance.GetMainBuilding();
 		if (!main || !main.ConnectedPoint) return;
 		for (int i = Workers.Count(w => w != BonusController.instance.bonusWorker); i < main.Level; i++) AddWorker();
