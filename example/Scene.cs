@@ -412,6 +412,7 @@ public static class Scene
 		foreach (var a in g.GetComponents<Animation>()) if (a.isPlaying) line += " anim " + a.playing;
 		foreach (var a in g.GetComponents<Animator>()) if (a.state != null) line += " state " + a.state;
 		foreach (var ps in g.GetComponents<ParticleSystem>()) if (ps.isPlaying) line += " playing";
+		foreach (var m in g.GetComponents<bgMusic>()) line += $" sounds [{string.Join(", ", m.playing)}]";
 		foreach (var a in g.GetComponents<Animator>()) foreach (var kv in a.parameters) line += $" {kv.Key}={kv.Value}";
 		if (g.GetComponents<Collider>().Length > 0) line += " [click]";
 		yield return line;

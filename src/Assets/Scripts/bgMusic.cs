@@ -1,14 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// Music and sounds by name: looped ones play until stopped, the others play once.
+// Music and sounds by name: looped ones play until stopped, while the music is on; the others play once.
 [System.Serializable]
 public class bgMusic : MonoBehaviour
 {
 	[System.NonSerialized]
 	public static bgMusic inst;
 	public List<string> playing = new List<string>();
-	public string lastSound = string.Empty;
 
 	public void Awake()
 	{
@@ -22,14 +21,12 @@ public class bgMusic : MonoBehaviour
 
 	public void play(string snd, bool loop)
 	{
-		if (playing.Contains(snd)) return;
-		if (loop) playing.Add(snd); else lastSound = snd;
+		if (loop && UserSettings.instance.music && !playing.Contains(snd)) playing.Add(snd);
 	}
 
 	// plays even over the same sound already playing
 	public void playforce(string snd)
 	{
-		lastSound = snd;
 	}
 
 	public void stop(string snd)

@@ -24,6 +24,7 @@ public class windowOptions : ui_window
 
 	public override void Hide()
 	{
+		UserSettings.instance.Save();
 		clickManager.instance.Unlock();
 		base.Hide();
 	}
