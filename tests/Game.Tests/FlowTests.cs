@@ -112,8 +112,20 @@ public class FlowTests
 		Click("/UI_windows/windowProfiles/window/footer/button_select");
 	}
 
+	// the records table, from the in-game menu of L11 (cheat mode is on)
+	static string Records()
+	{
+		Click(L11);
+		Click(L11);
+		Host.Run(5);
+		Click("/UI_windows/windowBriffing/window/footer/button");
+		Click("/UI/root/resources_panel/btnPause");
+		Click("/UI_windows/windowInGameMenu/window/content/button_records");
+		return Scene.Find("/UI_windows/windowTableOfRecords/window/content/list").GetComponent<tk2dTextMesh>().text;
+	}
+
 	[Fact]
-	public void WonLevelUnlocksTheNextAndKeepsItsStarsForThatPlayer()
+	public void WonLevelUnlocksTheNextAndKeepsItsStarsAndRecordForThatPlayer()
 	{
 		StartToMenu();
 		AddPlayer("Ann");
@@ -129,6 +141,10 @@ public class FlowTests
 		Assert.Equal("Bob", Scene.Find("/Menu/user/name").GetComponent<tk2dTextMesh>().text);
 		Click("/Menu/buttons/btnPlay");
 		Assert.True(Shown(L11 + "/lock"));
+		Assert.Equal("", Records());
+		Click("/UI_windows/windowTableOfRecords/window/footer/button_ok");
+		Click("/UI_windows/windowInGameMenu/window/content/button_map");
+		Host.Run(2);
 
 		Click("/Map/Screen/buttons/btnMenu");
 		Click("/Menu/buttons/btnProfiles");
@@ -139,5 +155,6 @@ public class FlowTests
 		Assert.True(Shown(L11 + "/stars/3/on"));
 		Assert.False(Shown(L11 + "/lock"));
 		Assert.False(Shown("/Map/Screen/back/Buttons0/L12/lock"));
+		Assert.Equal(LanguageManager_js.GetText("LevelName.L11") + "  " + MapController.instance.Locations[10].score + "\n", Records());
 	}
 }

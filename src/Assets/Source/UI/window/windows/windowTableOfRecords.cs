@@ -1,15 +1,12 @@
 using UnityEngine;
 
 using System;
-using System.Collections.Generic;
 
-// Best score of each level; the score of the level being played is added up until it is saved.
+// The current player's best score of each level, as the map keeps it.
 [Serializable]
 public class windowTableOfRecords : ui_window
 {
 	static public windowTableOfRecords instance;
-	public SortedDictionary<string, int> records = new SortedDictionary<string, int>();
-	private int score;
 
 	public override void Awake() { instance = this; }
 	public override void Start()
@@ -21,8 +18,10 @@ public class windowTableOfRecords : ui_window
 	{
 		clickManager.instance.Lock(transform);
 		string text = string.Empty;
-		foreach (KeyValuePair<string, int> r in records)
-			text += LanguageManager_js.GetText("LevelName." + r.Key) + "  " + r.Value + "\n";
+		MapController map = MapController.instance;
+		for (int i = 0; i < map.LocationCount; i++)
+			if (map.Locations[i].score > 0)
+				text += LanguageManager_js.GetText("LevelName." + map.Locations[i].name) + "  " + map.Locations[i].score + "\n";
 		tk2dTextMesh t = (tk2dTextMesh)transform.FindChild("window/content/list").GetComponent(typeof(tk2dTextMesh));
 		t.text = text;
 		t.Commit();
@@ -35,17 +34,12 @@ public class windowTableOfRecords : ui_window
 		base.Hide();
 	}
 
+	// the level's score reaches the map through MapController.UpdateInfo
 	public void AddScore(int inc)
 	{
-		score += inc;
 	}
 
 	public void SaveScore()
 	{
-		string level = LevelController.instance.LevelName;
-		int best;
-		if (score > 0 && (!records.TryGetValue(level, out best) || best < score))
-			records[level] = score;
-		score = 0;
 	}
 }
