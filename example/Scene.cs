@@ -193,7 +193,7 @@ public static class Scene
 			[typeof(windowTableOfRecords)] = "footer/button_ok",
 			[typeof(windowMode)] = "content/mode0 content/mode1 content/mode2 content/mode3 footer/button_ok footer/button_cancel",
 			[typeof(windowAchivments)] = "footer/button_ok",
-			[typeof(windowProfiles)] = "footer/button_add footer/button_select footer/button_delete content/list/0 content/list/1 content/list/2 content/list/3 content/list/4",
+			[typeof(windowProfiles)] = "footer/button_add footer/button_select footer/button_delete content/list/0 content/list/1 content/list/2 content/list/3 content/list/4 content/list/5 content/list/6 content/list/7 content/list/8 content/list/9",
 			[typeof(windowAreYou)] = "footer/button_ok footer/button_cancel",
 			[typeof(windowCredits)] = "footer/button_ok",
 			[typeof(windowCompleteItem)] = "footer/button_ok",
@@ -216,7 +216,7 @@ public static class Scene
 		}
 		Add<tk2dTextMesh>("UI_windows/windowFullItem/window/header/itemname");
 		Add<BoxCollider>("UI_windows/windowAchivments/window/content/slider");
-		Add<dragable>("UI_windows/windowAchivments/window/content/slider");
+		Add<dragable>("UI_windows/windowAchivments/window/content/slider").freezed = true;
 		for (int i = 0; i < 4; i++)
 		{
 			Add<tk2dTextMesh>("UI_windows/windowBriffing/window/content/goals_text/goals/" + i + "/text");
