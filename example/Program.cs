@@ -22,7 +22,7 @@ static class Program
 				case "": break;
 				case "quit": return;
 				case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
-				case "key": Host.Key(Enum.Parse<KeyCode>(arg, true)); Host.Step(); break;
+				case "key" when Enum.TryParse<KeyCode>(arg, true, out var key) && Enum.IsDefined(key): Host.Key(key); Host.Step(); break;
 				case "gui": Host.PressGui(arg); Host.Step(); break;
 				case "type" when arg.StartsWith("#"):
 					var f = arg.Split(new[] { ' ' }, 2);
