@@ -54,7 +54,7 @@ public class StartTests
 			Loading.instance.Open();
 			Host.Run(15);
 			Assert.Equal(217, BuildingsController.instance.Buildings.Length);
-			Assert.Empty(BuildingsController.instance.Buildings.Select(b => b.GetHeader() + " " + b.GetInfoText()).Where(t => Regex.IsMatch(t, "[A-Za-z]")));
+			Assert.DoesNotContain(BuildingsController.instance.Buildings.Select(b => b.GetHeader() + " " + b.GetInfoText()), t => Regex.IsMatch(t, "[A-Za-z]"));
 		}
 		finally
 		{
