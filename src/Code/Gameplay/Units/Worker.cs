@@ -209,7 +209,6 @@ public class Worker : Unit {
 					
 					if(iUI.instance.LevelLoaded)bgMusic.inst.play("door_close");
 					
-					_unitState = value;
 					int bonus = 0;
 					if(BonusController.instance.IsActiveBonus(BonusController.BonusType.incpickup)) bonus = 1;
 					
@@ -241,7 +240,6 @@ public class Worker : Unit {
 					   BringResourceAmount[Economics.crystall()] > 0 || BringResourceAmount[Economics.water()] > 0) bgMusic.inst.play("collectres");
 					
 					BringResourceAmount = new int[4];
-					if(_unitState != value) return;	//принесённое выполнило цели - уже бежит к выходу
 					
 					active = false;
 					if(Tutorial.instance.show && Tutorial.instance.current == "ShowL01_1") Tutorial.instance.ShowL01_2();
