@@ -84,7 +84,7 @@ public class FlowTests
 		Click("/Cinematic/back/btnSkip");
 		Host.Run(8);
 		Click("/UI_windows/windowBriffing/window/footer/button");
-		Click("/UI_windows/windowTutorial/window/content/dontshow/cb");
+		Click("/UI/root/tutorial/windowTutorial/window/content/dontshow/cb");
 		Play(0, ("water", 12), ("blockerbulksticks", 14), ("blockerpit", 14), ("water", 20));
 		Assert.True(windowWinner.instance.IsShown());
 	}
