@@ -9,13 +9,9 @@ using DecorBase = Decor;
 
 public partial class Loader : MonoBehaviour {
     internal sealed partial class aha : Boo.Lang.GenericGenerator<UnityEngine.WWW> {
-        private string __name;
-        public aha(string name) { __name = name; }
-        public IEnumerator<UnityEngine.WWW> GetEnumerator() { return new ahb(__name); }
         internal sealed partial class ahb : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WWW>, System.Collections.IEnumerator {
             private IEnumerator<UnityEngine.WWW> steps;
             private string __name;
-            public ahb(string name) { __name = name; }
 
             public override bool MoveNext() {
                 if (steps == null) steps = LoadLevel();

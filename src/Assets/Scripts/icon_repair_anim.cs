@@ -6,7 +6,7 @@ public class icon_repair_anim : icons
 	private tk2dSprite bw, color;
 	private bool can_repair, enaugh_resources;
     
-	public void Awake()
+	public new void Awake()
 	{
 		bw=(tk2dSprite)((Component)transform.FindChild("bw")).GetComponent(typeof(tk2dSprite));
 		color=(tk2dSprite)((Component)transform.FindChild("color")).GetComponent(typeof(tk2dSprite));

@@ -6,12 +6,12 @@ public class icon_task_anim : icons
 {
 	private Transform ind;
     
-	public void Awake()
+	public new void Awake()
 	{
 		ind=transform.FindChild("ind");
 		show=true;
 	}
-	public IEnumerator Delete()
+	public new IEnumerator Delete()
 	{ 
 		show=false; 
 		iUI.instance.IconRearrange((Building)transform.parent.parent.GetComponent(typeof(Building))); 

@@ -6,7 +6,7 @@ public class icon_upgrade_anim : icons
 	private tk2dSprite star;
 	private bool can_upgrade;
     
-	public void Awake()
+	public new void Awake()
 	{
 		star=(tk2dSprite)((Component)transform.FindChild("star")).GetComponent(typeof(tk2dSprite));
 	}

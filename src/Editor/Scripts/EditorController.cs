@@ -177,7 +177,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		}else if(selectedNeutralAnimal){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamNeutralAnimalEditor(), "Параметры (живность)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamNeutralAnimalEditor(), "Параметры (растения)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
         }else if(selectedNeutralHuman){
@@ -193,7 +193,7 @@ public class EditorController : MonoBehaviour {
 			show_param_window = true;
 			paramWindowRect.height = 200;
 		} else if(selectedWorkshop){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamWorkshopEditor(), "Параметры (Мастерская)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamWorkshopEditor(), "Параметры (Столовая)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedCanteen){
@@ -201,7 +201,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedPumphouse){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamPumphouseEditor(), "Параметры (Насосная)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamPumphouseEditor(), "Параметры (Столовая)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedSawmill){
@@ -269,7 +269,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;		
 		}else if(selectedStoneGiant){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamStoneGiantEditor(), "Параметры (Каменный гигант)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamStoneGiantEditor(), "Параметры (Алтарь Друидов)");
 			paramWindowRect.height = 200;
 			show_param_window = true;		
 		}
@@ -1622,35 +1622,35 @@ public class EditorController : MonoBehaviour {
 
 	public virtual void CircleSetColor(WayPoint wp, Color color){
 		if(!wp) return;
-		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).SetColor(color);
+		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color);
 	}
 	public virtual void CircleActivate(WayPoint wp){
 		if(!wp) return;
-		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).Activate();
+		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate();
 	}
 	public virtual void CircleDeactivate(WayPoint wp){
 		if(!wp) return;
-		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).Deactivate();
+		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate();
 	}
 	public virtual void CircleSetColor(Building building, Color color){
 		if(!building) return;
-		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).SetColor(color);
+		((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color);
 	}
 	public virtual void CircleActivate(Building building){
 		if(!building) return;
-		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).Activate();
+		((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate();
 	}
 	public virtual void CircleDeactivate(Building building){
 		if(!building) return;
-		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).Deactivate();
+		((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate();
 	}
 	public virtual void CircleConnected(Building building){
 		if(!building) return;
-		((circle)building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))).Connected();
+		((building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Connected();
 	}
 	public virtual void CircleDisconnected(Building building){
 		if(!building) return;
 		if(!building.ConnectedPoint) return;
-		((circle)building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))).Disconnected();
+		((building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Disconnected();
 	}
 }

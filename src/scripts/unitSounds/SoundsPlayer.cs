@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class SoundsPlayer : MonoBehaviour {
+public class unitSoundsSoundsPlayer : MonoBehaviour {
 	public virtual void Start () {
 
 	}

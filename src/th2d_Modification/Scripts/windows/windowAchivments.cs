@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 public class windowAchivments : ui_window
@@ -18,13 +17,13 @@ public class windowAchivments : ui_window
         if(!Application.isPlaying)
             return;
 
-        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = ob => Close();
+        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = CompilerGenerated.aoe.Adapt(Close);
 
         slider = transform.FindChild("window/content/slider").GetComponent<dragable>();
         slider.OnDrag = Drag;
 
-        slider.OnIn  = ob => StartCoroutine(higlight_on());
-        slider.OnOut = ob => StartCoroutine(higlight_off());
+        slider.OnIn  = CompilerGenerated.aoe.Adapt(higlight_on);
+        slider.OnOut = CompilerGenerated.aoe.Adapt(higlight_off);
 
         pin = slider.transform.FindChild("pin");
 
@@ -50,25 +49,25 @@ public class windowAchivments : ui_window
         scroll.localPosition = scrollLocal;
     }
 
-    public virtual IEnumerator higlight_on()
+    public virtual void higlight_on()
     {
         var spr = transform.FindChild("window/content/slider/pin/hl").GetComponent<tk2dSprite>();
         float alpha = 0;
         Color color;
 
-        while(spr.color.a < 1f) { alpha += Time2.deltaTime * 5; color = spr.color; color.a = spr.color.a + alpha; spr.color = color; yield return null; }
+        while(spr.color.a < 1f) { alpha += Time.deltaTime * 5; color = spr.color; color.a = spr.color.a + alpha; spr.color = color; }
         color = spr.color;
         color.a = 1;
         spr.color = color;
     }
 
-    public virtual IEnumerator higlight_off()
+    public virtual void higlight_off()
     {
         var spr = transform.FindChild("window/content/slider/pin/hl").GetComponent<tk2dSprite>();
         float alpha = 0;
         Color color;
 
-        while(spr.color.a > 0f) { alpha += Time2.deltaTime * 5; color = spr.color; color.a = spr.color.a - alpha; spr.color = color; yield return null; }
+        while(spr.color.a > 0f) { alpha += Time.deltaTime * 5; color = spr.color; color.a = spr.color.a - alpha; spr.color = color; }
         color = spr.color;
         color.a = 0;
         spr.color = color;
