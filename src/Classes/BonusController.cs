@@ -420,7 +420,6 @@ public class BonusController : UnityEngine.MonoBehaviour
         else
         {
             AddActiveBonus(b.Type);
-            float length = bonusTime;
             yield return null;
             ParticleSystem ps = (ParticleSystem) b.Image.transform.FindChild("bonus_active_particles").GetComponent(typeof(ParticleSystem));
             ps.Play();
@@ -430,16 +429,16 @@ public class BonusController : UnityEngine.MonoBehaviour
             tk2dTextMesh txt = (tk2dTextMesh) b.Image.transform.FindChild("text").GetComponent(typeof(tk2dTextMesh));
             tk2dTextMesh txts = (tk2dTextMesh) b.Image.transform.FindChild("text").GetChild(0).GetComponent(typeof(tk2dTextMesh));
             txt.active = true;
-            while ( timer < length )
+            while ( timer < bonusTime )
             {
                 timer += Time.deltaTime;
                 if ( !txt )
                 {
                     yield break;
                 }
-                txt.text = "" + UnityBuiltins.parseInt(length - timer);
+                txt.text = "" + UnityBuiltins.parseInt(bonusTime - timer);
                 txt.Commit();
-                txts.text = "" + UnityBuiltins.parseInt(length - timer);
+                txts.text = "" + UnityBuiltins.parseInt(bonusTime - timer);
                 txts.Commit();
                 yield return null;
             }

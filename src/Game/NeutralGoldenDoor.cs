@@ -75,8 +75,8 @@ public class NeutralGoldenDoor : Building, INeutral {
 		
 		animator.Play("L12_gates_anim");
 		
-		transform.FindChild("Worked/left_door_dust").active = true;
-		transform.FindChild("Worked/right_door_dust").active = true;
+		transform.FindChild("Worker/left_door_dust").active = true;
+		transform.FindChild("Worker/right_door_dust").active = true;
 		
 	}
 	

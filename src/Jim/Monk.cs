@@ -89,9 +89,7 @@ public class Monk : Unit
             transform.position = Vector2.Lerp(segmentStart, segmentEnd, f / Vector2.Distance(segmentStart, segmentEnd));
             transform.localPosition = transform.localPosition.With(z: 0);
             Transform m = transform.FindChild("ModelHolder");
-            float ang1 = m.localEulerAngles.y, ang2 = axiTools.Angle(segmentStart, segmentEnd);
-            if (Mathf.Abs(ang1 - ang2) > 180) { if (ang1 > ang2) ang1 -= 360; else ang2 -= 360; }
-            float ang = Mathf.Lerp(ang1, ang2, Time.deltaTime * 10);
+            float ang = Mathf.Lerp(m.localEulerAngles.y, axiTools.Angle(segmentStart, segmentEnd), Time.deltaTime * 10);
             m.localEulerAngles = new Vector3(0, ang, 0);
         } else if (CurrentState == UnitState.Idle) {
             transform.position = currentPosition.transform.position;

@@ -16,7 +16,7 @@ public class Localization : UnityEngine.MonoBehaviour
     {
         get
         {
-            return "/";
+            return "\\";
         }
     }
     public virtual System.Collections.IEnumerator LoadXml()

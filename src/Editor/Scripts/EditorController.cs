@@ -8,7 +8,7 @@ public class EditorController : MonoBehaviour {
 	private bool _FastGameplay = false;
 	public virtual bool FastGameplay {
 		get { return _FastGameplay; }
-		set { if (_FastGameplay == value) return; _FastGameplay = value; Time.timeScale = TimeScale; }
+		set { _FastGameplay = value; Time.timeScale = TimeScale; }
 	}
 	public virtual float TimeScale {
 		get { return (FastGameplay == false ? 1 : 3); }
@@ -294,7 +294,7 @@ public class EditorController : MonoBehaviour {
 		for(int i=0;i<Tasks.instance.GetTasksCount();i++){
 			GUILayout.BeginHorizontal();
 			task = Tasks.instance.GetTask(i);
-			if(task==null){ GUILayout.EndHorizontal(); continue; }
+			if(task==null) continue;
 			GUILayout.TextField(task.building, GUILayout.Width(80));
 			task.condition = GUILayout.TextField(task.condition, GUILayout.Width(80));
 			task.text = GUILayout.TextField(task.text, GUILayout.Width(80));
@@ -1141,8 +1141,7 @@ public class EditorController : MonoBehaviour {
         }
         GUILayout.BeginHorizontal();
         GUILayout.Label("Количество ресурса:");
-        try { (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
-        } catch (System.Exception) { (selectedResStore as IResourceStorage).SetAmount(0); }
+        (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal();
         selectedResStore.Inverted = GUILayout.Toggle(selectedResStore.Inverted, "Отразить");
@@ -1415,8 +1414,7 @@ public class EditorController : MonoBehaviour {
 		var nlamp = (selectedNeutral as NeutralLamp);
 		if(nlamp){
 			GUILayout.Label("Туман №:");
-			try{ nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
-			}catch (System.Exception){ nlamp.LampNum = 0; }
+			nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
 		}
 		var nsnow = (selectedNeutral as NeutralSnow);
 		if(nsnow){

@@ -4,7 +4,7 @@ using System.Collections;
 using System;
 
 [System.Serializable]
-public class BlockerStoneBush : Building, IBlocker
+public class BlockerStoneBush : Building, INeutral
 {
     private int _timeToRemove;
     
