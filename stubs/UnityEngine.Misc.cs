@@ -69,7 +69,7 @@ namespace UnityEngine
 
     public class GUISkin : Object
     {
-        public GUIStyle button = new GUIStyle(), label = new GUIStyle(), box = new GUIStyle();
+        public GUIStyle button = new GUIStyle();
     }
 
     public sealed class GUILayoutOption { }

@@ -40,8 +40,6 @@ namespace UnityEngine
         static Object[] Typed(Type t, Object[] a) { var r = (Object[])System.Array.CreateInstance(t, a.Length); a.CopyTo(r, 0); return r; }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> comps = new List<Component>();
@@ -55,10 +53,6 @@ namespace UnityEngine
             this.name = name;
             Attach(new Transform());
             Scene.objects.Add(this);
-        }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
         }
 
         public Transform transform => (Transform)comps[0];
@@ -79,11 +73,6 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             activeSelfFlag = value;
-            Scene.RefreshActive(this);
-        }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (var t in transform.Subtree()) t.gameObject.activeSelfFlag = value;
             Scene.RefreshActive(this);
         }
 
@@ -126,19 +115,6 @@ namespace UnityEngine
         }
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
 
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var c in comps.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed) Scene.Call(mb, method, value, true);
-        }
-        public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var t in transform.Subtree().ToArray())
-                if (t.gameObject == this || t.gameObject.activeInHierarchy) t.gameObject.SendMessage(method, value, options);
-        }
-        public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
-
         public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
         public Camera camera => GetComponent<Camera>();
@@ -163,11 +139,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => go.GetComponentsInChildren(t, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value, options);
-        public void SendMessage(string method, SendMessageOptions options) => go.SendMessage(method, null, options);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(method, value, options);
-        public void BroadcastMessage(string method, SendMessageOptions options) => go.BroadcastMessage(method, null, options);
 
         public Renderer renderer => go.renderer;
         public Collider collider => go.collider;

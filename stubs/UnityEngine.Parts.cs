@@ -27,14 +27,7 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
-    }
-
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public class Shader : Object
@@ -185,7 +178,6 @@ namespace UnityEngine
         }
         public void Stop() => playing = null;
         public bool isPlaying => playing != null && Time.time - startedAt < 1f;
-        public bool IsPlaying(string name) => playing == name && isPlaying;
     }
 
     public class Animator : Behaviour
@@ -262,8 +254,5 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class Text : Behaviour
-    {
-        public string text = "";
-    }
+    public class Text : Behaviour { }
 }

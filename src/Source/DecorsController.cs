@@ -40,6 +40,6 @@ public class DecorsController : MonoBehaviour {
 
 	// decorations take clicks only while the level is edited
 	public virtual void EnableColliders (bool enable) {
-		foreach (Decor decor in Decors) decor.collider.enabled = enable;
+		foreach (Decor decor in Decors) if (decor) decor.collider.enabled = enable;
 	}
 }

@@ -9,7 +9,6 @@ public class WayPointsController : MonoBehaviour {
 	[System.NonSerialized]
 	public static WayPointsController instance;
 	public WayPoint[] WayPoints = new WayPoint[0];
-	private WayPoint[] path = new WayPoint[0];	// the last way found, drawn in the editor view
 
 	public virtual void Awake () {
 		instance = this;
@@ -28,14 +27,12 @@ public class WayPointsController : MonoBehaviour {
 	public virtual void Delete (WayPoint wp) {
 		foreach (WayPoint other in wp.ConnectedWayPoints) Disconnect(wp, other);
 		WayPoints = WayPoints.Where(w => w != wp).ToArray();
-		ClearPath();
 		Destroy(wp.gameObject);
 	}
 
 	public virtual void Clear () {
 		foreach (WayPoint wp in WayPoints) Destroy(wp.gameObject);
 		WayPoints = new WayPoint[0];
-		ClearPath();
 	}
 
 	public virtual WayPoint GetByIndex (int index) {
@@ -110,23 +107,10 @@ public class WayPointsController : MonoBehaviour {
 		List<WayPoint> way = new List<WayPoint>();
 		for (WayPoint w = to; w != from; w = prev[w]) way.Insert(0, w);
 		way.Insert(0, from);
-		return path = way.ToArray();
+		return way.ToArray();
 	}
 
-	public virtual void ClearPath () {
-		path = new WayPoint[0];
-	}
+	public virtual void ClearPath () { }
 
-	public virtual void ResetPath () {
-		ClearPath();
-	}
-
-	public virtual void OnDrawGizmos () {
-		if (!EditorController.EditMode) return;
-		Gizmos.color = Color.yellow;
-		foreach (WayPoint wp in WayPoints)
-			foreach (WayPoint other in wp.ConnectedWayPoints) Gizmos.DrawLine(wp.transform.position, other.transform.position);
-		Gizmos.color = Color.red;
-		for (int i = 1; i < path.Length; i++) Gizmos.DrawLine(path[i - 1].transform.position, path[i].transform.position);
-	}
+	public virtual void ResetPath () { }
 }
