@@ -34,14 +34,14 @@ public class BlockerTests
 		EnterL12();
 		var tree = First<BlockerTree>();
 		var totem = First<BlockerEvilTotem>();
-		LevelController.instance.foodResource = 1;	// the tree asks 2 food
+		for (int i = 0; i < 65; i++) { Host.Key(KeyCode.LeftShift); Host.Key(KeyCode.F5); Host.Step(); }	// cheat keys: 66 food down to 1, the tree asks 2
 		Click(tree, 8);
 		Click(totem, 2);	// behind the tree: Aerin has no way there
 		Assert.Equal(Worker.UnitState.Wait, UnitsController.instance.Workers[0].CurrentState);
 		Assert.Equal(Aerin.UnitState.Wait, UnitsController.instance.MyAerin.CurrentState);
 		Assert.Equal(new[] { "20", "1" }, new[] { Hud("tree"), Hud("food") });
 
-		LevelController.instance.foodResource = 2;
+		Host.Key(KeyCode.F5); Host.Step();
 		Click(tree, 12);
 		Assert.True(tree == null);
 		Assert.Equal(new[] { "23", "0" }, new[] { Hud("tree"), Hud("food") });	// its 3 wood brought home

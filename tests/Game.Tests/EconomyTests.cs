@@ -47,18 +47,17 @@ public class EconomyTests
 	public void BusyWorkerTakesQueuedClickLaterAndUnreachablePileSendsNoOne()
 	{
 		Play("L05");
-		var workshop = Get<Workshop>();
+		var crystal = Get<RCrystall>();
 		var far = Get<RTree>(1);
 		Click(Get<RFood>());
-		Click(workshop);
-		Assert.True(UnitsController.instance.IsBuildingInStack(workshop));
-		Assert.Equal(new[] { 6, 0, 4, 5 }, L.allResources);
+		Click(crystal);
+		Assert.True(UnitsController.instance.IsBuildingInStack(crystal));
 		Click(far);
 		Assert.Equal(Building.ReachableType.nopath, far.reachableType);
 		Assert.False(UnitsController.instance.IsBuildingInStack(far));
 		Host.Run(15);
-		Assert.Equal(1, workshop.Level);
-		Assert.Equal(new[] { 6, 2, 4, 5 }, L.allResources);
+		Assert.False(crystal);
+		Assert.Equal(new[] { 10, 2, 10, 5 }, L.allResources);
 		Assert.True(far && far.WaitingFor == null);
 	}
 

@@ -105,7 +105,8 @@ public class FlowTests
 		StartToMenu();
 		AddPlayer("Ann");
 		EnterL11();
-		ClearL11(0);
+		Host.Key(KeyCode.F3);	// cheat mode: a win with three stars
+		Host.Run(2);
 		Click("/UI_windows/windowWinner/window/footer/button_ok");
 		Host.Run(2);
 		Assert.True(Shown(L11 + "/stars/3/on"));

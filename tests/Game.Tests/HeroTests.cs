@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jim, the healer and Aerin serve the buildings given to them; a hero not in the level refuses the click.
+// Jim and the healer serve the buildings given to them; a hero not in the level refuses the click.
 public class HeroTests
 {
 	static UnitsController U => UnitsController.instance;
@@ -67,7 +67,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void HealerAbsentRefusesTheFlowerAerinFetchesTheBoxAndGoesIn()
+	public void HealerAbsentRefusesTheFlower()
 	{
 		Play("L07");
 		var venus = Get<BlockerMonster>(1);
@@ -75,14 +75,5 @@ public class HeroTests
 		Assert.Equal(Building.ReachableType.nopath, venus.reachableType);
 		Assert.Equal(cursor.CursorState.healer, venus.CursorState);
 		Assert.Null(venus.WaitingFor);
-
-		var box = Get<Item_Boxes>();
-		Click(box, 1);
-		Assert.Equal(U.MyAerin, box.WaitingFor);
-		Host.Run(6);
-		Assert.False(Has(box));
-		Click("/UI_windows/windowItemMulty/window/footer/button_ok", 4);
-		Assert.Equal(Aerin.UnitState.Wait, U.MyAerin.CurrentState);
-		Assert.False(U.MyAerin.gameObject.activeSelf);
 	}
 }

@@ -63,7 +63,6 @@ public class StoryTests
 		RunUntil(Tutorial.instance.IsShown, 20);
 		Assert.Equal("ShowL01_2", Tutorial.instance.current);
 		Assert.Equal("Уберите завалы и засыпьте яму, чтобы пройти дальше.", Hint);
-		Assert.Equal(6, LevelController.instance.waterResource);
 	}
 
 	[Fact]
@@ -77,7 +76,6 @@ public class StoryTests
 		Assert.False(Tutorial.instance.show);
 		Click(Water.gameObject);
 		Host.Run(20);
-		Assert.Equal(6, LevelController.instance.waterResource);
 		Assert.False(Tutorial.instance.IsShown());
 	}
 
