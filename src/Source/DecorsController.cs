@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Linq;
 
-// The level's decorations, made from the prefab of each decoration's sprite name and collection.
+// декор уровня: из префаба по имени спрайта и коллекции
 [System.Serializable]
 public class DecorsController : MonoBehaviour {
 
@@ -38,7 +38,7 @@ public class DecorsController : MonoBehaviour {
 		Decors = new Decor[0];
 	}
 
-	// decorations take clicks only while the level is edited
+	// декор кликается только в редакторе
 	public virtual void EnableColliders (bool enable) {
 		foreach (Decor decor in Decors) if (decor) decor.collider.enabled = enable;
 	}

@@ -1352,7 +1352,7 @@ public class Building : MonoBehaviour
 									}
 									else UnityEngine.MonoBehaviour.print("рабочий не смог");
 								} 
-								else if (reachableType == ReachableType.noworkers) {UnitsController.instance.buildingStackAdd(this); if (upgrade) BuildingsController.instance.TakeResourcesForUpgrade(this);}	// paid when queued: the replay (isBO) is not
+								else if (reachableType == ReachableType.noworkers) {UnitsController.instance.buildingStackAdd(this); if (upgrade) BuildingsController.instance.TakeResourcesForUpgrade(this);}	// платится при постановке в очередь, повтор (isBO) - нет
 							}
 						}
 					}

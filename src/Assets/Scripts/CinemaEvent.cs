@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// one timed step of a cutscene (a value: the editor adds and replaces copies)
+// шаг катсцены во времени (значение: редактор добавляет и заменяет копии)
 [Serializable]
 public struct CinemaEvent
 {

@@ -1,6 +1,6 @@
 using System;
 
-// one named cutscene of a level: its events and whether it has been played since the level was loaded
+// катсцена уровня: её события и признак, что она уже сыграна
 [Serializable]
 public class Cinemation
 {

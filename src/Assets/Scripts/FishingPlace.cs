@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //хранилище: рабочий забирает ресурс, пока запас не кончится
+[System.Serializable]
 public class FishingPlace : Building, IResourceStorage
 {
 	private int amount;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //дом лекаря
+[System.Serializable]
 public class HealerPlace : Building, IBlocker
 {
 	public override void Initialize()

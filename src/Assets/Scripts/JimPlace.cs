@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //дом грифона Джима
+[System.Serializable]
 public class JimPlace : Building, IBlocker
 {
 	public override void Initialize()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //главное здание: дом рабочих, сюда они приносят ресурсы
+[System.Serializable]
 public class MainBuilding : Building
 {
 	public int WorkerAmount {get {return UnitsController.instance.Workers.Length;}}
@@ -41,6 +42,6 @@ public class MainBuilding : Building
 
 	public virtual void ResourceFly(bool inc, int resType, int amount)
 	{
-		UIAnim.instance.StartCoroutine(UIAnim.instance.ResourceFly(inc, resType, amount, this, false));	// the worker counts them
+		UIAnim.instance.StartCoroutine(UIAnim.instance.ResourceFly(inc, resType, amount, this, false));	//их учитывает рабочий
 	}
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //рынок: рабочий отдаёт ресурс GetCostType и приносит ресурс GetResourceType
+[System.Serializable]
 public class Market : Building, INeutral
 {
 	private int costType;

@@ -1,13 +1,13 @@
 using UnityEngine;
 
-// Real (unscaled) time: keeps running while Time.timeScale is 0.
+// реальное время: идёт и при Time.timeScale = 0
 public static class Time2
 {
 	private static int frame;
 	private static float last;
 	private static float dt;
 
-	// real length of the current frame
+	// реальная длина текущего кадра
 	public static float deltaTime
 	{
 		get

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //дерево жизни: рабочие поливают его, ленту (Lenta) снимает Аэрин
+[System.Serializable]
 public class TreeOfLife : Building, IBlocker
 {
 	public bool Lenta;

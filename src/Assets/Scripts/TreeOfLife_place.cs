@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //место для дерева жизни: Аэрин сажает семя
+[System.Serializable]
 public class TreeOfLife_place : Building, INeutral
 {
 	public override void Initialize()

@@ -3,13 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-// The player's units (workers, Aerin, Jim the griffin, the healer) and the buildings clicked while their unit was busy.
+// юниты игрока (рабочие, Аэрин, грифон Джим, лекарь) и очередь построек, кликнутых, пока юнит занят
 [System.Serializable]
 public class UnitsController : MonoBehaviour {
 
 	[System.NonSerialized]
 	public static UnitsController instance;
-	public GameObject fx_aerin;	// Aerin's spell effect
+	public GameObject fx_aerin;	// эффект заклинания Аэрин
 	public Worker[] Workers = new Worker[0];
 	public Aerin MyAerin;
 	public Jim MyJim;
@@ -20,8 +20,8 @@ public class UnitsController : MonoBehaviour {
 		instance = this;
 	}
 
-	// a loaded level gets its units: a worker for each level of the town hall (besides the bonus one),
-	// Aerin unless a pit holds her, Jim and the healer once their houses stand
+	// загруженный уровень получает юнитов: по рабочему на уровень ратуши (кроме бонусного),
+	// Аэрин, если её не держит яма, Джима и лекаря, когда стоят их дома
 	public virtual void Update () {
 		if (!iUI.instance.LevelLoaded) return;
 		MainBuilding main = BuildingsController.instance.GetMainBuilding();
@@ -59,7 +59,7 @@ public class UnitsController : MonoBehaviour {
 		foreach (Worker w in Workers) DelWorker(w);
 	}
 
-	// a worker at home, idling or going home empty-handed
+	// рабочий дома, без дела или идущий домой пустым
 	public virtual Worker GetFreeWorker () {
 		return Workers.FirstOrDefault(w => w.CurrentState == Worker.UnitState.Wait || w.CurrentState == Worker.UnitState.Idle || w.CurrentState == Worker.UnitState.GoBackWithoutItem);
 	}
@@ -100,7 +100,7 @@ public class UnitsController : MonoBehaviour {
 		}
 	}
 
-	// the pit that holds Aerin: closed, she is not in the level; opened while playing, she climbs out and stands by it
+	// яма с Аэрин: закрыта - Аэрин нет на уровне; открыта в игре - вылезает и встаёт рядом
 	public virtual IEnumerator SetAnnaPit (bool opened) {
 		SetAerin(opened && iUI.instance.LevelLoaded);
 		if (!MyAerin) yield break;
@@ -140,10 +140,10 @@ public class UnitsController : MonoBehaviour {
 		AnimHappy = false;
 	}
 
-	// the level's tasks are done: the workers head for the exit, the first one there wins it
+	// цели выполнены: рабочие бегут к выходу, первый добежавший выигрывает уровень
 	public virtual bool AnimHappy { get; set; }
 
-	// sends the next free worker to the exit, unless one is on the way; with no exit the level is won at once
+	// шлёт к выходу следующего свободного рабочего, если никто не в пути; без выхода - сразу победа
 	public virtual void RunNext () {
 		WayPoint exit = LevelController.instance.WayOut;
 		if (!exit) {
@@ -158,7 +158,7 @@ public class UnitsController : MonoBehaviour {
 		}
 	}
 
-	// which unit can walk from where it is (a worker: from the town hall) to the building
+	// может ли юнит дойти до постройки (рабочий - от ратуши)
 	public virtual bool CanRun (Building building, System.Type unitType) {
 		WayPoint from = null;
 		if (unitType == typeof(Jim)) from = MyJim.currentPosition;
@@ -168,7 +168,7 @@ public class UnitsController : MonoBehaviour {
 		return WayPointsController.instance.GetShortestPath(from, building.ConnectedPoint).Length > 0;
 	}
 
-	// buildings clicked while their unit was busy, taken in turn when it is free
+	// постройки, кликнутые, пока юнит занят; берутся по очереди, когда он свободен
 	public virtual bool IsBuildingInStack (Building building) {
 		return buildingStack.Contains(building);
 	}

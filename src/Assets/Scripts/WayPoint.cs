@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// A node of the level's walking graph; buildings stand at one, units walk from one to a connected one.
+// точка пути: у неё стоят постройки, юниты ходят к связанным точкам
 [System.Serializable]
 public class WayPoint : MonoBehaviour {
 
@@ -15,7 +15,7 @@ public class WayPoint : MonoBehaviour {
 	public virtual void Awake () {
 		BoxCollider bc = (BoxCollider)gameObject.AddComponent(typeof(BoxCollider));
 		bc.size = new Vector3(40, 40, 1);
-		// Editor related
+		// для редактора
 		dragable dg = (dragable)gameObject.AddComponent(typeof(dragable));
 		dg.freezed = true;
 		dg.OnDown = MouseDown;
@@ -24,7 +24,7 @@ public class WayPoint : MonoBehaviour {
 		dg.OnDragEnd = DragEnd;
 	}
 
-	// a unit passes or reaches the point: the level may hold a cut-scene for it
+	// юнит прошёл или дошёл до точки: у уровня может быть катсцена на это
 	void StepOn (string unit) {
 		string cmd = unit + "_stepon:" + index;
 		foreach (Cinemation c in CinemaController.instance.cinemations)
@@ -39,7 +39,7 @@ public class WayPoint : MonoBehaviour {
 		StepOn("aerin");
 	}
 
-	// Editor: clickable, draggable, ringed
+	// редактор: клик, перетаскивание, кольцо
 	private Transform ring;
 	public virtual void EnableEditor (bool enable) {
 		collider.enabled = enable;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
-// The level's walking graph: its waypoints, their links and the shortest way between two of them.
+// точки пути уровня, их связи и кратчайший путь между двумя точками
 [System.Serializable]
 public class WayPointsController : MonoBehaviour {
 
@@ -53,7 +53,7 @@ public class WayPointsController : MonoBehaviour {
 		b.ConnectedWayPoints = b.ConnectedWayPoints.Where(w => w != a).ToArray();
 	}
 
-	// the other waypoint nearest to wp, if within range
+	// ближайшая к wp другая точка в пределах range
 	public virtual WayPoint GetNearestInRange (WayPoint wp, float range) {
 		return Nearest(WayPoints.Where(w => w != wp), wp.transform.position, range);
 	}
@@ -75,14 +75,14 @@ public class WayPointsController : MonoBehaviour {
 		foreach (WayPoint wp in WayPoints) wp.EnableEditor(enable);
 	}
 
-	// a point is closed to passing units while a blocker on it is not yet removed
+	// через точку не пройти, пока на ней не убран блокер
 	private static bool Blocked (WayPoint wp) {
 		foreach (Building b in BuildingsController.instance.GetConnected(wp))
 			if (b is IBlocker && b.Level == 0) return true;
 		return false;
 	}
 
-	// shortest way by distance: from, ..., to; just [from] when from == to; empty when there is none
+	// кратчайший путь: from, ..., to; [from], если from == to; пустой, если пути нет
 	public virtual WayPoint[] GetShortestPath (WayPoint from, WayPoint to) {
 		if (!from || !to) return new WayPoint[0];
 		Dictionary<WayPoint, float> dist = new Dictionary<WayPoint, float>();

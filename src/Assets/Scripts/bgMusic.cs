@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// Music and sounds by name: looped ones play until stopped, the others play once.
+// музыка и звуки по имени: зацикленные играют до остановки, остальные один раз
 [System.Serializable]
 public class bgMusic : MonoBehaviour
 {
@@ -26,7 +26,7 @@ public class bgMusic : MonoBehaviour
 		if (loop) playing.Add(snd); else lastSound = snd;
 	}
 
-	// plays even over the same sound already playing
+	// играет, даже если этот звук уже звучит
 	public void playforce(string snd)
 	{
 		lastSound = snd;

@@ -1,4 +1,4 @@
-// names are the "type" strings of <event> in the level XML
+// имена - значения type у <event> в XML уровня
 public enum cinemaTypes
 {
     fade,

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Editor ring under a waypoint or building: its colour tells the attach state.
+// кольцо редактора под точкой или постройкой: цвет - состояние привязки
 [System.Serializable]
 public class circle : MonoBehaviour
 {

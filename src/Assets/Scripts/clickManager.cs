@@ -1,7 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// Keeps clicks inside the window locked last; tells AfterClick of every click.
+// пропускает клики только в последнее заблокированное окно; о каждом клике сообщает AfterClick
+[System.Serializable]
 public class clickManager
 {
 	public static clickManager instance = new clickManager();
@@ -20,7 +21,7 @@ public class clickManager
 		if (locked.Count > 0) locked.RemoveAt(locked.Count - 1);
 	}
 
-	// true when the object is not shut out by a locked window
+	// true, если объект не закрыт заблокированным окном
 	public bool Accepts(Transform t)
 	{
 		return locked.Count == 0 || t.IsChildOf(locked[locked.Count - 1]);

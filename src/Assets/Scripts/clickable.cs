@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// A button on a collider: turns the engine's mouse messages into handler calls.
+// кнопка на коллайдере: сообщения мыши вызывают обработчики
 [System.Serializable]
 public class clickable : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The mouse pointer: its picture shows what a click would do.
+// курсор: картинка показывает, что сделает клик
 [System.Serializable]
 public class cursor : MonoBehaviour
 {
@@ -25,7 +25,7 @@ public class cursor : MonoBehaviour
 		}
 	}
 
-	// pointer position in the world of the main camera
+	// позиция курсора в мире главной камеры
 	public static Vector2 pos_main()
 	{
 		return Camera.main.ScreenToWorldPoint(Input.mousePosition);

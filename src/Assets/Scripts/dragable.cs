@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// A collider that can be clicked and dragged; unless freezed it follows the pointer while dragged.
+// коллайдер, который кликают и тащат; если не freezed, при перетаскивании идёт за курсором
 [System.Serializable]
 public class dragable : MonoBehaviour
 {

@@ -1,14 +1,14 @@
 using UnityEngine;
 using System.Collections;
 
-// Full-screen fade: darkens the screen, runs the callback while it is black, then clears it.
+// затемнение экрана: пока экран тёмный, вызывает callback, потом проясняет
 [System.Serializable]
 public class fade : MonoBehaviour
 {
 	[System.NonSerialized]
 	public static fade instance;
 	public bool fading;
-	public int state; // 0 idle, 1 darkening, 2 clearing
+	public int state; // 0 - нет, 1 - темнеет, 2 - светлеет
 
 	public void Awake()
 	{

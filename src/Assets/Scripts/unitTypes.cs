@@ -1,4 +1,4 @@
-// order follows the unit grid of the cutscene editor
+// порядок - как в сетке юнитов редактора катсцен
 public enum unitTypes
 {
     aerin,

@@ -1,4 +1,4 @@
-// what the editor is doing with the waypoint held near another one
+// что редактор делает с точкой, поднесённой к другой
 public enum AttachingState
 {
     undefined,

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class BlockerBigStone2 : Building, IBlocker
 {
 	public override void WorkerReached(Worker worker)

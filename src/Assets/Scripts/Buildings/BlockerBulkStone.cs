@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class BlockerBulkStone : Building, IBlocker, IResource
 {
 	public override void WorkerReached(Worker worker)

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //огонь рядом с BlockerFire: гаснет вместе с ним
+[System.Serializable]
 public class BlockerFire2 : Building
 {
 	public IEnumerator FireDown()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class BlockerGnom : Building, IBlocker
 {
 	public override void AerinReached()

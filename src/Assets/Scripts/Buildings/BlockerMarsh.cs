@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class BlockerMarsh : Building, IBlocker
 {
 	public override void Initialize()

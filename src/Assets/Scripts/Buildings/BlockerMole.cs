@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class BlockerMole : Building, INeutral
 {
 	public override void AerinReached()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //монстр: прогоняет Джим, венеру (Venus) лечит лекарь
+[System.Serializable]
 public class BlockerMonster : Building, IBlocker
 {
 	public enum MonsterType {Undefined, Ghost, Troll, Yeti, Ogr, CaveTroll, Venus, Foss, Monkey, Wolf}

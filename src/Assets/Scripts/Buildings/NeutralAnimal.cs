@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //зверёк для красоты: по клику играет анимацию
+[System.Serializable]
 public class NeutralAnimal : Building
 {
 	public enum AnimalType {Undefined, RabbitWhite, RabbitGray, Duck, Lizzard, Butterfly}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //цепь на посохе (ItemPosoh5): открывается ручкой
+[System.Serializable]
 public class NeutralChains : Building, INeutral
 {
 	public override void Initialize()

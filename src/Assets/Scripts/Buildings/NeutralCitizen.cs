@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //горожанин: Аэрин лечит (первый раз бесплатно), рабочие помогают
+[System.Serializable]
 public class NeutralCitizen : Building, INeutral
 {
 	public bool FirstAerinPass;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralDam2 : Building, INeutral
 {
 	public override void Initialize()

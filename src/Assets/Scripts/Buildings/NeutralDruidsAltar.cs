@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //алтарь друидов: когда починены все алтари (и NeutralDruidsAltar1..3), идёт сценка
+[System.Serializable]
 public class NeutralDruidsAltar : Building, INeutral
 {
 	public override void Initialize()

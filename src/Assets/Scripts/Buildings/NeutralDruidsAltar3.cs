@@ -1,3 +1,4 @@
+[System.Serializable]
 public class NeutralDruidsAltar3 : NeutralDruidsAltar
 {
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //ворота: открываются ключом, пока рядом нет монстров
+[System.Serializable]
 public class NeutralGate : Building, INeutral
 {
 	public bool showcutscene;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralGeyser : Building, INeutral
 {
 	public override void Initialize()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralHangryOgr : Building, INeutral
 {
 	public override void Initialize()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralJungleAltar : Building, INeutral
 {
 	public enum AltarType {t1, t2, t3, t4}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //котелок: рабочие чинят, Аэрин варит из 5 трав
+[System.Serializable]
 public class NeutralKotelok : Building, INeutral
 {
 	public override void Initialize()

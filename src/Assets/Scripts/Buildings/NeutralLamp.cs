@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //лампа: LampNum - номер тумана
+[System.Serializable]
 public class NeutralLamp : Building, INeutral
 {
 	public int LampNum;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralLiana : Building, INeutral
 {
 	public override void Initialize()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //маяк: рабочие чинят, кристалл зажигает Аэрин
+[System.Serializable]
 public class NeutralLighthouse : Building, INeutral
 {
 	public override void Initialize()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralLoza : Building, INeutral
 {
 	public enum LozaType {t1, t2}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralParents : Building, INeutral
 {
 	public override void Initialize()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //яма с грифоном: рабочие его вытаскивают, Аэрин лечит зельем, и Джим с нами
+[System.Serializable]
 public class NeutralPit : Building, INeutral
 {
 	public override void Initialize()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //красный дракон: его прогоняет Джим
+[System.Serializable]
 public class NeutralRedDragon : Building, INeutral
 {
 	public bool IsKilled {get {return Level == 1;}}

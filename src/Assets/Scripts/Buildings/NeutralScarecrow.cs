@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //пугало: Аэрин приносит три части
+[System.Serializable]
 public class NeutralScarecrow : Building, INeutral
 {
 	private int parts;

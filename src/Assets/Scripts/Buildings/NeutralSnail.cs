@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //улитка: state 1 - ползёт, win - доползла
+[System.Serializable]
 public class NeutralSnail : Building, INeutral
 {
 	public int state;

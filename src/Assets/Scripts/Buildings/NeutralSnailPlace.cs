@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //место улитки: листом Аэрин выманивает улитку
+[System.Serializable]
 public class NeutralSnailPlace : Building, INeutral
 {
 	public override void Initialize()

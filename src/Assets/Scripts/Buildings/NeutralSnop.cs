@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //сноп: рабочие собирают, Аэрин поджигает
+[System.Serializable]
 public class NeutralSnop : Building, INeutral
 {
 	public override void Initialize()

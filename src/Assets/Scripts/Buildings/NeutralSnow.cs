@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //снег: рабочий расчищает; lavina - снег падает, когда убирают соседний объект; stoneblocker - под снегом камень
+[System.Serializable]
 public class NeutralSnow : Building, INeutral
 {
 	public bool lavina;

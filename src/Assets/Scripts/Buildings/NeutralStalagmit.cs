@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //сталагмит: Аэрин разбивает молотом, потом забирает кристалл
+[System.Serializable]
 public class NeutralStalagmit : Building, INeutral
 {
 	public bool CrystallPicked;

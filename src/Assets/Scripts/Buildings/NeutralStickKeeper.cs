@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //хранитель посоха: за кристаллы отдаёт посох
+[System.Serializable]
 public class NeutralStickKeeper : Building
 {
 	public int[] NeedToPickup() {return new int[]{0,0,5,0};}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class NeutralStone : Building, INeutral
 {
 	public enum StoneType {L17, L28, L32}

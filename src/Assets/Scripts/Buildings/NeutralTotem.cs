@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //тотем: на него встаёт юнит типа totemType (уход юнита сбрасывает Ready)
+[System.Serializable]
 public class NeutralTotem : Building, INeutral
 {
 	public enum TotemType {Aerin, Jim, Healer, Worker}

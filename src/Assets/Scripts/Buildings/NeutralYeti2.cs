@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //йети у дома (NeutralYetiHouse)
+[System.Serializable]
 public class NeutralYeti2 : Building, INeutral
 {
 	public void Anim1() {((Animator) GetComponentInChildren(typeof(Animator))).Play("anim1");}

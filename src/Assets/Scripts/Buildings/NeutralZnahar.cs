@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 //знахарь: даёт зелье
+[System.Serializable]
 public class NeutralZnahar : Building, INeutral
 {
 	public override void Initialize()

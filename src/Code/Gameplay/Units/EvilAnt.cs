@@ -1,4 +1,4 @@
-// The evil tree-ant of the cut-scenes: stands or walks between waypoints, as Mortessa does.
+// злой древень из катсцен: стоит или ходит по точкам, как Мортесса
 [System.Serializable]
 public class EvilAnt : Mortessa {
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// Mortessa in the cut-scenes: stands, gestures, laughs, casts, talks or walks between waypoints.
-// The troll, the ship and the evil tree-ant of the cut-scenes act the same under their own models.
+// Мортесса в катсценах: стоит, жестикулирует, смеётся, колдует, говорит или ходит по точкам;
+// тролль, корабль и злой древень делают то же со своими моделями
 [System.Serializable]
 public class Mortessa : Unit {
 

@@ -1,4 +1,4 @@
-// The ship of the cut-scenes: stays or sails between waypoints, as Mortessa walks.
+// корабль из катсцен: стоит или плывёт по точкам, как ходит Мортесса
 [System.Serializable]
 public class Ship : Mortessa {
 }

@@ -1,4 +1,4 @@
-// The troll of the cut-scenes: stands or walks between waypoints, as Mortessa does.
+// тролль из катсцен: стоит или ходит по точкам, как Мортесса
 [System.Serializable]
 public class Troll : Mortessa {
 }

@@ -11,7 +11,7 @@ public class Unit : MonoBehaviour {
 	
 	}
 
-	// what the units below share; each unit overrides what it does
+	// общее для юнитов; каждый юнит переопределяет своё
 	public virtual void Awake () {}
 	public virtual void Show () {}
 	public virtual void Hide () {}
@@ -27,7 +27,7 @@ public class Unit : MonoBehaviour {
 	public virtual void AttackFX (Building b) {}
 	public virtual void AnimSpellFX () {}
 
-	// puts the unit at distance pos along path, turned toward its way; returns the index of the segment's end point
+	// ставит юнит на расстояние pos по пути, лицом по ходу; возвращает индекс конца отрезка
 	protected int Walk (WayPoint[] path, float pos) {
 		int i = 1;
 		for (; i < path.Length - 1; i++) {
@@ -46,7 +46,7 @@ public class Unit : MonoBehaviour {
 		return i;
 	}
 
-	// stands the unit on the point, facing the camera
+	// ставит юнит на точку лицом к камере
 	protected void StandOn (WayPoint wp) {
 		transform.position = wp.transform.position;
 		transform.localPosition = transform.localPosition.With(z: 0);

@@ -3,7 +3,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-// Base of all windows: the child "window" is the visible part, active while the window is shown.
+// основа всех окон: дочерний "window" - видимая часть, активна, пока окно показано
 [Serializable]
 public class ui_window : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class ui_window : MonoBehaviour
 	public virtual void Awake() {}
 	public virtual void Start() {}
 
-	// a closed window shows nothing
+	// закрытое окно ничего не показывает
 	public void OnEnable()
 	{
 		if (windowState == WindowState.closed) transform.FindChild("window").active = false;
@@ -128,7 +128,7 @@ public class ui_window : MonoBehaviour
 		if (cb != null) cb();
 	}
 
-	// a click on the window's background (its own collider)
+	// клик по фону окна (его собственный коллайдер)
 	private void OnMouseUpAsButton()
 	{
 		if (FadeClick != null && windowState == WindowState.opened && clickManager.instance.Accepts(transform)) FadeClick();
@@ -139,7 +139,7 @@ public class ui_window : MonoBehaviour
 	public virtual void OnWindowHideBegin() {}
 	public virtual void OnWindowHideEnd() {}
 
-	// members the windows override
+	// что переопределяют окна
 	public virtual void Show(string s) {}
 	public virtual void Ok() {}
 	public virtual void Cancel() {}

@@ -1,12 +1,12 @@
 using UnityEngine;
 using System.Collections;
 
-// Small helpers shared by the scripts.
+// общие мелкие функции
 public static class axiTools {
 
 	private static Transform inputLock;
 
-	// heading in degrees (model's Y euler) of a move from one map point to another: 0 up, 90 right, 180 down
+	// курс в градусах (угол Y модели) от точки к точке: 0 - вверх, 90 - вправо, 180 - вниз
 	public static float Angle (Vector2 from, Vector2 to) {
 		float angle = (float)System.Math.Atan2(to.x - from.x, to.y - from.y) * Mathf.Rad2Deg;
 		return angle < 0 ? angle + 360 : angle;
@@ -17,7 +17,7 @@ public static class axiTools {
 		return false;
 	}
 
-	// a width x height quad centred on the object, its texture optionally mirrored
+	// квад width x height по центру объекта, текстура может быть отражена
 	public static void CreateMesh (GameObject go, float width, float height, int flipX, int flipY) {
 		Mesh mesh = new Mesh();
 		float w = width / 2, h = height / 2;
@@ -28,7 +28,7 @@ public static class axiTools {
 		((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh = mesh;
 	}
 
-	// vertex colour of the object's mesh
+	// цвет вершин меша объекта
 	public static void SetColor (GameObject go, Color color) {
 		Mesh mesh = ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh;
 		Color[] colors = new Color[mesh.vertices.Length];
@@ -41,14 +41,14 @@ public static class axiTools {
 		foreach (Transform child in go.transform) SetLayerRecursively(child.gameObject, layer);
 	}
 
-	// while locked no click reaches anything
+	// пока заблокировано, клики никуда не доходят
 	public static void Lock (bool locked) {
 		if (!inputLock) inputLock = new GameObject("!input_lock!").transform;
 		if (locked) clickManager.instance.Lock(inputLock);
 		else clickManager.instance.Unlock();
 	}
 
-	// a copy of the vector with the given coordinates replaced
+	// копия вектора с заменёнными координатами
 	public static Vector3 With (this Vector3 v, float? x = null, float? y = null, float? z = null) {
 		return new Vector3(x ?? v.x, y ?? v.y, z ?? v.z);
 	}

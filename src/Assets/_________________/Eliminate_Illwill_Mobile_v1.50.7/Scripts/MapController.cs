@@ -363,7 +363,7 @@ public class MapController : MonoBehaviour {
 		if(selectedLevel!="") LoadLevel(LevelButton(selectedLevel).gameObject);
 	}
 
-	// the level's button, on whichever page it is
+	// кнопка уровня, на какой бы странице она ни была
 	Transform LevelButton(string name) {
 		Transform button = transform.FindChild("Screen/back/Buttons0/"+name);
 		if(!button) button = transform.FindChild("Screen/back/Buttons1/"+name);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class ItemCrystall : Building, INeutral
 {
 	public override void AerinReached()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class ItemGlasses_g2 : Building, INeutral
 {
 	public override void AerinReached()

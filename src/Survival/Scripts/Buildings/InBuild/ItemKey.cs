@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class ItemKey : Building, INeutral
 {
 	public override void AerinReached()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class ItemLava : Building, INeutral, IItem
 {
 	public int picked;	//сколько раз Аэрин брала лаву

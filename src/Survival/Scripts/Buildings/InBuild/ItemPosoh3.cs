@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class ItemPosoh3 : Building, INeutral, IItem
 {
 	public override void AerinReached()

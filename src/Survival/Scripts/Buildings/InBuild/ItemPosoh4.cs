@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class ItemPosoh4 : Building, INeutral, IItem
 {
 	public override void AerinReached()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class ItemPosoh5 : Building, INeutral, IItem
 {
 	public int chains;	//сколько цепей (NeutralChains) снято

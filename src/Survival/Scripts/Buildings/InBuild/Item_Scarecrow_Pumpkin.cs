@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+[System.Serializable]
 public class Item_Scarecrow_Pumpkin : Building, INeutral
 {
 	public override void AerinReached()

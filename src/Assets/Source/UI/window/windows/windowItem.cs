@@ -13,7 +13,7 @@ public class windowItem : ui_window
 		((clickable)transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable))).OnClick = ob => Hide();
 	}
 
-	// an exhibit just unlocked in the exposition
+	// только что открытый экспонат выставки
 	public override void Show(string item)
 	{
 		SetText("window/header/itemname", LanguageManager_js.GetText("Achievements." + item));

@@ -26,7 +26,7 @@ public class windowLooser : ui_window
 		base.Hide();
 	}
 
-	// to the map
+	// на карту
 	public override void Ok()
 	{
 		iUI.instance.MapOpen();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System;
 
-// Choice of the game mode (0..3); it takes effect when the level is replayed.
+// выбор режима игры (0..3); действует при переигровке уровня
 [Serializable]
 public class windowMode : ui_window
 {
