@@ -2,14 +2,13 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
-// The level's walking graph: its waypoints, their links and the shortest way between two of them.
+// точки пути уровня, их связи и кратчайший путь между двумя точками
 [System.Serializable]
 public class WayPointsController : MonoBehaviour {
 
 	[System.NonSerialized]
 	public static WayPointsController instance;
 	public WayPoint[] WayPoints = new WayPoint[0];
-	private WayPoint[] path = new WayPoint[0];	// the last way found, drawn in the editor view
 
 	public virtual void Awake () {
 		instance = this;
@@ -28,14 +27,12 @@ public class WayPointsController : MonoBehaviour {
 	public virtual void Delete (WayPoint wp) {
 		foreach (WayPoint other in wp.ConnectedWayPoints) Disconnect(wp, other);
 		WayPoints = WayPoints.Where(w => w != wp).ToArray();
-		ClearPath();
 		Destroy(wp.gameObject);
 	}
 
 	public virtual void Clear () {
 		foreach (WayPoint wp in WayPoints) Destroy(wp.gameObject);
 		WayPoints = new WayPoint[0];
-		ClearPath();
 	}
 
 	public virtual WayPoint GetByIndex (int index) {
@@ -56,7 +53,7 @@ public class WayPointsController : MonoBehaviour {
 		b.ConnectedWayPoints = b.ConnectedWayPoints.Where(w => w != a).ToArray();
 	}
 
-	// the other waypoint nearest to wp, if within range
+	// ближайшая к wp другая точка в пределах range
 	public virtual WayPoint GetNearestInRange (WayPoint wp, float range) {
 		return Nearest(WayPoints.Where(w => w != wp), wp.transform.position, range);
 	}
@@ -78,14 +75,14 @@ public class WayPointsController : MonoBehaviour {
 		foreach (WayPoint wp in WayPoints) wp.EnableEditor(enable);
 	}
 
-	// a point is closed to passing units while a blocker on it is not yet removed
+	// через точку не пройти, пока на ней не убран блокер
 	private static bool Blocked (WayPoint wp) {
 		foreach (Building b in BuildingsController.instance.GetConnected(wp))
 			if (b is IBlocker && b.Level == 0) return true;
 		return false;
 	}
 
-	// shortest way by distance: from, ..., to; just [from] when from == to; empty when there is none
+	// кратчайший путь: from, ..., to; [from], если from == to; пустой, если пути нет
 	public virtual WayPoint[] GetShortestPath (WayPoint from, WayPoint to) {
 		if (!from || !to) return new WayPoint[0];
 		Dictionary<WayPoint, float> dist = new Dictionary<WayPoint, float>();
@@ -110,23 +107,10 @@ public class WayPointsController : MonoBehaviour {
 		List<WayPoint> way = new List<WayPoint>();
 		for (WayPoint w = to; w != from; w = prev[w]) way.Insert(0, w);
 		way.Insert(0, from);
-		return path = way.ToArray();
+		return way.ToArray();
 	}
 
-	public virtual void ClearPath () {
-		path = new WayPoint[0];
-	}
+	public virtual void ClearPath () { }
 
-	public virtual void ResetPath () {
-		ClearPath();
-	}
-
-	public virtual void OnDrawGizmos () {
-		if (!EditorController.EditMode) return;
-		Gizmos.color = Color.yellow;
-		foreach (WayPoint wp in WayPoints)
-			foreach (WayPoint other in wp.ConnectedWayPoints) Gizmos.DrawLine(wp.transform.position, other.transform.position);
-		Gizmos.color = Color.red;
-		for (int i = 1; i < path.Length; i++) Gizmos.DrawLine(path[i - 1].transform.position, path[i].transform.position);
-	}
+	public virtual void ResetPath () { }
 }

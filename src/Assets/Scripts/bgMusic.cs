@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// Music and sounds by name: looped ones play until stopped, while the music is on; the others play once.
+// музыка и звуки по имени: зацикленные играют до остановки, пока музыка включена; остальные один раз
 [System.Serializable]
 public class bgMusic : MonoBehaviour
 {
@@ -24,7 +24,7 @@ public class bgMusic : MonoBehaviour
 		if (loop && UserSettings.instance.music && !playing.Contains(snd)) playing.Add(snd);
 	}
 
-	// plays even over the same sound already playing
+	// играет, даже если этот звук уже звучит
 	public void playforce(string snd)
 	{
 	}

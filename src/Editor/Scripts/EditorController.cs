@@ -8,7 +8,7 @@ public class EditorController : MonoBehaviour {
 	private bool _FastGameplay = false;
 	public virtual bool FastGameplay {
 		get { return _FastGameplay; }
-		set { if (_FastGameplay == value) return; _FastGameplay = value; Time.timeScale = TimeScale; }
+		set { _FastGameplay = value; Time.timeScale = TimeScale; }
 	}
 	public virtual float TimeScale {
 		get { return (FastGameplay == false ? 1 : 3); }
@@ -177,7 +177,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		}else if(selectedNeutralAnimal){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamNeutralAnimalEditor(), "Параметры (живность)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamNeutralAnimalEditor(), "Параметры (растения)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
         }else if(selectedNeutralHuman){
@@ -193,7 +193,7 @@ public class EditorController : MonoBehaviour {
 			show_param_window = true;
 			paramWindowRect.height = 200;
 		} else if(selectedWorkshop){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamWorkshopEditor(), "Параметры (Мастерская)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamWorkshopEditor(), "Параметры (Столовая)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedCanteen){
@@ -201,7 +201,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedPumphouse){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamPumphouseEditor(), "Параметры (Насосная)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamPumphouseEditor(), "Параметры (Столовая)");
 			paramWindowRect.height = 200;
 			show_param_window = true;
 		} else if(selectedSawmill){
@@ -269,7 +269,7 @@ public class EditorController : MonoBehaviour {
 			paramWindowRect.height = 200;
 			show_param_window = true;		
 		}else if(selectedStoneGiant){
-			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamStoneGiantEditor(), "Параметры (Каменный гигант)");
+			paramWindowRect = GUI.Window(1, paramWindowRect, id => windowParamStoneGiantEditor(), "Параметры (Алтарь Друидов)");
 			paramWindowRect.height = 200;
 			show_param_window = true;		
 		}
@@ -294,7 +294,7 @@ public class EditorController : MonoBehaviour {
 		for(int i=0;i<Tasks.instance.GetTasksCount();i++){
 			GUILayout.BeginHorizontal();
 			task = Tasks.instance.GetTask(i);
-			if(task==null){ GUILayout.EndHorizontal(); continue; }
+			if(task==null) continue;
 			GUILayout.TextField(task.building, GUILayout.Width(80));
 			task.condition = GUILayout.TextField(task.condition, GUILayout.Width(80));
 			task.text = GUILayout.TextField(task.text, GUILayout.Width(80));
@@ -1141,8 +1141,7 @@ public class EditorController : MonoBehaviour {
         }
         GUILayout.BeginHorizontal();
         GUILayout.Label("Количество ресурса:");
-        try { (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
-        } catch (System.Exception) { (selectedResStore as IResourceStorage).SetAmount(0); }
+        (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal();
         selectedResStore.Inverted = GUILayout.Toggle(selectedResStore.Inverted, "Отразить");
@@ -1415,8 +1414,7 @@ public class EditorController : MonoBehaviour {
 		var nlamp = (selectedNeutral as NeutralLamp);
 		if(nlamp){
 			GUILayout.Label("Туман №:");
-			try{ nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
-			}catch (System.Exception){ nlamp.LampNum = 0; }
+			nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
 		}
 		var nsnow = (selectedNeutral as NeutralSnow);
 		if(nsnow){
@@ -1622,35 +1620,35 @@ public class EditorController : MonoBehaviour {
 
 	public virtual void CircleSetColor(WayPoint wp, Color color){
 		if(!wp) return;
-		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).SetColor(color);
+		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color);
 	}
 	public virtual void CircleActivate(WayPoint wp){
 		if(!wp) return;
-		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).Activate();
+		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate();
 	}
 	public virtual void CircleDeactivate(WayPoint wp){
 		if(!wp) return;
-		((circle)wp.transform.FindChild("circle").GetComponent(typeof(circle))).Deactivate();
+		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate();
 	}
 	public virtual void CircleSetColor(Building building, Color color){
 		if(!building) return;
-		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).SetColor(color);
+		((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color);
 	}
 	public virtual void CircleActivate(Building building){
 		if(!building) return;
-		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).Activate();
+		((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate();
 	}
 	public virtual void CircleDeactivate(Building building){
 		if(!building) return;
-		((circle)building.transform.FindChild("circle").GetComponent(typeof(circle))).Deactivate();
+		((building.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate();
 	}
 	public virtual void CircleConnected(Building building){
 		if(!building) return;
-		((circle)building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))).Connected();
+		((building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Connected();
 	}
 	public virtual void CircleDisconnected(Building building){
 		if(!building) return;
 		if(!building.ConnectedPoint) return;
-		((circle)building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))).Disconnected();
+		((building.ConnectedPoint.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Disconnected();
 	}
 }

@@ -1,12 +1,12 @@
 using UnityEngine;
 
-// Callable types left by the UnityScript compiler in the decompiled scripts.
+// вызываемые типы, оставленные компилятором UnityScript в декомпилированных скриптах
 namespace CompilerGenerated
 {
-	// a callback without arguments
+	// обработчик без аргументов
 	public delegate void aob();
 
-	// a mouse handler: receives the object that was clicked or hovered
+	// обработчик мыши: получает объект, по которому щёлкнули или над которым мышь
 	public delegate void aoc(GameObject ob);
 
 	public static class aoe

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System;
 
-// Asks for a typed name: a new player's, or the capital's.
+// спрашивает имя: нового игрока или столицы
 [Serializable]
 public class windowNewPlayer : ui_window
 {

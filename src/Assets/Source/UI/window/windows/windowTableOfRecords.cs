@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System;
 
-// The current player's best score of each level, as the map keeps it.
+// лучшие очки текущего игрока за каждый уровень, как их хранит карта
 [Serializable]
 public class windowTableOfRecords : ui_window
 {
@@ -34,7 +34,7 @@ public class windowTableOfRecords : ui_window
 		base.Hide();
 	}
 
-	// the level's score reaches the map through MapController.UpdateInfo
+	// очки уровня попадают на карту через MapController.UpdateInfo
 	public void AddScore(int inc)
 	{
 	}
