@@ -62,6 +62,8 @@ namespace Boo.Lang.Runtime
             return op == null || (bool)op.Invoke(null, new[] { value });
         }
 
+        public static bool UnboxBoolean(object value) => ((IConvertible)value).ToBoolean(null);
+
         public static float UnboxSingle(object value) => ((IConvertible)value).ToSingle(null);
 
         public static object Coerce(object value, Type toType)

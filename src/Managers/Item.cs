@@ -240,11 +240,6 @@ public class Item
 			gameObject = Inventory.instance.ItemMap;
 			text = "Item_Map_header";
 		}
-		else if (num == "HerbsFull")
-		{
-			gameObject = Inventory.instance.ItemHerbsFull;
-			text = "Item_HerbsFull_header";
-		}
 		else if (num == "CrystallOfLightFull")
 		{
 			gameObject = Inventory.instance.ItemCrystallOfLightFull;

@@ -1688,7 +1688,7 @@ public class Building : MonoBehaviour
 			if (this as MineLarge) st = "MineLarge";
 			if (this as WaterTower) st = "WaterTower";
 			if (this as NeutralWell) if (Level>0 && Level <4) st = "NeutralWell_header"; else st = "NeutralWell1_header";
-			if (this as NeutralWaterCamel) st = "NeutralWaterCamel_header";
+			if (this as NeutralWaterCamel) st = "NeutralWaterСamel_header";
 			return LanguageManager_js.GetText(st);
 		}
 		else if (this as IResourcePostament != null)
@@ -1836,7 +1836,7 @@ public class Building : MonoBehaviour
 			if (this as FishingPlace) result = "FishingPlace_info";
 			if (this as MineLarge) result = "MineLarge_info";
 			if (this as WaterTower) result = "WaterTower_info";
-			if (this as NeutralWaterCamel) result = "NeutralWaterCamel_info";
+			if (this as NeutralWaterCamel) result = "NeutralWaterСamel_info";
 			return LanguageManager_js.GetText(result).Replace("%d1", ((IResourceStorage) this).ResourceForGet().ToString())
 				.Replace("%d2", ((IResourceStorage) this).GetAmount().ToString());
 		}

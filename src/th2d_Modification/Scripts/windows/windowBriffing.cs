@@ -11,7 +11,6 @@ public class windowBriffing : ui_window
     public virtual void Start()
     {
         transform.FindChild("window/footer/button").GetComponent<clickable>().OnClick = ob => Ok();
-        info = transform.FindChild("window/info");
     }
 
     public override void Show()

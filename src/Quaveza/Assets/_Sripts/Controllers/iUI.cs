@@ -763,7 +763,7 @@ public class iUI : MonoBehaviour {
 			yield return null;
 		}
 		
-		select.active = false;
+		select.active = selectOb != null;
 		Color endColor = spr.color;
 		endColor.a = 1;
 		spr.color = endColor;
@@ -1009,6 +1009,7 @@ public class iUI : MonoBehaviour {
 		
 		ResCountScore = (int)(ResCountScore * (LevelController.instance.Mode != 2 ? 1.2f : 1));
 		starsScore = (int)(starsScore * (LevelController.instance.Mode != 2 ? 1.2f : 1));
+		timeScore = (int)(timeScore * (LevelController.instance.Mode != 2 ? 1.2f : 1));
 		
 		windowWinner.instance.transform.FindChild("window/content/Resources/total").active = true;
 		

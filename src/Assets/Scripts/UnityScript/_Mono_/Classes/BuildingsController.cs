@@ -766,7 +766,7 @@ public class BuildingsController : MonoBehaviour
 			}
 			g = f;
 		}
-		return Boo.Lang.Runtime.RuntimeServices.ToBool(g);
+		return Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(g);
 	}
 	public virtual bool ForJim(Building building)
 	{
