@@ -68,9 +68,9 @@ public class EditorTests
 			Assert.Equal((33, 90, 420, 45), (LevelController.instance.initTreeResource, LevelController.instance.treeResourceMax,
 				LevelController.instance.LevelTimeLimitNorm, LevelController.instance.Stars3));
 			var edited = Level();
-			Assert.Contains("EL1_1/decorpalm (-100.0, 100.0, 0.0)", edited);
-			Assert.Contains("BlockerBridge (-100.0, -200.0, 0.0) L0 wp2 1", edited);
-			Assert.Contains("NeutralSnow (-300.0, 0.0, 0.0) L0 wp4  True", edited);
+			Assert.Contains("EL1_1/decorpalm (100.0, 190.0, 0.0)", edited);
+			Assert.Contains("BlockerBridge (100.0, -110.0, 0.0) L0 wp2 1", edited);
+			Assert.Contains("NeutralSnow (-100.0, 90.0, 0.0) L0 wp4  True", edited);
 
 			Type(1, "L98");
 			Gui("Save");

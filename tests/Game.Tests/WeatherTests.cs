@@ -34,7 +34,7 @@ public class WeatherTests
 		Play("L21");
 		var decors = DecorsController.instance.Decors;
 		Assert.Equal(10, decors.Length);
-		Assert.Equal(("EL1_1", "decorpalm", new Vector3(-700, 100, -5), 1.2f), (decors[0].CollectionName, decors[0].Name, decors[0].transform.localPosition, decors[0].Scale));
+		Assert.Equal(("EL1_1", "decorpalm", new Vector3(-580, 95, -5), 1.2f), (decors[0].CollectionName, decors[0].Name, decors[0].transform.localPosition, decors[0].Scale));
 		Assert.Equal((-1f, 200, (byte)200, (byte)180), (decors[1].ScaleX, decors[2].DecorLight, decors[4].DecorColor.g, decors[8].DecorColor.a));
 		Assert.Equal(30f, ((DecorFoam)decors[7]).LAngle, 3);
 		Assert.Equal("wind", decors[0].GetComponentInChildren<Animator>().state);
