@@ -358,6 +358,12 @@ public static class Scene
 				hl.color = new Color(1, 1, 1, 0);
 			}
 			if (name == "neutralstonebridge") g.transform.Find("Broken/0");	// the bridge animates its span among Broken's children
+			if (name == "blockerant")	// the ant plays its clips on the model under ModelHolder, and its particles when it wakes
+			{
+				var anim = g.transform.Find("ModelHolder/ant").gameObject.AddComponent<Animation>();
+				foreach (var clip in new[] { "idle_1", "stand_up", "idle_2" }) anim.AddClip(new AnimationClip { name = clip }, clip);
+				g.transform.Find("particles").gameObject.AddComponent<ParticleSystem>();
+			}
 			Inspect(g.AddComponent(cls));
 		}
 		foreach (var (name, t) in new[] { ("worker", typeof(Worker)), ("aerin", typeof(Aerin)), ("jim", typeof(Jim)), ("healer", typeof(Healer)) })

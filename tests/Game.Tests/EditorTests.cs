@@ -59,6 +59,8 @@ public class EditorTests
 			Gui("buildings"); Gui("редактировать постройки"); Gui("water");
 			var water = BuildingsController.instance.Buildings.Last();
 			Host.Drag(Scene.Clickable(water.gameObject), wp.transform.position + new Vector3(15, 10, 0));	// snaps to the point
+			Gui("энт");
+			Host.Drag(Scene.Clickable(BuildingsController.instance.Buildings.Last().gameObject), WayPointsController.instance.GetByIndex(3).transform.position);
 			Gui("decor"); Gui("редактировать декор"); Gui("decorpalm");
 			Host.Drag(DecorsController.instance.Decors[0].gameObject, wp5.transform.position + new Vector3(0, 100, 0));
 			Gui("time"); Type(2, "420"); Type(7, "45"); Gui("speed");
@@ -71,6 +73,7 @@ public class EditorTests
 			Assert.Contains("EL1_1/decorpalm (-100.0, 100.0, 0.0)", edited);
 			Assert.Contains("BlockerBridge (-100.0, -200.0, 0.0) L0 wp2 1", edited);
 			Assert.Contains("NeutralSnow (-300.0, 0.0, 0.0) L0 wp4  True", edited);
+			Assert.Contains("BlockerAnt (100.0, -200.0, 0.0) L0 wp3", edited);
 
 			Type(1, "L98");
 			Gui("Save");
@@ -78,6 +81,7 @@ public class EditorTests
 			Host.Run(3);
 			Assert.Equal("L98", LevelController.instance.LevelName);
 			Assert.Equal(edited, Level());
+			Assert.Equal("idle_1", BuildingsController.instance.Buildings.OfType<BlockerAnt>().Single().transform.Find("ModelHolder/ant").animation.playing);
 		}
 		finally
 		{

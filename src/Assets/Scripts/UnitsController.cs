@@ -31,7 +31,8 @@ public class UnitsController : MonoBehaviour {
 		Building pit = BuildingsController.instance.GetAnnaPit();
 		if (!MyAerin && (!pit || pit.Level == 1)) SetAerin(true);
 		if (!MyJim && BuildingsController.instance.GetJimPlace()) SetJim(true);
-		if (!MyHealer && BuildingsController.instance.GetHealerPlace()) SetHealer(true);
+		Building healer = BuildingsController.instance.GetHealerPlace();
+		if (!MyHealer && healer && healer.ConnectedPoint) SetHealer(true);
 	}
 
 	private Unit Create (string prefab, WayPoint at) {
