@@ -360,8 +360,7 @@ public static class Scene
 			if (name == "neutralstonebridge") g.transform.Find("Broken/0");	// the bridge animates its span among Broken's children
 			if (name == "blockerant")	// the ant plays its clips on the model under ModelHolder, and its particles when it wakes
 			{
-				var anim = g.transform.Find("ModelHolder/ant").gameObject.AddComponent<Animation>();
-				foreach (var clip in new[] { "idle_1", "stand_up", "idle_2" }) anim.AddClip(new AnimationClip { name = clip }, clip);
+				g.transform.Find("ModelHolder/ant").gameObject.AddComponent<Animation>();
 				g.transform.Find("particles").gameObject.AddComponent<ParticleSystem>();
 			}
 			Inspect(g.AddComponent(cls));

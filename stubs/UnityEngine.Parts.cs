@@ -165,19 +165,14 @@ namespace UnityEngine
         }
     }
 
-    public class AnimationClip : Object { }
-
-    // Keeps the last clip played; a clip lasts one second of game time. Once clips are added, as in Unity only those play.
+    // Keeps the last clip played; a clip lasts one second of game time.
     public class Animation : Behaviour
     {
         public string playing;
         float startedAt;
-        Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-        public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
         public bool Play() => Play(playing ?? "default");
         public bool Play(string name)
         {
-            if (clips.Count > 0 && !clips.ContainsKey(name)) return false;
             playing = name;
             startedAt = Time.time;
             return true;
