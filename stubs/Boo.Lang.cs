@@ -62,7 +62,7 @@ namespace Boo.Lang.Runtime
             return op == null || (bool)op.Invoke(null, new[] { value });
         }
 
-        public static bool UnboxBoolean(object value) => ((IConvertible)value).ToBoolean(null);
+        public static bool UnboxBoolean(object value) => ToBool(value);
 
         public static float UnboxSingle(object value) => ((IConvertible)value).ToSingle(null);
 

@@ -75,5 +75,15 @@ public class HeroTests
 		Assert.Equal(Building.ReachableType.nopath, venus.reachableType);
 		Assert.Equal(cursor.CursorState.healer, venus.CursorState);
 		Assert.Null(venus.WaitingFor);
+
+		var liana = BuildingsController.instance.Add(BuildingsController.buildingType.neutralliana);	// as the editor adds one
+		liana.ConnectedPoint = WayPointsController.instance.GetByIndex(1);
+		Click(liana, 1);
+		Assert.NotNull(U.MyAerin);
+		Assert.Equal(U.MyAerin, liana.WaitingFor);	// with no healer the liana is Aerin's
+		Host.Run(15);
+		Click(Get<HealerPlace>(), 12);
+		Click(liana, 1);
+		Assert.Equal(U.MyHealer, liana.WaitingFor);	// once the healer stands, it is hers
 	}
 }
