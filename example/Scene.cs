@@ -88,6 +88,7 @@ public static class Scene
 		Prefabs();
 		Add<GameController>("Game");
 
+		foreach (var name in new[] { "Intro", "Menu", "Map", "Loading", "Cinematic", "Exposition", "Survey" }) roots[name].transform.position = new Vector3(683, 384, 0);	// screens held at the centre, as UI_windows
 		foreach (var name in new[] { "2D", "UI_windows", "UI", "Intro", "Map", "Loading", "Cinematic", "Exposition", "fade", "cursor", "Survey", "Game" })
 			roots[name].SetActive(true);
 	}
