@@ -64,6 +64,7 @@ public class EditorTests
 			Gui("decor"); Gui("редактировать декор"); Gui("decorpalm");
 			Host.Drag(DecorsController.instance.Decors[0].gameObject, wp5.transform.position + new Vector3(0, 100, 0));
 			Gui("time"); Type(2, "420"); Type(7, "45"); Gui("speed");
+			Gui("background"); Gui("Level21");	// listed from StreamingAssets/Backgrounds
 
 			Assert.Equal(new[] { wp5 }, wp.ConnectedWayPoints);
 			Assert.Equal((wp, wp.transform.position), (water.ConnectedPoint, water.transform.position));
@@ -74,6 +75,7 @@ public class EditorTests
 			Assert.Contains("BlockerBridge (100.0, -110.0, 0.0) L0 wp2 1", edited);
 			Assert.Contains("NeutralSnow (-100.0, 90.0, 0.0) L0 wp4  True", edited);
 			Assert.Contains("BlockerAnt (300.0, -110.0, 0.0) L0 wp3", edited);
+			Assert.Contains(",Level21\n", edited);
 
 			Type(1, "L98");
 			Gui("Save");
@@ -81,6 +83,7 @@ public class EditorTests
 			Host.Run(3);
 			Assert.Equal("L98", LevelController.instance.LevelName);
 			Assert.Equal(edited, Level());
+			Assert.NotNull(Scene.Find("/Level/Map/Background"));
 			Assert.Equal("idle_1", BuildingsController.instance.Buildings.OfType<BlockerAnt>().Single().transform.Find("ModelHolder/ant").animation.playing);
 		}
 		finally
