@@ -231,7 +231,7 @@ public class Building : MonoBehaviour
 		{
 			_model3d = value;			
 			if (_model3d && !_ob3d) _ob3d = transform.FindChild("ModelHolder");	
-			Transform ob = _ob3d.parent.FindChild("shadow");
+			Transform ob = _ob3d ? _ob3d.parent.FindChild("shadow") : null;
 			if (ob)
 			{
 				ob.localPosition = new Vector3(_ob3d.localPosition.x,_ob3d.localPosition.y,-5);
@@ -1415,7 +1415,7 @@ public class Building : MonoBehaviour
         type == typeof(NeutralPot) || type == typeof(NeutralHut)
 			) snd = "repair";		
 			else if (type == typeof(BlockerBigCrystall) || type == typeof(BlockerBigStone) || type == typeof(BlockerBigStone2) || type == typeof(BlockerBridge) || type == typeof(BlockerBulkSticks) ||
-						type == typeof(BlockerBulkStone) || type == typeof(BlockerMarsh) || type == typeof(BlockerPit) || type == typeof(BlockerStone) || type == typeof(NeutralDam) 
+						type == typeof(BlockerBulkStone) && Level != 3 || type == typeof(BlockerMarsh) || type == typeof(BlockerPit) || type == typeof(BlockerStone) || type == typeof(NeutralDam) 
           || type == typeof(NeutralDam2) || type == typeof(NeutralDruidsAltar1) || type == typeof(NeutralDruidsAltar2) || type == typeof(NeutralDruidsAltar3)
           || type == typeof(NeutralParents) || type == typeof(NeutralCitizen)
 			) snd = "worker_logging";

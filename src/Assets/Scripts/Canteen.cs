@@ -141,7 +141,7 @@ public class Canteen : Building, IResourceGenerator
 	if (this.Level==0){
 		return 0;
 	}
-	return Economics.farm_generate[this.Level][Resource()];
+	return Economics.canteen_generate[this.Level][Resource()];
 }
 
        public override  int  TimeToUpgrade (){

@@ -32,7 +32,7 @@ public class icon_pers_anim : MonoBehaviour
 	}
 	public void SetHealer()
 	{
-		g.active=true; 
+		h_a.active=true; 
 	}
 	public void SetJim()
 	{
