@@ -420,6 +420,7 @@ public class BonusController : UnityEngine.MonoBehaviour
         else
         {
             AddActiveBonus(b.Type);
+            float duration = bonusTime;
             yield return null;
             ParticleSystem ps = (ParticleSystem) b.Image.transform.FindChild("bonus_active_particles").GetComponent(typeof(ParticleSystem));
             ps.Play();
@@ -429,16 +430,16 @@ public class BonusController : UnityEngine.MonoBehaviour
             tk2dTextMesh txt = (tk2dTextMesh) b.Image.transform.FindChild("text").GetComponent(typeof(tk2dTextMesh));
             tk2dTextMesh txts = (tk2dTextMesh) b.Image.transform.FindChild("text").GetChild(0).GetComponent(typeof(tk2dTextMesh));
             txt.active = true;
-            while ( timer < bonusTime )
+            while ( timer < duration )
             {
                 timer += Time.deltaTime;
                 if ( !txt )
                 {
                     yield break;
                 }
-                txt.text = "" + UnityBuiltins.parseInt(bonusTime - timer);
+                txt.text = "" + UnityBuiltins.parseInt(duration - timer);
                 txt.Commit();
-                txts.text = "" + UnityBuiltins.parseInt(bonusTime - timer);
+                txts.text = "" + UnityBuiltins.parseInt(duration - timer);
                 txts.Commit();
                 yield return null;
             }
@@ -446,7 +447,7 @@ public class BonusController : UnityEngine.MonoBehaviour
             ps.Stop();
             ((Animator) b.Image.transform.FindChild("bonus_off_particles").GetComponent(typeof(Animator))).Play("bonus_off_particles");
             bgMusic.inst.play("bonusoff");
-            if ( IsActiveBonus(BonusType.worker) )
+            if ( b.Type == BonusType.worker )
             {
                 foreach ( Worker w in UnitsController.instance.Workers )
                 {

@@ -140,7 +140,7 @@ public class Inventory : MonoBehaviour
 			textMesh.text = num.ToString();
 			yield return null;
 		}
-		Del(i.id);
+		Del(i.id, i);
 	}
 
 	public virtual void Add(string id, float timer)
@@ -150,7 +150,7 @@ public class Inventory : MonoBehaviour
 		var array = _items;
 		for (var j = array.Length; i < j; i++)
 		{
-			if (id == array[i].id)
+			if (i == j - 1)
 			{
 				StartCoroutine_Auto(AddTimer(array[i], timer));
 			}
@@ -165,7 +165,7 @@ public class Inventory : MonoBehaviour
 		_items = (Item[])legacyArrays.ToBuiltin(typeof(Item));
 	}
 
-	public virtual void Del(string id)
+	public virtual void Del(string id, Item item = null)
 	{
 		var legacyArrays = new Array();
 		legacyArrays = (Array)_items;
@@ -173,7 +173,7 @@ public class Inventory : MonoBehaviour
 		var array = _items;
 		for (var j = array.Length; i < j; i++)
 		{
-			if (id == ((object)array[i] as Item).id)
+			if (id == ((object)array[i] as Item).id && (item == null || array[i] == item))
 			{
 				Destroy(array[i].go);
 				legacyArrays.Remove(array[i]);

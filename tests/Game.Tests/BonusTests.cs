@@ -36,4 +36,22 @@ public class BonusTests
 		Assert.False(BonusController.instance.IsActiveBonus(BonusController.BonusType.freeze));
 		Assert.True(LevelController.instance.LevelTime > t);
 	}
+
+	[Fact]
+	public void BonusWorkerStaysUntilTheWorkerBonusEndsThoughAFreezeEndsFirst()
+	{
+		ItemTests.Start("L08");
+		BonusController.instance.BonusTimeLimit = 10;	// a bar that fills in 10 s
+		Host.Run(11);
+		ItemTests.Click(Icon("bonus_freeze_time"), 1);
+		Host.Run(10);
+		ItemTests.Click(Icon("bonus_more_workers"), 1);
+		var worker = BonusController.instance.bonusWorker;
+		Host.Run(5);
+		Assert.False(BonusController.instance.IsActiveBonus(BonusController.BonusType.freeze));
+		Assert.True(BonusController.instance.IsActiveBonus(BonusController.BonusType.worker));
+		Assert.Contains(worker, UnitsController.instance.Workers);
+		Host.Run(10);
+		Assert.DoesNotContain(worker, UnitsController.instance.Workers);
+	}
 }

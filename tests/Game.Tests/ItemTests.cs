@@ -50,4 +50,14 @@ public class ItemTests
 		Assert.Equal(2, torch.Level);
 		Assert.False(Inventory.instance.Get("TorchFire"));
 	}
+
+	[Fact]
+	public void TimedItemLeavesTheHeldOneOfItsKind()
+	{
+		Start("L08");
+		Inventory.instance.Add("Tar");
+		Inventory.instance.Add("Tar", 3);
+		Host.Run(4);
+		Assert.Equal(1, Inventory.instance.GetCount("Tar"));
+	}
 }

@@ -82,6 +82,23 @@ public class StoryTests
 	}
 
 	[Fact]
+	public void CapitalHintShowsItsTwoLinesAndClosingItAsksForTheCapitalsName()
+	{
+		Enter("L11");
+		RunUntil(() => windowBriffing.instance.windowState == WindowState.opened, 15);
+		Click("/UI_windows/windowBriffing/window/footer/button");
+		Host.Run(2);
+		Tutorial.instance.ShowCapital();
+		Host.Run(1);
+		Assert.True(Tutorial.instance.IsShown());
+		Assert.Equal("Дайте имя своей столице.", Hint);
+		Assert.Equal("Введите название и нажмите OK.", Text("/UI/root/tutorial/windowTutorial/window/content/text2"));
+		Click("/UI/root/tutorial/windowTutorial/window/header/button_x");
+		Host.Run(2);
+		Assert.True(windowNewPlayer.instance.IsShown());
+	}
+
+	[Fact]
 	public void StartCutscenePlaysItsEventsInOrderAndItsDialoguePausesItUntilClosed()
 	{
 		Enter("L13");

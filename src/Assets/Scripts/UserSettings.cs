@@ -98,11 +98,12 @@ public class UserSettings : MonoBehaviour
 						map.Locations[i].stars = int.Parse(l.Attributes["stars"].Value);
 						map.Locations[i].score = int.Parse(l.Attributes["score"].Value);
 					}
-			int a = 0;
 			foreach (XmlNode n in p.SelectNodes("achievement"))
 			{
+				int a = System.Array.IndexOf(Achievements.Names, n.Attributes["name"].Value);
+				if (a < 0) continue;
 				Achievements.instance.Counts[a] = int.Parse(n.Attributes["count"].Value);
-				Achievements.instance.Levels[a++] = int.Parse(n.Attributes["level"].Value);
+				Achievements.instance.Levels[a] = int.Parse(n.Attributes["level"].Value);
 			}
 		}
 		map.OnDeserialized();

@@ -49,6 +49,7 @@ public class Tutorial : MonoBehaviour
 	{
 		click = (clickable)((Component)((Component)transform.FindChild("click"))).GetComponent(typeof(clickable));
 		text1 = (tk2dTextMesh)((Component)((Component)windowTutorial.instance.transform.FindChild("window/content/text1"))).GetComponent(typeof(tk2dTextMesh));
+		text2 = (tk2dTextMesh)((Component)((Component)windowTutorial.instance.transform.FindChild("window/content/text2"))).GetComponent(typeof(tk2dTextMesh));
 		Reset();
 	}
 
