@@ -133,6 +133,7 @@ public class Jim : Unit
             float position = pos * LevelController.instance.transform.localScale.x;
             pos = Mathf.Clamp(pos, 0, length);
             if (pos == length) {
+                currentPosition = path[path.Length - 1];
                 CurrentState = UnitState.Idle;
                 StartCoroutine(TargetRaeched());
                 return;
@@ -217,7 +218,7 @@ public class Jim : Unit
                 Debug.Log("Сюда не пройти");
                 return false;
             }
-            if (segmentFrom != p[1])
+            if (p.Length == 1 || segmentFrom != p[1])
                 pos1 = segmentFrom;
             pos = Vector2.Distance(pos1.transform.position, transform.position);
             path = new WayPoint[] { pos1 }.Concat(p).ToArray();

@@ -63,6 +63,7 @@ public class Monk : Unit
             pos = Mathf.Clamp(pos, 0, length);
             float position = pos * LevelController.instance.transform.localScale.x;
             if (pos == length) {
+                currentPosition = path[path.Length - 1];
                 CurrentState = UnitState.Idle;
                 StartCoroutine(TargetRaeched());
                 return;
@@ -89,7 +90,9 @@ public class Monk : Unit
             transform.position = Vector2.Lerp(segmentStart, segmentEnd, f / Vector2.Distance(segmentStart, segmentEnd));
             transform.localPosition = transform.localPosition.With(z: 0);
             Transform m = transform.FindChild("ModelHolder");
-            float ang = Mathf.Lerp(m.localEulerAngles.y, axiTools.Angle(segmentStart, segmentEnd), Time.deltaTime * 10);
+            float ang1 = m.localEulerAngles.y, ang2 = axiTools.Angle(segmentStart, segmentEnd);
+            if (Mathf.Abs(ang1 - ang2) > 180) { if (ang1 > ang2) ang1 -= 360; else ang2 -= 360; }
+            float ang = Mathf.Lerp(ang1, ang2, Time.deltaTime * 10);
             m.localEulerAngles = new Vector3(0, ang, 0);
         } else if (CurrentState == UnitState.Idle) {
             transform.position = currentPosition.transform.position;
@@ -129,8 +132,8 @@ public class Monk : Unit
                 Debug.Log("Сюда не пройти");
                 return false;
             }
-            if (segmentFrom != p[1])
-                pos1 = p[0];
+            if (p.Length == 1 || segmentFrom != p[1])
+                pos1 = segmentFrom;
             pos = Vector2.Distance(pos1.transform.position, transform.position);
             path = new WayPoint[] { pos1 }.Concat(p).ToArray();
         } else {

@@ -25,6 +25,14 @@ public class HeroTests
 	static void Click(Building b, float wait = 0) => Click(b.gameObject, wait);
 	static T Get<T>(int n = 0) where T : Building => BuildingsController.instance.Buildings.OfType<T>().ElementAt(n);
 	static bool Has(Building b) => BuildingsController.instance.Buildings.Contains(b);
+	static void Until(Func<bool> done) { for (int n = 0; n < 1800 && !done(); n++) Host.Step(); }
+	static WayPoint Point(int index) => WayPointsController.instance.GetByIndex(index);
+	static Building Liana(int point)
+	{
+		var liana = BuildingsController.instance.Add(BuildingsController.buildingType.neutralliana);	// as the editor adds one
+		liana.ConnectedPoint = Point(point);
+		return liana;
+	}
 
 	[Fact]
 	public void JimDrivesOffMonstersOnlyOnceHisNestStandsQueuedOneNextThenGoesHome()
@@ -85,5 +93,40 @@ public class HeroTests
 		Click(Get<HealerPlace>(), 12);
 		Click(liana, 1);
 		Assert.Equal(U.MyHealer, liana.WaitingFor);	// once the healer stands, it is hers
+	}
+
+	[Fact]
+	public void HeroesOnTheWayHomeTakeAJobAtThePointAhead()
+	{
+		Play("L07");
+		Click(Get<JimPlace>(), 12);
+		var jim = U.MyJim;
+		var wolf = Get<BlockerMonster>(2);
+		Click(Get<BlockerMonster>(0));
+		Until(() => jim.CurrentState == Jim.UnitState.GoBack && jim.currentPosition == Point(3));	// flying home from the troll
+		wolf.ConnectedPoint = Point(3);	// as the editor links it
+		Click(wolf, 1);
+		Assert.Equal(jim, wolf.WaitingFor);
+		Host.Run(8);
+		Assert.False(Has(wolf));
+
+		var aerin = U.MyAerin;
+		Click(Liana(2), 1);
+		Until(() => aerin.CurrentState == Aerin.UnitState.GoBack && aerin.currentPosition == Point(1));	// walking home from it
+		var liana = Liana(1);
+		Click(liana, 1);
+		Assert.Equal(aerin, liana.WaitingFor);
+		Host.Run(8);
+		Assert.Equal(1, liana.Level);
+	}
+
+	[Fact]
+	public void AerinStopsAtTheEndOfALegShorterThanAStep()
+	{
+		Play("L07");
+		Point(2).transform.position = Point(1).transform.position + new Vector3(0, 5, 0);	// as the editor drags it
+		Click(Liana(2), 2);
+		Assert.Equal(Point(2), U.MyAerin.currentPosition);
+		Assert.Equal(Point(2).transform.position, U.MyAerin.transform.position);
 	}
 }

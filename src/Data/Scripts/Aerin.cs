@@ -137,6 +137,7 @@ public class Aerin : Unit{
 			float pos1 = pos*LevelController.instance.transform.localScale.x;
 
 			if (pos==length){
+				currentPosition = path[path.Length-1];
 				currentPosition.AerinStepOn(this);
 				CurrentState = UnitState.Idle;
 				StartCoroutine(TargetRaeched());
@@ -223,7 +224,7 @@ public class Aerin : Unit{
 				Debug.Log("Сюда не пройти");
 				return false;						
 			}
-			if (segmentFrom==ppath[1]){
+			if (ppath.Length>1 && segmentFrom==ppath[1]){
 			} else pos1 = segmentFrom;
 			
 			pos = Vector2.Distance(pos1.transform.position,transform.position);			

@@ -52,6 +52,7 @@ public class Car : Unit{
 			float pos1 = pos*LevelController.instance.transform.localScale.x;
 			
 			if (pos==length){
+				currentPosition = path[path.Length-1];
 				CurrentState = UnitState.Idle;
 				StartCoroutine(TargetRaeched());
 				
@@ -125,8 +126,8 @@ public class Car : Unit{
 				Debug.Log("Сюда не пройти");
 				return false;						
 			}
-			if (segmentFrom==ppath[1]){
-			} else pos1 = ppath[0];
+			if (ppath.Length>1 && segmentFrom==ppath[1]){
+			} else pos1 = segmentFrom;
 			pos = Vector2.Distance(pos1.transform.position,transform.position);			
 			path = new WayPoint[]{pos1}.Concat(ppath).ToArray();
 		} else{

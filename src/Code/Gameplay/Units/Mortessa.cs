@@ -45,8 +45,9 @@ public class Mortessa : Unit {
 	}
 
 	public override void GoTo (WayPoint pos2) {
-		path = WayPointsController.instance.GetShortestPath(currentPosition, pos2);
-		if (path.Length < 2) return;
+		WayPoint[] p = WayPointsController.instance.GetShortestPath(currentPosition, pos2);
+		if (p.Length < 2) return;
+		path = p;
 		pos = 0;
 		length = Length(path);
 		CurrentState = UnitState.Walk;
