@@ -92,4 +92,38 @@ public class EditorTests
 			if (Directory.Exists(dir)) Directory.Delete(dir, true);
 		}
 	}
+
+	// a lamp's fog number and a well's amount cleared to type anew; the goals window off; a cutscene paused in the editor, then skipped
+	[Fact]
+	public async System.Threading.Tasks.Task ClearedNumberFieldsTakeZeroAndAPausedCutsceneStillSkips()
+	{
+		Host.Reset();
+		Scene.Build();
+		Host.Step();
+		Host.Roots.First(r => r.name == "Editor").SetActive(true);
+		Host.Step();
+		Type(1, "L13");
+		Gui("Load");
+		Host.Run(3);
+		Host.Click(Scene.Clickable(Scene.Find("/UI/root/pause/collider")));
+
+		Gui("buildings");
+		var lamp = (NeutralLamp)BuildingsController.instance.Add(BuildingsController.buildingType.neutrallamp);
+		Host.Click(Scene.Clickable(lamp.gameObject));
+		Type(3, "7"); Type(3, "");
+		var well = (NeutralWell)BuildingsController.instance.Add(BuildingsController.buildingType.neutralwell);
+		Host.Click(Scene.Clickable(well.gameObject));
+		Type(3, "5"); Type(3, "");
+		Assert.Equal((0, 0), (lamp.LampNum, well.GetAmount()));
+
+		Host.Drag(Scene.Clickable(lamp.gameObject), Camera.main.ScreenToWorldPoint(new Vector3(450, Screen.height - 150, 0)));	// where the goals window stands when shown
+		Host.Step();
+		Assert.False(EditorController.MouseOnGUI);
+
+		Gui("start"); Gui("Cinema"); Gui("Play");
+		Host.Run(1.5f);	// the camera is moving
+		Gui("Pause");
+		await System.Threading.Tasks.Task.Run(() => { Host.Click(Scene.Clickable(Scene.Find("/UI/root/cinema_skip/btn"))); Host.Run(2); }).WaitAsync(TimeSpan.FromSeconds(20));
+		Assert.Equal(1f, LevelController.instance.transform.localScale.x, 3);
+	}
 }

@@ -450,8 +450,8 @@ public class CinemaController : MonoBehaviour
                 }
             }
             GUI.backgroundColor = backupColor;
-            GUILayout.Space(650f / (float)cinemations[cinemationActive].timeLength * ev.start);
-            GUILayout.Box(ev.text(), GUILayout.Height(20), GUILayout.Width(650f / (float)cinemations[cinemationActive].timeLength * ev.length));
+            GUILayout.Space(650f / (float)Mathf.Max(1, cinemations[cinemationActive].timeLength) * ev.start);
+            GUILayout.Box(ev.text(), GUILayout.Height(20), GUILayout.Width(650f / (float)Mathf.Max(1, cinemations[cinemationActive].timeLength) * ev.length));
             GUILayout.FlexibleSpace();
             if (GUILayout.Button("x"))
             {
@@ -577,8 +577,8 @@ public class CinemaController : MonoBehaviour
                     pickupPos = 0;
                 break;
             case 2:
-                camEv.camEndPos.x = Input.mousePosition.x - 683;
-                camEv.camEndPos.y = Input.mousePosition.y - 384;
+                camEv.camEndPos.x = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - pos.x) * scale;
+                camEv.camEndPos.y = (Camera.main.ScreenToWorldPoint(Input.mousePosition).y - pos.y) * scale;
                 if (Input.GetMouseButton(0))
                     pickupPos = 0;
                 break;
@@ -800,7 +800,7 @@ public class CinemaController : MonoBehaviour
                     yield return null;
             while (!(tmr >= 1) && !cinemaStop)
             {
-                if (!cinemaPause)
+                if (!cinemaPause || skip)
                 {
                     tmr += Time.deltaTime / @event.length;
                     Level.localScale = Vector3.Lerp(new Vector3(@event.camStartScale, @event.camStartScale, 1), new Vector3(@event.camEndScale, @event.camEndScale, 1),

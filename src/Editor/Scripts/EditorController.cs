@@ -276,7 +276,7 @@ public class EditorController : MonoBehaviour {
 
 		Vector3 mousePos = Input.mousePosition;
 		mousePos.y = Screen.height - mousePos.y;
-		MouseOnGUI = ((show_param_window && paramWindowRect.Contains( mousePos )) || windowRect.Contains( mousePos ) || taskWindowRect.Contains( mousePos ));
+		MouseOnGUI = ((show_param_window && paramWindowRect.Contains( mousePos )) || windowRect.Contains( mousePos ) || (windowTasks && taskWindowRect.Contains( mousePos )));
 	}
 
 
@@ -1141,7 +1141,8 @@ public class EditorController : MonoBehaviour {
         }
         GUILayout.BeginHorizontal();
         GUILayout.Label("Количество ресурса:");
-        (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
+        try { (selectedResStore as IResourceStorage).SetAmount(int.Parse(GUILayout.TextField((selectedResStore as IResourceStorage).GetAmount().ToString(), GUILayout.Width(50))));
+        } catch (System.Exception) { (selectedResStore as IResourceStorage).SetAmount(0); }
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal();
         selectedResStore.Inverted = GUILayout.Toggle(selectedResStore.Inverted, "Отразить");
@@ -1414,7 +1415,8 @@ public class EditorController : MonoBehaviour {
 		var nlamp = (selectedNeutral as NeutralLamp);
 		if(nlamp){
 			GUILayout.Label("Туман №:");
-			nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
+			try{	nlamp.LampNum = int.Parse(GUILayout.TextField(nlamp.LampNum.ToString(),GUILayout.Width(50)));
+			}catch (System.Exception){ nlamp.LampNum = 0; }
 		}
 		var nsnow = (selectedNeutral as NeutralSnow);
 		if(nsnow){
