@@ -102,6 +102,7 @@ public class UIAnim : MonoBehaviour
 	
 	public void ResolutionChanged()
 	{
+		Destroy(obBuildingsHL.renderer.material);
 		Destroy(obBuildingsHL);
 		InitBuildingsHL();
 	}

@@ -276,6 +276,7 @@ public class Dialogue : MonoBehaviour {
         camera.targetTexture = null;
         camera.clearFlags = CameraClearFlags.Depth;
         Destroy(go.renderer.material.mainTexture);
+        Destroy(go.renderer.material);
         Destroy(go);
         anim = false;
     }
@@ -351,7 +352,8 @@ public class Dialogue : MonoBehaviour {
     // Close
 	public virtual IEnumerator AnimClose()
 	{
-        person1.active = false;
+        if (person1)
+            person1.active = false;
         if (person2)
             person2.active = false;
             

@@ -22,8 +22,8 @@ public class windowAchivments : ui_window
         slider = transform.FindChild("window/content/slider").GetComponent<dragable>();
         slider.OnDrag = Drag;
 
-        slider.OnIn  = CompilerGenerated.aoe.Adapt(higlight_on);
-        slider.OnOut = CompilerGenerated.aoe.Adapt(higlight_off);
+        slider.OnIn  = ob => StartCoroutine(higlight_on());
+        slider.OnOut = ob => StartCoroutine(higlight_off());
 
         pin = slider.transform.FindChild("pin");
 
@@ -49,25 +49,25 @@ public class windowAchivments : ui_window
         scroll.localPosition = scrollLocal;
     }
 
-    public virtual void higlight_on()
+    public virtual System.Collections.IEnumerator higlight_on()
     {
         var spr = transform.FindChild("window/content/slider/pin/hl").GetComponent<tk2dSprite>();
         float alpha = 0;
         Color color;
 
-        while(spr.color.a < 1f) { alpha += Time.deltaTime * 5; color = spr.color; color.a = spr.color.a + alpha; spr.color = color; }
+        while(spr.color.a < 1f) { alpha += Time2.deltaTime * 5; color = spr.color; color.a = spr.color.a + alpha; spr.color = color; yield return null; }
         color = spr.color;
         color.a = 1;
         spr.color = color;
     }
 
-    public virtual void higlight_off()
+    public virtual System.Collections.IEnumerator higlight_off()
     {
         var spr = transform.FindChild("window/content/slider/pin/hl").GetComponent<tk2dSprite>();
         float alpha = 0;
         Color color;
 
-        while(spr.color.a > 0f) { alpha += Time.deltaTime * 5; color = spr.color; color.a = spr.color.a - alpha; spr.color = color; }
+        while(spr.color.a > 0f) { alpha += Time2.deltaTime * 5; color = spr.color; color.a = spr.color.a - alpha; spr.color = color; yield return null; }
         color = spr.color;
         color.a = 0;
         spr.color = color;
