@@ -21,17 +21,16 @@ static class Program
 			{
 				case "": break;
 				case "quit": return;
-				case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "wait" when float.TryParse(arg, CultureInfo.InvariantCulture, out var seconds): Host.Run(seconds); break;
 				case "key" when Enum.TryParse<KeyCode>(arg, true, out var key) && Enum.IsDefined(key): Host.Key(key); Host.Step(); break;
 				case "gui": Host.PressGui(arg); Host.Step(); break;
-				case "type" when arg.StartsWith("#"):
+				case "type" when arg.StartsWith("#") && int.TryParse(arg.Split(' ')[0].Substring(1), out var field):
 					var f = arg.Split(new[] { ' ' }, 2);
-					Host.TypeText(f.Length > 1 ? f[1] : "", int.Parse(f[0].Substring(1))); Host.Step(); break;
-				case "type": Host.TypeText(arg); Host.Step(); break;
+					Host.TypeText(f.Length > 1 ? f[1] : "", field); Host.Step(); break;
+				case "type" when !arg.StartsWith("#"): Host.TypeText(arg); Host.Step(); break;
 				case "activate":	// as the Unity editor's active box: an inactive root by name
 					(target ?? Host.Roots.FirstOrDefault(r => r.name == arg))?.SetActive(true); Host.Step(); break;
-				case "drag":
-					var d = arg.Split(' ');
+				case "drag" when arg.Split(' ', StringSplitOptions.RemoveEmptyEntries) is var d && d.Length > 2 && d.Skip(1).All(v => float.TryParse(v, CultureInfo.InvariantCulture, out _)):
 					var from = Scene.Find(d[0]);
 					if (from != null) Host.Drag(Scene.Clickable(from), new Vector3(float.Parse(d[1], CultureInfo.InvariantCulture), float.Parse(d[2], CultureInfo.InvariantCulture)),
 						d.Length > 3 ? float.Parse(d[3], CultureInfo.InvariantCulture) : 0);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -126,8 +127,8 @@ public partial class Loader : MonoBehaviour {
 				wp = WayPointsController.instance.Add ();
 				wp.Index = int.Parse (wpNode.Attributes.GetNamedItem ("index").Value);
 				Vector3 wpPos = wp.transform.localPosition;
-				wpPos.x = Mathf.Round(float.Parse (wpNode.Attributes.GetNamedItem ("x").Value) / 2);
-				wpPos.y = Mathf.Round(float.Parse (wpNode.Attributes.GetNamedItem ("y").Value) / 2);
+				wpPos.x = Mathf.Round(float.Parse (wpNode.Attributes.GetNamedItem ("x").Value, CultureInfo.InvariantCulture) / 2);
+				wpPos.y = Mathf.Round(float.Parse (wpNode.Attributes.GetNamedItem ("y").Value, CultureInfo.InvariantCulture) / 2);
 				wp.transform.localPosition = wpPos;
 				connected = new int[wpNode.SelectNodes ("connected").Count];
 				if (wpNode.Attributes.GetNamedItem ("exit") != null) {
@@ -714,8 +715,8 @@ public partial class Loader : MonoBehaviour {
 
 				if (building) {
 					Vector3 buildingPos = building.transform.localPosition;
-					buildingPos.x = Mathf.Round(float.Parse (buildingNode.Attributes.GetNamedItem ("x").Value) / 2);
-					buildingPos.y = Mathf.Round(float.Parse (buildingNode.Attributes.GetNamedItem ("y").Value) / 2);
+					buildingPos.x = Mathf.Round(float.Parse (buildingNode.Attributes.GetNamedItem ("x").Value, CultureInfo.InvariantCulture) / 2);
+					buildingPos.y = Mathf.Round(float.Parse (buildingNode.Attributes.GetNamedItem ("y").Value, CultureInfo.InvariantCulture) / 2);
 					building.transform.localPosition = buildingPos;
 					if (buildingNode.Attributes.GetNamedItem ("Order") != null) {
 						building.Order = int.Parse (buildingNode.Attributes.GetNamedItem ("Order").Value);
@@ -757,10 +758,10 @@ public partial class Loader : MonoBehaviour {
 						building.Inverted = true;
 					}
 					if (buildingNode.Attributes.GetNamedItem ("angle3d") != null) {
-						building.Angle3d = float.Parse (buildingNode.Attributes ["angle3d"].Value);						
+						building.Angle3d = float.Parse (buildingNode.Attributes ["angle3d"].Value, CultureInfo.InvariantCulture);						
 					}
 					if (buildingNode.Attributes.GetNamedItem ("distance3d") != null) {
-						building.Distance3d = (int) float.Parse (buildingNode.Attributes ["distance3d"].Value);						
+						building.Distance3d = (int) float.Parse (buildingNode.Attributes ["distance3d"].Value, CultureInfo.InvariantCulture);						
 					}
 					if (buildingNode.Attributes.GetNamedItem ("lampnum") != null) {
 						(building as NeutralLamp).LampNum = int.Parse (buildingNode.Attributes ["lampnum"].Value);						
@@ -1051,20 +1052,20 @@ public partial class Loader : MonoBehaviour {
 					decor.Name = decorNode.Attributes.GetNamedItem ("name").Value;
 					decor.CollectionName = decorNode.Attributes.GetNamedItem ("collection").Value;
 					Vector3 decorPos = decor.transform.localPosition;
-					decorPos.x = Mathf.Round(float.Parse (decorNode.Attributes.GetNamedItem ("x").Value) / 2);
-					decorPos.y = Mathf.Round(float.Parse (decorNode.Attributes.GetNamedItem ("y").Value) / 2);
+					decorPos.x = Mathf.Round(float.Parse (decorNode.Attributes.GetNamedItem ("x").Value, CultureInfo.InvariantCulture) / 2);
+					decorPos.y = Mathf.Round(float.Parse (decorNode.Attributes.GetNamedItem ("y").Value, CultureInfo.InvariantCulture) / 2);
 					decor.transform.localPosition = decorPos;
 					if (decorNode.Attributes.GetNamedItem ("order") != null) {
 						decor.Order = int.Parse (decorNode.Attributes.GetNamedItem ("order").Value);
 					}
 					if (decorNode.Attributes.GetNamedItem ("scale") != null) {
-						decor.Scale = float.Parse (decorNode.Attributes.GetNamedItem ("scale").Value);
+						decor.Scale = float.Parse (decorNode.Attributes.GetNamedItem ("scale").Value, CultureInfo.InvariantCulture);
 					}
 					if (decorNode.Attributes.GetNamedItem ("scalex") != null) {
-						decor.ScaleX = float.Parse (decorNode.Attributes.GetNamedItem ("scalex").Value);
+						decor.ScaleX = float.Parse (decorNode.Attributes.GetNamedItem ("scalex").Value, CultureInfo.InvariantCulture);
 					}
 					if (decorNode.Attributes.GetNamedItem ("scaley") != null) {
-						decor.ScaleY = float.Parse (decorNode.Attributes.GetNamedItem ("scaley").Value);
+						decor.ScaleY = float.Parse (decorNode.Attributes.GetNamedItem ("scaley").Value, CultureInfo.InvariantCulture);
 					}
 					if (decorNode.Attributes.GetNamedItem ("light") != null) {
 						decor.DecorLight = int.Parse (decorNode.Attributes.GetNamedItem ("light").Value);
@@ -1089,7 +1090,7 @@ public partial class Loader : MonoBehaviour {
 					if (decorNode.Attributes.GetNamedItem ("foam_angle") != null)
 					{
 						DecorFoam foam = decor as DecorFoam;
-						foam.LAngle = float.Parse (decorNode.Attributes.GetNamedItem ("foam_angle").Value);
+						foam.LAngle = float.Parse (decorNode.Attributes.GetNamedItem ("foam_angle").Value, CultureInfo.InvariantCulture);
 					}
 				}
 				decor = null;
@@ -1122,7 +1123,7 @@ public partial class Loader : MonoBehaviour {
 				else
 					LevelController.instance.Stars2 = 25;
 			}
-			foreach (XmlNode bonusNode in root.SelectSingleNode ("settings").SelectSingleNode ("bonuses").SelectNodes ("bonus")) {
+			foreach (XmlNode bonusNode in root.SelectSingleNode ("settings").SelectNodes ("bonuses/bonus")) {
 				BonusController.BonusType bonusType = default(BonusController.BonusType);
 				switch (bonusNode.Attributes ["type"].Value) {
 				case "speed":
@@ -1174,14 +1175,14 @@ public partial class Loader : MonoBehaviour {
 						string[] arr = null;
 						str = @event.Attributes.GetNamedItem ("startP").Value;
 						arr= str.Split(","[0]);
-						cinemaEvent.camStartPos = new Vector2(float.Parse(arr[0]), float.Parse(arr[1]));
+						cinemaEvent.camStartPos = new Vector2(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture));
 						str = @event.Attributes.GetNamedItem ("endP").Value;
 						arr= str.Split(","[0]);
-						cinemaEvent.camEndPos = new Vector2(float.Parse(arr[0]), float.Parse(arr[1]));
+						cinemaEvent.camEndPos = new Vector2(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture));
 						str = @event.Attributes.GetNamedItem ("scale").Value;
 						arr= str.Split(","[0]);
-						cinemaEvent.camStartScale = float.Parse(arr [0]);
-						cinemaEvent.camEndScale = float.Parse(arr [1]);
+						cinemaEvent.camStartScale = float.Parse(arr [0], CultureInfo.InvariantCulture);
+						cinemaEvent.camEndScale = float.Parse(arr [1], CultureInfo.InvariantCulture);
 
 						break;
 					case cinemaTypes.dialogue:

@@ -660,7 +660,7 @@ public partial class Loader : MonoBehaviour {
                         if (timers.Attributes.GetNamedItem("stars3") != null) LevelController.instance.Stars3 = UnityBuiltins.parseInt(timers.Attributes.GetNamedItem("stars3").Value); else LevelController.instance.Stars3 = 50;
                         if (timers.Attributes.GetNamedItem("stars2") != null) LevelController.instance.Stars2 = UnityBuiltins.parseInt(timers.Attributes.GetNamedItem("stars2").Value); else LevelController.instance.Stars2 = 25;
                     }
-                    foreach (XmlNode bonusNode in config.SelectSingleNode("settings").SelectSingleNode("bonuses").SelectNodes("bonus")) {
+                    foreach (XmlNode bonusNode in config.SelectSingleNode("settings").SelectNodes("bonuses/bonus")) {
                         BonusController.BonusType bonus = default(BonusController.BonusType);
                         string bonusType = bonusNode.Attributes["type"].Value;
                         if (bonusType == "speed") bonus = BonusController.BonusType.speed;

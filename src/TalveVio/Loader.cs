@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 
@@ -62,10 +63,10 @@ public partial class Loader : MonoBehaviour {
 		for(i=0; i<wayPoints.Length; i++) {
 			XmlNode xmlWP = xmlDoc.CreateElement("waypoint");
 
-			attribute = xmlDoc.CreateAttribute("x"); attribute.Value = (Mathf.Round(wayPoints[i].transform.localPosition.x * 2)).ToString();
+			attribute = xmlDoc.CreateAttribute("x"); attribute.Value = (Mathf.Round(wayPoints[i].transform.localPosition.x * 2)).ToString(CultureInfo.InvariantCulture);
 			xmlWP.Attributes.Append(attribute);
 
-			attribute = xmlDoc.CreateAttribute("y"); attribute.Value = (Mathf.Round(wayPoints[i].transform.localPosition.y * 2)).ToString();
+			attribute = xmlDoc.CreateAttribute("y"); attribute.Value = (Mathf.Round(wayPoints[i].transform.localPosition.y * 2)).ToString(CultureInfo.InvariantCulture);
 			xmlWP.Attributes.Append(attribute);
 
 			XmlAttribute xmlWPIndex = xmlDoc.CreateAttribute("index");
@@ -347,10 +348,10 @@ public partial class Loader : MonoBehaviour {
 				xmlBuild.Attributes.Append(xmlBLevelMax);
 			}
 
-			attribute = xmlDoc.CreateAttribute("x"); attribute.Value = (Mathf.Round(buildings[i].transform.localPosition.x * 2)).ToString();
+			attribute = xmlDoc.CreateAttribute("x"); attribute.Value = (Mathf.Round(buildings[i].transform.localPosition.x * 2)).ToString(CultureInfo.InvariantCulture);
 			xmlBuild.Attributes.Append(attribute);
 
-			attribute = xmlDoc.CreateAttribute("y"); attribute.Value = (Mathf.Round(buildings[i].transform.localPosition.y * 2)).ToString();
+			attribute = xmlDoc.CreateAttribute("y"); attribute.Value = (Mathf.Round(buildings[i].transform.localPosition.y * 2)).ToString(CultureInfo.InvariantCulture);
 			xmlBuild.Attributes.Append(attribute);
 
 			if(buildings[i].ConnectedPoint) {
@@ -404,7 +405,7 @@ public partial class Loader : MonoBehaviour {
 			
 			if(buildings[i].Angle3d != 0) {
 				XmlAttribute xmlBA = xmlDoc.CreateAttribute("angle3d");
-				xmlBA.Value = buildings[i].Angle3d.ToString();
+				xmlBA.Value = buildings[i].Angle3d.ToString(CultureInfo.InvariantCulture);
 				xmlBuild.Attributes.Append(xmlBA);
 			}
 			if(buildings[i].Distance3d != 0) {
@@ -572,10 +573,10 @@ public partial class Loader : MonoBehaviour {
 			xmlDName.Value = decors[i].Name;
 			xmlDecor.Attributes.Append(xmlDName);
 
-			attribute = xmlDoc.CreateAttribute("x"); attribute.Value = (Mathf.Round(decors[i].transform.localPosition.x * 2)).ToString();
+			attribute = xmlDoc.CreateAttribute("x"); attribute.Value = (Mathf.Round(decors[i].transform.localPosition.x * 2)).ToString(CultureInfo.InvariantCulture);
 			xmlDecor.Attributes.Append(attribute);
 
-			attribute = xmlDoc.CreateAttribute("y"); attribute.Value = (Mathf.Round(decors[i].transform.localPosition.y * 2)).ToString();
+			attribute = xmlDoc.CreateAttribute("y"); attribute.Value = (Mathf.Round(decors[i].transform.localPosition.y * 2)).ToString(CultureInfo.InvariantCulture);
 			xmlDecor.Attributes.Append(attribute);
 		
 			if(decors[i].Order != 0) {
@@ -586,19 +587,19 @@ public partial class Loader : MonoBehaviour {
 
 			if(decors[i].Scale != 1) {
 				XmlAttribute xmlDScale = xmlDoc.CreateAttribute("scale");
-				xmlDScale.Value = decors[i].Scale.ToString();
+				xmlDScale.Value = decors[i].Scale.ToString(CultureInfo.InvariantCulture);
 				xmlDecor.Attributes.Append(xmlDScale);
 			}
 			
 			if(decors[i].ScaleX != 1) {
 				XmlAttribute xmlDScaleX = xmlDoc.CreateAttribute("scalex");
-				xmlDScaleX.Value = decors[i].ScaleX.ToString();
+				xmlDScaleX.Value = decors[i].ScaleX.ToString(CultureInfo.InvariantCulture);
 				xmlDecor.Attributes.Append(xmlDScaleX);
 			}
 			
 			if(decors[i].ScaleY != 1) {
 				XmlAttribute xmlDScaleY = xmlDoc.CreateAttribute("scaley");
-				xmlDScaleY.Value = decors[i].ScaleY.ToString();
+				xmlDScaleY.Value = decors[i].ScaleY.ToString(CultureInfo.InvariantCulture);
 				xmlDecor.Attributes.Append(xmlDScaleY);
 			}
 
@@ -636,7 +637,7 @@ public partial class Loader : MonoBehaviour {
 			if(decors[i].Name == "decorfoam") {
 				DecorFoam df = decors[i] as DecorFoam;
 				XmlAttribute xmlDFA = xmlDoc.CreateAttribute("foam_angle");
-				xmlDFA.Value = df.LAngle.ToString();
+				xmlDFA.Value = df.LAngle.ToString(CultureInfo.InvariantCulture);
 				xmlDecor.Attributes.Append(xmlDFA);
 			}
 
@@ -744,9 +745,9 @@ public partial class Loader : MonoBehaviour {
 					xmlELength.Value = cinemEvent.length.ToString();
 					xmlEText.Value = cinemEvent.dialogueText;
 					xmlEAutoSwitch.Value = cinemEvent.dialogueAutoSwitch ? "1" : "0";
-					xmlEStartPos.Value = cinemEvent.camStartPos.x + "," + cinemEvent.camStartPos.y;
-					xmlEEndPos.Value = cinemEvent.camEndPos.x + "," + cinemEvent.camEndPos.y;
-					xmlEScale.Value = cinemEvent.camStartScale + "," + cinemEvent.camEndScale;
+					xmlEStartPos.Value = cinemEvent.camStartPos.x.ToString(CultureInfo.InvariantCulture) + "," + cinemEvent.camStartPos.y.ToString(CultureInfo.InvariantCulture);
+					xmlEEndPos.Value = cinemEvent.camEndPos.x.ToString(CultureInfo.InvariantCulture) + "," + cinemEvent.camEndPos.y.ToString(CultureInfo.InvariantCulture);
+					xmlEScale.Value = cinemEvent.camStartScale.ToString(CultureInfo.InvariantCulture) + "," + cinemEvent.camEndScale.ToString(CultureInfo.InvariantCulture);
 					xmlEUType.Value = cinemEvent.unitType.ToString();
 					xmlEUAType.Value = cinemEvent.unitAnimType.ToString();
 					xmlEStartWP.Value = cinemEvent.unitStartWP.ToString();

@@ -16,7 +16,7 @@ public class Localization : UnityEngine.MonoBehaviour
     {
         get
         {
-            return "\\";
+            return "/";
         }
     }
     public virtual System.Collections.IEnumerator LoadXml()
@@ -30,12 +30,12 @@ public class Localization : UnityEngine.MonoBehaviour
             yield return www;
             xml.LoadXml(www.text);
         }
-        else if (!System.IO.File.Exists(filePath)) UnityEngine.Debug.Log((object)"Нет файла конфигурации с дополнительными параметрами");
+        if (!filePath.Contains("://") && !System.IO.File.Exists(filePath)) UnityEngine.Debug.Log((object)"Нет файла конфигурации с дополнительными параметрами");
         else
         {
             try
             {
-                xml.Load(filePath);
+                if (!filePath.Contains("://")) xml.Load(filePath);
                 System.Xml.XmlNode globalNode = ((System.Xml.XmlNode)xml).SelectSingleNode("config");
                 System.Xml.XmlNode logo = globalNode.SelectSingleNode("logoDelta");
                 if ((object)logo != null)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -49,5 +50,48 @@ public class WeatherTests
 		Click("/UI/root/resources_panel/btnPause");
 		Click("/UI_windows/windowInGameMenu/window/content/button_map");
 		Assert.False(snow.isPlaying);
+	}
+
+	// under a comma-decimal locale the levels' fractions load as written, and the editor saves them so that they load back
+	[Fact]
+	public void FractionsLoadAndSaveAlikeUnderACommaLocale()
+	{
+		var (culture, dir) = (CultureInfo.CurrentCulture, Path.Combine(Path.GetTempPath(), "weather-" + Guid.NewGuid()));
+		try
+		{
+			foreach (var f in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))	// the editor saves into a copy
+			{
+				var to = Path.Combine(dir, Path.GetRelativePath(Application.streamingAssetsPath, f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(f, to);
+			}
+			Application.streamingAssetsPath = dir;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			Host.Reset();
+			Scene.Build();
+			Host.Step();
+			Host.Roots.First(r => r.name == "Editor").SetActive(true);
+			Host.Step();
+			void Level(string name, string button) { Host.TypeText(name, 1); Host.Step(); Host.PressGui(button); Host.Step(); Host.Run(3); }
+			var camera = () => CinemaController.instance.cinemations.SelectMany(c => c.cinema.Cast<CinemaEvent>()).Where(e => e.type == cinemaTypes.cameraMove)
+				.Select(e => (e.camEndPos.x, e.camStartScale, e.camEndScale)).ToArray();
+			Level("L21", "Load");
+			Assert.Equal(1.2f, DecorsController.instance.Decors[0].Scale);
+			Level("L97", "Save");
+			Level("L97", "Load");
+			Assert.Equal(1.2f, DecorsController.instance.Decors[0].Scale);
+			Level("L13", "Load");
+			var moves = new[] { (-200f, 1f, 1.2f), (0f, 1.2f, 1f) };
+			Assert.Equal(moves, camera());
+			Level("L96", "Save");
+			Level("L96", "Load");
+			Assert.Equal(moves, camera());
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+			Application.streamingAssetsPath = null;
+			if (Directory.Exists(dir)) Directory.Delete(dir, true);
+		}
 	}
 }

@@ -671,6 +671,7 @@ public class LevelController : MonoBehaviour
             stream = new System.IO.FileStream(Application.streamingAssetsPath + "/Backgrounds/" + filename + ".png", System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
             reader = new System.IO.BinaryReader(stream);
             buffer = reader.ReadBytes(10000000);
+            reader.Close();
             tex = new Texture2D((int)backgroundSize.x, (int)backgroundSize.y);
             tex.LoadImage(buffer);
         }
@@ -695,6 +696,7 @@ public class LevelController : MonoBehaviour
             stream = new System.IO.FileStream(Application.streamingAssetsPath + "/Backgrounds/" + filename + "_water.png", System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
             reader = new System.IO.BinaryReader(stream);
             buffer = reader.ReadBytes(10000000);
+            reader.Close();
             tex = new Texture2D((int)backgroundSize.x, (int)backgroundSize.y);
             tex.LoadImage(buffer);
         }
