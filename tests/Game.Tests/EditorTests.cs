@@ -125,5 +125,8 @@ public class EditorTests
 		Gui("Pause");
 		await System.Threading.Tasks.Task.Run(() => { Host.Click(Scene.Clickable(Scene.Find("/UI/root/cinema_skip/btn"))); Host.Run(2); }).WaitAsync(TimeSpan.FromSeconds(20));
 		Assert.Equal(1f, LevelController.instance.transform.localScale.x, 3);
+
+		Type(0, "");	// every field cleared, the cutscene's length among them
+		Assert.Equal(0, CinemaController.instance.cinemations[CinemaController.instance.cinemationActive].timeLength);
 	}
 }

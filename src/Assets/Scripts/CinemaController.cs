@@ -331,8 +331,8 @@ public class CinemaController : MonoBehaviour
                 cinemaStop = true;
 
             GUILayout.Space(10);
-            cinemations[cinemationActive].timeLength = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextArea(
-                cinemations[cinemationActive].timeLength.ToString(), GUILayout.Width(50)));
+            try { cinemations[cinemationActive].timeLength = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextArea(
+                cinemations[cinemationActive].timeLength.ToString(), GUILayout.Width(50))); } catch (System.Exception) { cinemations[cinemationActive].timeLength = 0; }
         }
         GUILayout.EndHorizontal();
 
@@ -475,22 +475,22 @@ public class CinemaController : MonoBehaviour
 
         GUILayout.BeginVertical();
         GUILayout.Label("старт:");
-        camEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(camEv.start.ToString()));
+        try { camEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(camEv.start.ToString())); } catch (System.Exception) { camEv.start = 0; }
         GUILayout.EndVertical();
         GUILayout.BeginVertical();
         GUILayout.Label("длительность:");
-        camEv.length = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(camEv.length.ToString()));
+        try { camEv.length = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(camEv.length.ToString())); } catch (System.Exception) { camEv.length = 0; }
         GUILayout.EndVertical();
         GUILayout.EndHorizontal();
 
         GUILayout.BeginHorizontal();
         GUILayout.BeginVertical();
         GUILayout.Label("Масштаб (старт):");
-        camEv.camStartScale = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camStartScale.ToString()));
+        try { camEv.camStartScale = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camStartScale.ToString())); } catch (System.Exception) { camEv.camStartScale = 0; }
         GUILayout.EndVertical();
         GUILayout.BeginVertical();
         GUILayout.Label("Масштаб (стоп):");
-        camEv.camEndScale = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camEndScale.ToString()));
+        try { camEv.camEndScale = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camEndScale.ToString())); } catch (System.Exception) { camEv.camEndScale = 0; }
         GUILayout.EndVertical();
         GUILayout.EndHorizontal();
 
@@ -500,8 +500,8 @@ public class CinemaController : MonoBehaviour
         GUILayout.Label("Позиция (старт):");
         GUILayout.BeginHorizontal();
         GUI.backgroundColor = Color.green;
-        camEv.camStartPos.x = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camStartPos.x.ToString()));
-        camEv.camStartPos.y = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camStartPos.y.ToString()));
+        try { camEv.camStartPos.x = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camStartPos.x.ToString())); } catch (System.Exception) { camEv.camStartPos.x = 0; }
+        try { camEv.camStartPos.y = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camStartPos.y.ToString())); } catch (System.Exception) { camEv.camStartPos.y = 0; }
         if (pickupPos == 1)
             GUI.backgroundColor = Color.red;
         else 
@@ -515,8 +515,8 @@ public class CinemaController : MonoBehaviour
         GUILayout.Label("Позиция (стоп):");
         GUILayout.BeginHorizontal();
         GUI.backgroundColor = Color.blue;
-        camEv.camEndPos.x = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camEndPos.x.ToString()));
-        camEv.camEndPos.y = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camEndPos.y.ToString()));
+        try { camEv.camEndPos.x = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camEndPos.x.ToString())); } catch (System.Exception) { camEv.camEndPos.x = 0; }
+        try { camEv.camEndPos.y = UnityScript.Lang.UnityBuiltins.parseFloat(GUILayout.TextField(camEv.camEndPos.y.ToString())); } catch (System.Exception) { camEv.camEndPos.y = 0; }
         if (pickupPos == 2)
             GUI.backgroundColor = Color.red;
         else 
@@ -595,7 +595,7 @@ public class CinemaController : MonoBehaviour
 
         GUILayout.Box("юнит");
         GUILayout.Label("старт:");
-        uniEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.start.ToString()));
+        try { uniEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.start.ToString())); } catch (System.Exception) { uniEv.start = 0; }
 
         GUILayout.Label("юнит:");
         uniEv.unitType = (unitTypes)GUILayout.SelectionGrid((int)uniEv.unitType, unitStrTypes, 3);
@@ -608,18 +608,18 @@ public class CinemaController : MonoBehaviour
             case unitAnimTypes.stay:
                 // выбор позиции                
                 GUILayout.Label("позиция:");
-                uniEv.unitStartWP = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitStartWP.ToString()));
+                try { uniEv.unitStartWP = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitStartWP.ToString())); } catch (System.Exception) { uniEv.unitStartWP = 0; }
                 break;
             case unitAnimTypes.go:
                 // выбор путевых точек
                 GUILayout.BeginHorizontal();
                 GUILayout.BeginVertical();
                 GUILayout.Label("от:");
-                uniEv.unitStartWP = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitStartWP.ToString()));
+                try { uniEv.unitStartWP = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitStartWP.ToString())); } catch (System.Exception) { uniEv.unitStartWP = 0; }
                 GUILayout.EndVertical();
                 GUILayout.BeginVertical();
                 GUILayout.Label("до:");
-                uniEv.unitEndWP = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitEndWP.ToString()));
+                try { uniEv.unitEndWP = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitEndWP.ToString())); } catch (System.Exception) { uniEv.unitEndWP = 0; }
                 GUILayout.EndVertical();
                 GUILayout.EndHorizontal();
                 break;
@@ -677,11 +677,11 @@ public class CinemaController : MonoBehaviour
                 GUILayout.BeginHorizontal();
                 GUILayout.BeginVertical();
                 GUILayout.Label("от:");
-                uniEv.unitRotateFrom = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitRotateFrom.ToString()));
+                try { uniEv.unitRotateFrom = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitRotateFrom.ToString())); } catch (System.Exception) { uniEv.unitRotateFrom = 0; }
                 GUILayout.EndVertical();
                 GUILayout.BeginVertical();
                 GUILayout.Label("до:");
-                uniEv.unitRotateTo = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitRotateTo.ToString()));
+                try { uniEv.unitRotateTo = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(uniEv.unitRotateTo.ToString())); } catch (System.Exception) { uniEv.unitRotateTo = 0; }
                 GUILayout.EndVertical();
                 GUILayout.EndHorizontal();
                 break;
@@ -692,16 +692,16 @@ public class CinemaController : MonoBehaviour
     {
         GUILayout.Box("фэйд");
         GUILayout.Label("старт:");
-        fadEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(fadEv.start.ToString()));
+        try { fadEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(fadEv.start.ToString())); } catch (System.Exception) { fadEv.start = 0; }
         GUILayout.Label("длительность:");
-        fadEv.length = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(fadEv.length.ToString()));
+        try { fadEv.length = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(fadEv.length.ToString())); } catch (System.Exception) { fadEv.length = 0; }
     }
 
     public void dialogueEditor()
     {
         GUILayout.Box("диалог");
         GUILayout.Label("старт:");
-        diaEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(diaEv.start.ToString()));
+        try { diaEv.start = UnityScript.Lang.UnityBuiltins.parseInt(GUILayout.TextField(diaEv.start.ToString())); } catch (System.Exception) { diaEv.start = 0; }
         GUILayout.Label("текст:");
         diaEv.dialogueText = GUILayout.TextField(diaEv.dialogueText);
         diaEv.dialogueAutoSwitch = GUILayout.Toggle(diaEv.dialogueAutoSwitch, "авто.переключение");
