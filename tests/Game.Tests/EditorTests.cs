@@ -30,15 +30,9 @@ public class EditorTests
 	[Fact]
 	public void EditedLevelSavedAndLoadedBackIsTheSame()
 	{
-		var dir = Path.Combine(Path.GetTempPath(), "editor-" + Guid.NewGuid());
+		var dir = StartTests.CopyOfStreamingAssets();	// the editor saves into a copy
 		try
 		{
-			foreach (var f in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))	// the editor saves into a copy
-			{
-				var to = Path.Combine(dir, Path.GetRelativePath(Application.streamingAssetsPath, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(f, to);
-			}
 			Application.streamingAssetsPath = dir;
 			Host.Reset();
 			Scene.Build();

@@ -9,7 +9,7 @@ using Xunit;
 // The start's path through the game's own flow: intro -> menu -> map -> L01 -> cinematic -> loading -> briefing -> level.
 public class StartTests
 {
-	static string CopyOfStreamingAssets()
+	internal static string CopyOfStreamingAssets()
 	{
 		var dir = Path.Combine(Path.GetTempPath(), "assets-" + Guid.NewGuid());
 		foreach (var f in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))
@@ -19,6 +19,18 @@ public class StartTests
 			File.Copy(f, to);
 		}
 		return dir;
+	}
+
+	// the start's map opens L99 from the assets in dir
+	static void OpenL99(string dir)
+	{
+		Application.streamingAssetsPath = dir;
+		Host.Reset();
+		Scene.Build();
+		Host.Step();
+		MapController.instance.selectedLevel = "L99";
+		Loading.instance.Open();
+		Host.Run(15);
 	}
 
 	[Fact]
@@ -47,25 +59,13 @@ public class StartTests
 	[Fact]
 	public void EveryBuildingTheLoaderCreatesHasItsHeaderAndInfoText()
 	{
-		var dir = Path.Combine(Path.GetTempPath(), "texts-" + Guid.NewGuid());
+		var dir = CopyOfStreamingAssets();
 		try
 		{
-			foreach (var f in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))
-			{
-				var to = Path.Combine(dir, Path.GetRelativePath(Application.streamingAssetsPath, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(f, to);
-			}
 			var types = string.Concat(Enum.GetNames(typeof(BuildingsController.buildingType)).Select(t => $"<building type=\"{t}\" x=\"0\" y=\"0\" connectedTo=\"0\"/>"));
 			File.WriteAllText(Path.Combine(dir, "Levels/L99.xml"), "<config><backgroundimage filename=\"Level01\"/><waypoints><waypoint index=\"0\" x=\"0\" y=\"0\"/></waypoints>"
 				+ $"<buildings>{types}</buildings><settings><timers limit=\"300\" bonuslimit=\"60\"/><bonuses/></settings></config>");
-			Application.streamingAssetsPath = dir;
-			Host.Reset();
-			Scene.Build();
-			Host.Step();
-			MapController.instance.selectedLevel = "L99";
-			Loading.instance.Open();
-			Host.Run(15);
+			OpenL99(dir);
 			Assert.Equal(217, BuildingsController.instance.Buildings.Length);
 			Assert.DoesNotContain(BuildingsController.instance.Buildings.Select(b => b.GetHeader() + " " + b.GetInfoText()), t => Regex.IsMatch(t, "[A-Za-z]"));
 		}
@@ -107,13 +107,7 @@ public class StartTests
 		{
 			File.WriteAllText(Path.Combine(dir, "Levels/L99.xml"), "<config><backgroundimage filename=\"Level01\"/><waypoints><waypoint index=\"0\" x=\"0\" y=\"0\"/></waypoints>"
 				+ "<settings><timers limit=\"300\" bonuslimit=\"60\"/></settings><tasks><task building=\"RWater\" condition=\"COLLECT:8\" text=\"Task.L01_1\"/></tasks></config>");
-			Application.streamingAssetsPath = dir;
-			Host.Reset();
-			Scene.Build();
-			Host.Step();
-			MapController.instance.selectedLevel = "L99";
-			Loading.instance.Open();
-			Host.Run(15);
+			OpenL99(dir);
 			Assert.Equal((60, 1), (BonusController.instance.BonusTimeLimit, Tasks.instance.GetTasksCount()));
 			Assert.True(iUI.instance.LevelLoaded);
 		}

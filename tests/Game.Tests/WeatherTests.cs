@@ -56,15 +56,9 @@ public class WeatherTests
 	[Fact]
 	public void FractionsLoadAndSaveAlikeUnderACommaLocale()
 	{
-		var (culture, dir) = (CultureInfo.CurrentCulture, Path.Combine(Path.GetTempPath(), "weather-" + Guid.NewGuid()));
+		var (culture, dir) = (CultureInfo.CurrentCulture, StartTests.CopyOfStreamingAssets());	// the editor saves into a copy
 		try
 		{
-			foreach (var f in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))	// the editor saves into a copy
-			{
-				var to = Path.Combine(dir, Path.GetRelativePath(Application.streamingAssetsPath, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(f, to);
-			}
 			Application.streamingAssetsPath = dir;
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			Host.Reset();
