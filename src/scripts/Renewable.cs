@@ -41,7 +41,7 @@ public class Renewable : Building, IResourcePostament {
 	
 	public override void Awake (){
 		base.Awake();
-		animator = (Animator) ((Component) transform.FindChild("Worked/supplies")).GetComponent(typeof(Animator));
+		animator = (Animator) transform.FindChild("Worked/supplies").GetComponent(typeof(Animator));
 		renewHash = Animator.StringToHash("renew");
 		testHash = Animator.StringToHash("test");
 	}
@@ -66,12 +66,12 @@ public class Renewable : Building, IResourcePostament {
 		if (Level == 1){
 				if (iUI.instance.LevelLoaded)
 					bgMusic.inst.play ("renew");
-				((ParticleSystem) ((Component) transform.FindChild("pickup_resource_loop_particle")).GetComponent(typeof(ParticleSystem))).Stop();
+				((ParticleSystem) transform.FindChild("pickup_resource_loop_particle").GetComponent(typeof(ParticleSystem))).Stop();
 			}
 		else
 		{
-			((ParticleSystem) ((Component) transform.FindChild("pickup_resource_particle")).GetComponent(typeof(ParticleSystem))).Play();
-			((ParticleSystem) ((Component) transform.FindChild("pickup_resource_loop_particle")).GetComponent(typeof(ParticleSystem))).Play();
+			((ParticleSystem) transform.FindChild("pickup_resource_particle").GetComponent(typeof(ParticleSystem))).Play();
+			((ParticleSystem) transform.FindChild("pickup_resource_loop_particle").GetComponent(typeof(ParticleSystem))).Play();
 		}
 		
 	}
@@ -83,7 +83,7 @@ public class Renewable : Building, IResourcePostament {
 			yield return null;
 		}
 		animating = true;
-		var spr = (tk2dSprite) ((Component) transform.FindChild("Worked/resource")).GetComponent(typeof(tk2dSprite));
+		var spr = (tk2dSprite) transform.FindChild("Worked/resource").GetComponent(typeof(tk2dSprite));
 		var tmr = 0f;
 		if (fadein)
 			spr.active = true;
@@ -212,7 +212,7 @@ public class Renewable : Building, IResourcePostament {
 			spriteName = "level_water";
 			break;
 		}
-		((tk2dSprite) ((Component) transform.FindChild("Worked/resource")).GetComponent(typeof(tk2dSprite))).SetSprite(spriteName);
-		((tk2dSprite) ((Component) transform.FindChild("Worked/hl")).GetComponent(typeof(tk2dSprite))).SetSprite(spriteName + " hl");
+		((tk2dSprite) transform.FindChild("Worked/resource").GetComponent(typeof(tk2dSprite))).SetSprite(spriteName);
+		((tk2dSprite) transform.FindChild("Worked/hl").GetComponent(typeof(tk2dSprite))).SetSprite(spriteName + " hl");
 	}
 }

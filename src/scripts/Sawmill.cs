@@ -14,7 +14,7 @@ public class Sawmill : Building, IResourceGenerator {
 	public override void Start (){
 		base.Start ();
 		_timeToUpgrade = 3;
-		boostFX = (ParticleSystem)((Component) transform.FindChild("improve_buldings_bonus_effect")).GetComponent(typeof(ParticleSystem));
+		boostFX = (ParticleSystem)transform.FindChild("improve_buldings_bonus_effect").GetComponent(typeof(ParticleSystem));
 	}
 	
 	public override void  Initialize (){
@@ -53,12 +53,12 @@ public class Sawmill : Building, IResourceGenerator {
 	public override IEnumerator AnimFade (){
 		var lastIndex = Level - 1;
 		var currentIndex = Level;
-		((Component) ObjectLevels[lastIndex]).active = true;
-		Component[] broken = ((Component) ObjectLevels[lastIndex]).GetComponentsInChildren(typeof(tk2dSprite), true);
-		Component[] worked = ((Component) ObjectLevels[currentIndex]).GetComponentsInChildren(typeof(tk2dSprite), true);
+		ObjectLevels[lastIndex].active = true;
+		Component[] broken = ObjectLevels[lastIndex].GetComponentsInChildren(typeof(tk2dSprite), true);
+		Component[] worked = ObjectLevels[currentIndex].GetComponentsInChildren(typeof(tk2dSprite), true);
 		
-		Component[] broken_ = ((Component) ObjectLevels[lastIndex]).GetComponentsInChildren(typeof(SpriteRenderer), true);
-		Component[] worked_ = ((Component) ObjectLevels[currentIndex]).GetComponentsInChildren(typeof(SpriteRenderer), true);
+		Component[] broken_ = ObjectLevels[lastIndex].GetComponentsInChildren(typeof(SpriteRenderer), true);
+		Component[] worked_ = ObjectLevels[currentIndex].GetComponentsInChildren(typeof(SpriteRenderer), true);
 		
 		var spr = default(tk2dSprite);
 		var spr_ = default(SpriteRenderer);
@@ -100,7 +100,7 @@ public class Sawmill : Building, IResourceGenerator {
 			}
 			yield return null;
 		}
-		((Component) ObjectLevels[lastIndex]).active = false;
+		ObjectLevels[lastIndex].active = false;
 	}
 	
 	public override IEnumerator ReturnAfterWork (Worker worker){

@@ -34,7 +34,7 @@ public class BlockerBees : Building, IBlocker
 	public override void JimFinished()
 	{
 		base.JimFinished();
-		UnityEngine.ParticleSystem particle = ((UnityEngine.ParticleSystem)(object)transform.FindChild("enemy_fade_out_effect").GetComponent(typeof(UnityEngine.ParticleSystem)));
+		UnityEngine.ParticleSystem particle = ((UnityEngine.ParticleSystem)transform.FindChild("enemy_fade_out_effect").GetComponent(typeof(UnityEngine.ParticleSystem)));
 		particle.Play();
 	}
 	

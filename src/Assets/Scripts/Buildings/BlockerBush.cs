@@ -11,7 +11,7 @@ public class BlockerBush : Building, INeutral
 		base.Start();
 		_timeToUpgrade = 4;
 		UnityEngine.Transform level11 = transform.FindChild("Worked/level_11_bush_object");
-		animator = ((UnityEngine.Animator)(object)level11.GetComponent(typeof(UnityEngine.Animator)));
+		animator = ((UnityEngine.Animator)level11.GetComponent(typeof(UnityEngine.Animator)));
 	}
 	
 	public override void Initialize()
@@ -57,7 +57,7 @@ public class BlockerBush : Building, INeutral
 	public override System.Collections.IEnumerator WorkerFinished(Worker worker)
 	{
 		StartCoroutine(base.WorkerFinished(worker));
-		WaitingFor = ((Unit)(object)null);
+		WaitingFor = null;
 		worker.CurrentState = Worker.UnitState.GoBackWithoutItem;
 		worker.Run(BuildingsController.instance.GetMainBuilding());
 		animator.Play("level_11_bush_delete");

@@ -138,7 +138,7 @@ public class BlockerCfaBigBridge : Building, IBlocker
 	public override System.Collections.IEnumerator WorkerFinished(Worker worker)
 	{
 		StartCoroutine(base.WorkerFinished(worker));
-		WaitingFor = ((Unit)(object)null);
+		WaitingFor = null;
 		worker.CurrentState = Worker.UnitState.GoBackWithoutItem;
 		worker.Run(BuildingsController.instance.GetMainBuilding());
 		Level = Level + 1;

@@ -15,10 +15,10 @@ public class BlockerCfaBrokenBridge : Building, IBlocker
 		set
 		{
 			_bridgetype = value;
-			((Component)((Component)transform.FindChild("Worked/0")).transform).gameObject.active = _bridgetype == 0;
-			((Component)((Component)transform.FindChild("Broken/0")).transform).gameObject.active = _bridgetype == 0;
-			((Component)((Component)transform.FindChild("Worked/1")).transform).gameObject.active = _bridgetype == 1;
-			((Component)((Component)transform.FindChild("Broken/1")).transform).gameObject.active = _bridgetype == 1;
+			transform.FindChild("Worked/0").transform.gameObject.active = _bridgetype == 0;
+			transform.FindChild("Broken/0").transform.gameObject.active = _bridgetype == 0;
+			transform.FindChild("Worked/1").transform.gameObject.active = _bridgetype == 1;
+			transform.FindChild("Broken/1").transform.gameObject.active = _bridgetype == 1;
 		}
 	}
 
@@ -98,10 +98,10 @@ public class BlockerCfaBrokenBridge : Building, IBlocker
 	public override IEnumerator ReturnAfterWork(Worker worker)
 	{
 		float timer = 0f;
-		while (timer < (float)TimeToRemove())
+		while (timer < TimeToRemove())
 		{
 			timer += Time.deltaTime;
-			UpdateProgress(timer / (float)TimeToRemove());
+			UpdateProgress(timer / TimeToRemove());
 			yield return null;
 		}
 		StartCoroutine_Auto(WorkerFinished(worker));

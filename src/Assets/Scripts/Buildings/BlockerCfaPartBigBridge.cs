@@ -25,12 +25,12 @@ public class BlockerCfaPartBigBridge : Building, IBlocker
 		set
 		{
 			_bridgetype = value;
-			((Component)((Component)transform.FindChild("Broken/1")).transform).gameObject.active = _bridgetype == 0;
-			((Component)((Component)transform.FindChild("Worked/1")).transform).gameObject.active = _bridgetype == 0;
-			((Component)((Component)transform.FindChild("Broken/2")).transform).gameObject.active = _bridgetype == 1;
-			((Component)((Component)transform.FindChild("Worked/2")).transform).gameObject.active = _bridgetype == 1;
-			((Component)((Component)transform.FindChild("Broken/3")).transform).gameObject.active = _bridgetype == 2;
-			((Component)((Component)transform.FindChild("Worked/3")).transform).gameObject.active = _bridgetype == 2;
+			transform.FindChild("Broken/1").transform.gameObject.active = _bridgetype == 0;
+			transform.FindChild("Worked/1").transform.gameObject.active = _bridgetype == 0;
+			transform.FindChild("Broken/2").transform.gameObject.active = _bridgetype == 1;
+			transform.FindChild("Worked/2").transform.gameObject.active = _bridgetype == 1;
+			transform.FindChild("Broken/3").transform.gameObject.active = _bridgetype == 2;
+			transform.FindChild("Worked/3").transform.gameObject.active = _bridgetype == 2;
 		}
 	}
 
@@ -100,10 +100,10 @@ public class BlockerCfaPartBigBridge : Building, IBlocker
 	public override IEnumerator ReturnAfterWork(Worker worker)
 	{
 		float timer = 0f;
-		while (timer < (float)TimeToRemove())
+		while (timer < TimeToRemove())
 		{
 			timer += Time.deltaTime;
-			UpdateProgress(timer / (float)TimeToRemove());
+			UpdateProgress(timer / TimeToRemove());
 			yield return null;
 		}
 		StartCoroutine_Auto(WorkerFinished(worker));

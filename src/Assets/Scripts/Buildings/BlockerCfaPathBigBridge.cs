@@ -38,7 +38,7 @@ public class BlockerCfaPathBigBridge : Building, IBlocker {
 				object item = brokenEnum.Current;
 				if (!(item is tk2dSprite)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 				spr = (tk2dSprite)item;
-				float alpha = (float)1 - tmr;
+				float alpha = 1 - tmr;
 				UnityEngine.Color color = spr.color;
 				color.a = alpha;
 				spr.color = color;
@@ -58,7 +58,7 @@ public class BlockerCfaPathBigBridge : Building, IBlocker {
 				object item = brokenRendererEnum.Current;
 				if (!(item is UnityEngine.SpriteRenderer)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.SpriteRenderer));
 				spr_ = (UnityEngine.SpriteRenderer)item;
-				float alpha = (float)1 - tmr;
+				float alpha = 1 - tmr;
 				UnityEngine.Color color = spr_.color;
 				color.a = alpha;
 				spr_.color = color;

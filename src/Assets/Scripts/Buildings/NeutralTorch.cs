@@ -54,7 +54,7 @@ public class NeutralTorch : Building, INeutral
             NeutralHiddenTample ntt = null;
             foreach (Building b in BuildingsController.instance.Buildings)
             {
-                bulk = (Building)b;
+                bulk = b;
                 if (!ntt) ntt = bulk as NeutralHiddenTample;
                 torch = bulk as NeutralTorch;
                 if (torch && !torch.transform.FindChild("Worked").active) k++;
@@ -71,7 +71,7 @@ public class NeutralTorch : Building, INeutral
         {
             foreach (Building b in BuildingsController.instance.Buildings)
             {
-                bulk = (Building)b;
+                bulk = b;
                 torch = bulk as NeutralTorch;
                 if (torch && !torch.transform.FindChild("Worked").active) k++;
             }

@@ -50,28 +50,28 @@ ObjectLevels[m1].gameObject.active = true;
 
 	foreach(tk2dSprite sp in broken)
 		{
-		spr = sp as tk2dSprite;
+		spr = sp;
 		float a = 1-tmr;
 		spr.color = new Color(spr.color.r,spr.color.g,spr.color.b,a);	
 		}
 
 	foreach(tk2dSprite sp in worked)
 		{
-		spr = sp as tk2dSprite;
+		spr = sp;
 		float a = tmr;
 		spr.color = new Color(spr.color.r,spr.color.g,spr.color.b,a);	
 		}
 
 	foreach(SpriteRenderer sp in broken_)
 		{
-		spr_ = sp as SpriteRenderer;
+		spr_ = sp;
 		float a = 1-tmr;
 		spr_.color = new Color(spr_.color.r,spr_.color.g,spr_.color.b,a);	
 		}
 
 	foreach(SpriteRenderer sp in worked_)
 		{
-		spr_ = sp as SpriteRenderer;
+		spr_ = sp;
 		float a = tmr;
 		spr_.color = new Color(spr_.color.r,spr_.color.g,spr_.color.b,a);	
 		}

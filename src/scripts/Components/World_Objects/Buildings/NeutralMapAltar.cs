@@ -28,7 +28,7 @@ public IEnumerator CheckColumn()
 		
 		foreach(NeutralColumn Col in columns)
 		{
-		column = Col as NeutralColumn;	
+		column = Col;	
 		if(column.Level!=1)
 			{
 			yield break;	
