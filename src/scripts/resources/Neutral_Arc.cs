@@ -97,11 +97,7 @@ public class NeutralArc : Building, INeutral
                 spr_.color = b;
             }
 
-            var yield1 = true;
-            if (yield1)
-            {
-                yield return null;
-            }
+            yield return null;
 
         }
 

@@ -36,19 +36,19 @@ public class NeutralTNT : Building, INeutral
             timer += Time.deltaTime;
             foreach (tk2dSprite Sp in SpritesNum2)
             {
-                float alf; Color tmp = Sp.color; tmp.a = alf = 1 - timer; Sp.color = tmp;
+                Color tmp = Sp.color; tmp.a = 1 - timer; Sp.color = tmp;
             }
             foreach (tk2dSprite Sp in SpritesNum)
             {
-                float alf; Color tmp = Sp.color; tmp.a = alf = timer; Sp.color = tmp;
+                Color tmp = Sp.color; tmp.a = timer; Sp.color = tmp;
             }
             foreach (SpriteRenderer Sp_ in SpritesNum2_)
             {
-                float alf; Color tmp = Sp_.color; tmp.a = alf = 1 - timer; Sp_.color = tmp;
+                Color tmp = Sp_.color; tmp.a = 1 - timer; Sp_.color = tmp;
             }
             foreach (SpriteRenderer Sp_ in SpritesNum_)
             {
-                float alf; Color tmp = Sp_.color; tmp.a = alf = timer; Sp_.color = tmp;
+                Color tmp = Sp_.color; tmp.a = timer; Sp_.color = tmp;
             }
             yield return null;
         }

@@ -82,8 +82,8 @@ public class NeutralTorch : Building, INeutral
                 timer += Time.deltaTime;
                 foreach (SpriteRenderer Sp_ in Sprites)
                 {
-                    float alf; Color tmp = Sp_.color;                   
-                    tmp.a = alf = Mathf.Clamp(1 - timer, 0, 1); Sp_.color = tmp;
+                    Color tmp = Sp_.color;                   
+                    tmp.a = Mathf.Clamp(1 - timer, 0, 1); Sp_.color = tmp;
                 }
                 yield return null;
             }
@@ -97,8 +97,8 @@ public class NeutralTorch : Building, INeutral
             timer += Time.deltaTime;
             foreach (SpriteRenderer Sp_ in Sprites)
             {
-                float alf; Color tmp = Sp_.color;                   
-                tmp.a = alf = Mathf.Clamp(1 - timer, 0, 1); Sp_.color = tmp;
+                Color tmp = Sp_.color;                   
+                tmp.a = Mathf.Clamp(1 - timer, 0, 1); Sp_.color = tmp;
             }
             yield return null;
         }

@@ -42,7 +42,6 @@ public class Item_CrystallOfLight : Building, INeutral
 	}
 	public override int[] NeedToUpgrade()
 	{
-		int[] resArray = new int[4];
-		return resArray;
+		return new int[4];
 	}
 }

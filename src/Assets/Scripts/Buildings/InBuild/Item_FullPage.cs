@@ -80,7 +80,6 @@ public class Item_FullPage : Building, INeutral
 	}
 	public override int[] NeedToUpgrade()
 	{
-		int[] resArray = new int[4];
-		return resArray;
+		return new int[4];
 	}
 }

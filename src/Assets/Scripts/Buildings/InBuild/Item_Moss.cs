@@ -35,7 +35,6 @@ public class Item_Moss : Building, INeutral
 	}
 	public override int[] NeedToUpgrade()
 	{
-		int[] resArray = new int[4];
-		return resArray;
+		return new int[4];
 	}
 }

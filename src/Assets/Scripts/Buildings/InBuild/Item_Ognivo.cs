@@ -34,7 +34,6 @@ public class Item_Ognivo : Building, INeutral
 	}
 	public override int[] NeedToUpgrade()
 	{
-		int[] resArray = new int[4];
-		return resArray;
+		return new int[4];
 	}
 }

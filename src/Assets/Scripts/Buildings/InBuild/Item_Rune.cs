@@ -64,7 +64,6 @@ public class Item_Rune : Building, INeutral
 	}
 	public override int[] NeedToUpgrade()
 	{
-		int[] resArray = new int[4];
-		return resArray;
+		return new int[4];
 	}
 }
