@@ -50,7 +50,7 @@ public class NeutralGate2 : Building, INeutral
 		this.Level += 1;
 		if(this.Level < 3) return;
 		var level33 = LevelController.instance.transform.FindChild("Map/Level33/mask");
-		if(!!level33)
+		if(level33)
 		{
 			level33.parent.gameObject.active = true;
 			level33.gameObject.active = true;

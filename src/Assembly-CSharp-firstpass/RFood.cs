@@ -26,7 +26,7 @@ public class RFood : Building, IResource
 		if(LevelController.instance.LevelName == "L09" && this.ConnectedPoint.index == 10)
 		{
 			var volcano = (NeutralVolcano) LevelController.instance.GetComponentInChildren(typeof(NeutralVolcano));
-			if(!!volcano) volcano.ManualUpgrade();
+			if(volcano) volcano.ManualUpgrade();
 		}
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
