@@ -25,15 +25,15 @@ private int _timeToUpgrade;
 	}	
 
 		public override IEnumerator AnimFade(){
-		int num1 = Level-1;
-		int num2 = Level;		
-		ObjectLevels[num1].active = true;		
+		int previousLevel = Level-1;
+		int currentLevel = Level;		
+		ObjectLevels[previousLevel].active = true;		
 		
-        Component[] broken = ObjectLevels[num1].GetComponentsInChildren (typeof(tk2dSprite), true);
-        Component[] worked = ObjectLevels[num2].GetComponentsInChildren (typeof(tk2dSprite), true);
+        Component[] broken = ObjectLevels[previousLevel].GetComponentsInChildren (typeof(tk2dSprite), true);
+        Component[] worked = ObjectLevels[currentLevel].GetComponentsInChildren (typeof(tk2dSprite), true);
         
-        Component[] broken_ = ObjectLevels[num1].GetComponentsInChildren (typeof(SpriteRenderer), true);
-        Component[] worked_ = ObjectLevels[num2].GetComponentsInChildren (typeof(SpriteRenderer), true);        
+        Component[] broken_ = ObjectLevels[previousLevel].GetComponentsInChildren (typeof(SpriteRenderer), true);
+        Component[] worked_ = ObjectLevels[currentLevel].GetComponentsInChildren (typeof(SpriteRenderer), true);        
         
         tk2dSprite spr = null;	
         SpriteRenderer spr_ = null;	
@@ -67,7 +67,7 @@ private int _timeToUpgrade;
 			}        	
         	yield return null;
         }        		
-		ObjectLevels[num1].active = false;	 
+		ObjectLevels[previousLevel].active = false;	 
  
 	}	
  	

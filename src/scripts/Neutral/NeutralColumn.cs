@@ -24,10 +24,10 @@ public class NeutralColumn : Building, INeutral{
     public override void Initialize (){
         AccessLevels = new int[]{0,1};
 
-        Transform o1 = transform.FindChild("Broken");
-        Transform o2 = transform.FindChild("Worked");
+        Transform broken = transform.FindChild("Broken");
+        Transform worked = transform.FindChild("Worked");
 
-        ObjectLevels = new Transform[] {o1,o2,null,null};
+        ObjectLevels = new Transform[] {broken,worked,null,null};
 
         Level = 0;
         LevelMax = MaxAccessLevels;

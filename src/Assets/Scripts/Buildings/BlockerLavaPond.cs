@@ -14,24 +14,24 @@ public class BlockerLavaPond :  Building, IBlocker
 	public override void Initialize()
 	{
 		AccessLevels = new int[]{0,1};
-		Transform obj1 = transform.FindChild("Broken");
-		Transform obj2 = transform.FindChild("Worked");
-		ObjectLevels = new Transform[]{obj1, obj2, null, null};
+		Transform broken = transform.FindChild("Broken");
+		Transform worked = transform.FindChild("Worked");
+		ObjectLevels = new Transform[]{broken, worked, null, null};
 		Level = 0;
 		LevelMax = MaxAccessLevels;
 	}
 
 	public override IEnumerator AnimFade()
 	{
-		int ind1 = Level -1;
-		int ind2 = Level;
+		int previousLevel = Level -1;
+		int currentLevel = Level;
 		
-		ObjectLevels[ind1].active = true;
+		ObjectLevels[previousLevel].active = true;
 		
-		var Broken = ObjectLevels[ind1].GetComponentsInChildren(typeof(tk2dSprite),true);
-		var Worked = ObjectLevels[ind2].GetComponentsInChildren(typeof(tk2dSprite),true);
-		var Broken_ = ObjectLevels[ind1].GetComponentsInChildren(typeof(SpriteRenderer),true);
-		var Worked_ = ObjectLevels[ind2].GetComponentsInChildren(typeof(SpriteRenderer),true);
+		var Broken = ObjectLevels[previousLevel].GetComponentsInChildren(typeof(tk2dSprite),true);
+		var Worked = ObjectLevels[currentLevel].GetComponentsInChildren(typeof(tk2dSprite),true);
+		var Broken_ = ObjectLevels[previousLevel].GetComponentsInChildren(typeof(SpriteRenderer),true);
+		var Worked_ = ObjectLevels[currentLevel].GetComponentsInChildren(typeof(SpriteRenderer),true);
 		
 		float tmr = 0;
 		while (tmr < 1)
@@ -71,7 +71,7 @@ public class BlockerLavaPond :  Building, IBlocker
 			
 		}
 		
-		ObjectLevels[ind1].active = false;
+		ObjectLevels[previousLevel].active = false;
 	}
 
 	public override void WorkerReached(Worker worker)

@@ -17,42 +17,42 @@ public class NeutralTNT : Building, INeutral
     public override void Initialize()
     {
         AccessLevels = new int[]{ 0, 1, 2 };        
-        Transform O1 = transform.FindChild("level0"); Transform O2 = transform.FindChild("level1"); Transform O3 = transform.FindChild("level2");
-        ObjectLevels = new Transform[] { O1, O2, O3 };
+        Transform level0 = transform.FindChild("level0"); Transform level1 = transform.FindChild("level1"); Transform level2 = transform.FindChild("level2");
+        ObjectLevels = new Transform[] { level0, level1, level2 };
         Level = 0;
         LevelMax = MaxAccessLevels;
     }
     public override IEnumerator AnimFade()
     {
-        int num = Level - 1; int num1 = Level;
-        ObjectLevels[num].active = true;
-        Component[] SpritesNum2 = ObjectLevels[num].GetComponentsInChildren(typeof(tk2dSprite), true);
-        Component[] SpritesNum = ObjectLevels[num1].GetComponentsInChildren(typeof(tk2dSprite), true);
-        Component[] SpritesNum2_ = ObjectLevels[num].GetComponentsInChildren(typeof(SpriteRenderer), true);
-        Component[] SpritesNum_ = ObjectLevels[num1].GetComponentsInChildren(typeof(SpriteRenderer), true);
+        int previousLevel = Level - 1; int currentLevel = Level;
+        ObjectLevels[previousLevel].active = true;
+        Component[] brokenSprites = ObjectLevels[previousLevel].GetComponentsInChildren(typeof(tk2dSprite), true);
+        Component[] workedSprites = ObjectLevels[currentLevel].GetComponentsInChildren(typeof(tk2dSprite), true);
+        Component[] brokenRenderers = ObjectLevels[previousLevel].GetComponentsInChildren(typeof(SpriteRenderer), true);
+        Component[] workedRenderers = ObjectLevels[currentLevel].GetComponentsInChildren(typeof(SpriteRenderer), true);
         float timer = 0;
         while (timer < 1)
         {
             timer += Time.deltaTime;
-            foreach (tk2dSprite Sp in SpritesNum2)
+            foreach (tk2dSprite Sp in brokenSprites)
             {
                 Color tmp = Sp.color; tmp.a = 1 - timer; Sp.color = tmp;
             }
-            foreach (tk2dSprite Sp in SpritesNum)
+            foreach (tk2dSprite Sp in workedSprites)
             {
                 Color tmp = Sp.color; tmp.a = timer; Sp.color = tmp;
             }
-            foreach (SpriteRenderer Sp_ in SpritesNum2_)
+            foreach (SpriteRenderer Sp_ in brokenRenderers)
             {
                 Color tmp = Sp_.color; tmp.a = 1 - timer; Sp_.color = tmp;
             }
-            foreach (SpriteRenderer Sp_ in SpritesNum_)
+            foreach (SpriteRenderer Sp_ in workedRenderers)
             {
                 Color tmp = Sp_.color; tmp.a = timer; Sp_.color = tmp;
             }
             yield return null;
         }
-        ObjectLevels[num].active = false;
+        ObjectLevels[previousLevel].active = false;
     }
     public override void JimReached()
     {

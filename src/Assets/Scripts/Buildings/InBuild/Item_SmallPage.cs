@@ -44,9 +44,9 @@ public class Item_SmallPage : Building, INeutral
 		float tmr = 0f;
 		while (tmr < TimeToUpgrade()) {
 			tmr += Time.deltaTime;
-			IEnumerator enumerator1 = worked.GetEnumerator();
-			while (enumerator1.MoveNext()) {
-				spr = (tk2dSprite)enumerator1.Current;
+			IEnumerator enumerator = worked.GetEnumerator();
+			while (enumerator.MoveNext()) {
+				spr = (tk2dSprite)enumerator.Current;
 				Color color = spr.color;
 				color.a = tmr / TimeToUpgrade();
 				spr.color = color;

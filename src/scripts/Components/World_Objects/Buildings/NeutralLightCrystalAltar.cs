@@ -8,9 +8,9 @@ public override void Initialize()
 {
 AccessLevels = new int[]{0,1};
 
-Transform t1 = transform.FindChild("Broken");//0
-Transform t2 = transform.FindChild("Worked");//1
-ObjectLevels = new Transform[]{t1,t2};
+Transform broken = transform.FindChild("Broken");//0
+Transform worked = transform.FindChild("Worked");//1
+ObjectLevels = new Transform[]{broken,worked};
 Level = 0;
 LevelMax = MaxAccessLevels;
 
@@ -28,17 +28,17 @@ public override void AerinReached()
 
 public override IEnumerator AnimFade()
 {
-int m1 = Level-1;
-int m2 = Level;
+int previousLevel = Level-1;
+int currentLevel = Level;
 
 
-ObjectLevels[m1].gameObject.active = true;
+ObjectLevels[previousLevel].gameObject.active = true;
 
-	Component[] broken = ObjectLevels[m1].GetComponentsInChildren(typeof(tk2dSprite),true);
-	Component[] worked = ObjectLevels[m2].GetComponentsInChildren(typeof(tk2dSprite),true);
+	Component[] broken = ObjectLevels[previousLevel].GetComponentsInChildren(typeof(tk2dSprite),true);
+	Component[] worked = ObjectLevels[currentLevel].GetComponentsInChildren(typeof(tk2dSprite),true);
 
-	Component[] broken_ = ObjectLevels[m1].GetComponentsInChildren(typeof(SpriteRenderer),true);
-	Component[] worked_ = ObjectLevels[m2].GetComponentsInChildren(typeof(SpriteRenderer),true);
+	Component[] broken_ = ObjectLevels[previousLevel].GetComponentsInChildren(typeof(SpriteRenderer),true);
+	Component[] worked_ = ObjectLevels[currentLevel].GetComponentsInChildren(typeof(SpriteRenderer),true);
 
 	tk2dSprite spr = null;
 	SpriteRenderer spr_ = null;
@@ -77,7 +77,7 @@ ObjectLevels[m1].gameObject.active = true;
 		}
 	yield return null;	
 	}
-ObjectLevels[m1].gameObject.active = false;
+ObjectLevels[previousLevel].gameObject.active = false;
 }
 
 public override IEnumerator ReturnAfterWork()
