@@ -7,12 +7,12 @@ using UnityEngine.UI;
 public class NeutralStoneBridge : Building, INeutral {
 
 private int _timeToUpgrade;
-int num;
+int bridgeIndex;
 	// Use this for initialization
 	public override void Start () {
 		base.Start();
 		_timeToUpgrade = 4;	
-		num = (transform.parent.GetComponentsInChildren(typeof(NeutralStoneBridge))).Length - 1;
+		bridgeIndex = (transform.parent.GetComponentsInChildren(typeof(NeutralStoneBridge))).Length - 1;
 	}
 	
 	public override void Initialize () {
@@ -34,12 +34,12 @@ int num;
 	
 	public override void UpdateLevelState(){
 		base.UpdateLevelState();		
-		((Animator)ObjectLevels[1].GetChild(num).GetComponent(typeof(Animator))).enabled = false;
+		((Animator)ObjectLevels[1].GetChild(bridgeIndex).GetComponent(typeof(Animator))).enabled = false;
                         		
         	if (Level == 1)
         	{
-		((Animator)ObjectLevels[1].GetChild(num).GetComponent(typeof(Animator))).enabled = true;
-		ObjectLevels[1].GetChild(num).active = true;
+		((Animator)ObjectLevels[1].GetChild(bridgeIndex).GetComponent(typeof(Animator))).enabled = true;
+		ObjectLevels[1].GetChild(bridgeIndex).active = true;
 		}
 	}
 	

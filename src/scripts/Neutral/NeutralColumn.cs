@@ -78,8 +78,8 @@ public class NeutralColumn : Building, INeutral{
 
 
 
-        NeutralMapAltar nma = (NeutralMapAltar)LevelController.instance.GetComponentInChildren(typeof(NeutralMapAltar));
-        if (nma) StartCoroutine(nma.CheckColumn());
+        NeutralMapAltar mapAltar = (NeutralMapAltar)LevelController.instance.GetComponentInChildren(typeof(NeutralMapAltar));
+        if (mapAltar) StartCoroutine(mapAltar.CheckColumn());
 
     }
 

@@ -60,11 +60,11 @@ public class BlockerPondTempleDoor :  Building, INeutral
 	public void makeDoorReachable()
 	{
 		var objs = LevelController.instance.GetComponentsInChildren(typeof(NeutralPondTemple));
-		NeutralPondTemple clock = null;
+		NeutralPondTemple temple = null;
 		foreach(NeutralPondTemple obj in objs)
 		{
-			clock = obj;
-			if(clock.Level != 1)
+			temple = obj;
+			if(temple.Level != 1)
 				return;
 		}
 		Level = 1;

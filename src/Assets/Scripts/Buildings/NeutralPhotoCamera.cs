@@ -137,8 +137,8 @@ public class NeutralPhotoCamera : Building, INeutral
 
 		var photo = "photo_"+LevelController.instance.LevelName.Substring(1, 2);
 		if (LevelController.instance.LevelName == "L09"){
-			var vlcn = (NeutralVolcano)BuildingsController.instance.gameObject.GetComponentInChildren(typeof(NeutralVolcano));
-			if (vlcn) photo += vlcn.Level == 0 ? "_1" : "_2";
+			var volcano = (NeutralVolcano)BuildingsController.instance.gameObject.GetComponentInChildren(typeof(NeutralVolcano));
+			if (volcano) photo += volcano.Level == 0 ? "_1" : "_2";
 		}
 
 		windowPhoto.instance.Show(photo);

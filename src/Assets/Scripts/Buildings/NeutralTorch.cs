@@ -41,25 +41,25 @@ public class NeutralTorch : Building, INeutral
     public override void UpdateLevelState()
     {
         base.UpdateLevelState();        
-        Transform _h = transform.FindChild("Worked");
-        if(LevelController.instance.LevelName == "L34")  _h.active = Level == 4;
-        else _h.active = Level == 2;
-        if(_h.active) StartCoroutine(AnimSkyOut());        
+        Transform worked = transform.FindChild("Worked");
+        if(LevelController.instance.LevelName == "L34")  worked.active = Level == 4;
+        else worked.active = Level == 2;
+        if(worked.active) StartCoroutine(AnimSkyOut());        
     }  
     public IEnumerator AnimSkyOut()
     {        
-        int k = 0; Building bulk = null; NeutralTorch torch = null;
+        int k = 0; Building building = null; NeutralTorch torch = null;
         if (LevelController.instance.LevelName == "L30")
         {
-            NeutralHiddenTample ntt = null;
+            NeutralHiddenTample hiddenTemple = null;
             foreach (Building b in BuildingsController.instance.Buildings)
             {
-                bulk = b;
-                if (!ntt) ntt = bulk as NeutralHiddenTample;
-                torch = bulk as NeutralTorch;
+                building = b;
+                if (!hiddenTemple) hiddenTemple = building as NeutralHiddenTample;
+                torch = building as NeutralTorch;
                 if (torch && !torch.transform.FindChild("Worked").active) k++;
             }
-            if (k == 0 && ntt) StartCoroutine(ntt.Show());
+            if (k == 0 && hiddenTemple) StartCoroutine(hiddenTemple.Show());
             yield break;
         }
         Transform BGObj = LevelController.instance.transform.FindChild("Map/"+ LevelController.instance.BackgroundImage);
@@ -71,8 +71,8 @@ public class NeutralTorch : Building, INeutral
         {
             foreach (Building b in BuildingsController.instance.Buildings)
             {
-                bulk = b;
-                torch = bulk as NeutralTorch;
+                building = b;
+                torch = building as NeutralTorch;
                 if (torch && !torch.transform.FindChild("Worked").active) k++;
             }
             print(3-k);

@@ -107,9 +107,9 @@ public class NeutralPondTemple : Building, INeutral {
 		StartCoroutine(AnimFade());
 		worker.WaitASec();
 		
-		BlockerPondTempleDoor unpave = (BlockerPondTempleDoor)LevelController.instance.GetComponentInChildren(typeof(BlockerPondTempleDoor));
-		if(unpave)
-			unpave.makeDoorReachable();
+		BlockerPondTempleDoor door = (BlockerPondTempleDoor)LevelController.instance.GetComponentInChildren(typeof(BlockerPondTempleDoor));
+		if(door)
+			door.makeDoorReachable();
 		return new object[0].GetEnumerator();
 	}
 	

@@ -74,12 +74,12 @@ public class Item_SmallPage : Building, INeutral
 			Tasks.instance.CheckEvent(GetType() + ":PICKUP:ALL");
 		}
 		BuildingsController.instance.Delete(this);
-		int num1 = 3;
+		int pagesNeeded = 3;
 		if (LevelController.instance.LevelName == "L44") {
-			num1 = 8;
+			pagesNeeded = 8;
 		}
 		Inventory.instance.Add("SmallPage");
-		if (Inventory.instance.GetCount("SmallPage") == num1) {
+		if (Inventory.instance.GetCount("SmallPage") == pagesNeeded) {
 			Inventory.instance.DelAll("SmallPage");
 			Inventory.instance.Add("FullPage");
 			if (LevelController.instance.LevelName == "L44") {

@@ -107,10 +107,10 @@ AerinFinished();
 public override void UpdateLevelState()
 {
 base.UpdateLevelState();
-NeutralSecretDoor doo = (NeutralSecretDoor)LevelController.instance.GetComponentInChildren(typeof(NeutralSecretDoor));
-if(doo)
+NeutralSecretDoor door = (NeutralSecretDoor)LevelController.instance.GetComponentInChildren(typeof(NeutralSecretDoor));
+if(door)
 	{
-	doo.CheckAltarOfLight();
+	door.CheckAltarOfLight();
 	}
 }
 
