@@ -52,7 +52,7 @@ public class Renewable : Building, IResourcePostament {
 		Level = 1;
 		LevelMax = MaxAccessLevels;
 		SetResourceType(0);
-		timer = 5;
+		timer = renewable_generate_time;
 		animon = false;
 	}
 	
@@ -128,7 +128,7 @@ public class Renewable : Building, IResourcePostament {
 			return;
 		
 		
-		if (!(timer >= 5))
+		if (!(timer >= renewable_generate_time))
 		{
 			timer += Time.deltaTime;
 			while (!(timer <= 3)&&!(animon))
@@ -142,7 +142,7 @@ public class Renewable : Building, IResourcePostament {
 	}
 	
 	public void  Renew (){
-		timer = 5;
+		timer = renewable_generate_time;
 		Level = 1;
 		animon = false;
 		
@@ -171,7 +171,7 @@ public class Renewable : Building, IResourcePostament {
 	}
 
 	public override bool ResourceAvailable (){
-		return !(timer < 5);
+		return !(timer < renewable_generate_time);
 	}
 	
 	public override int[] ResourceGet (){
