@@ -31,7 +31,7 @@ public class NeutralHiddenTample : Building, INeutral{
 		tk2dSprite spr = null;
 		SpriteRenderer spr_ = null;
 		float tmr = 0;
-		while(tmr<Mathf.Abs(1))
+		while(tmr<1)
 		{
 			tmr+=Time.deltaTime;
 			foreach(tk2dSprite t in broken)
