@@ -68,8 +68,8 @@ public class NeutralGoldenDoor : Building, INeutral {
 		
 		var rays_container = LevelController.instance.transform.FindChild("Map/level12/rays");
 		
-		for(int i1 = 0; i1 < rays_container.childCount; i1 ++){
-			rays_container.GetChild(i1).active = true;
+		for(int i = 0; i < rays_container.childCount; i ++){
+			rays_container.GetChild(i).active = true;
 			yield return new WaitForSeconds(0.3f);
 		}
 		
