@@ -53,13 +53,10 @@ public class BlockerCfaBigBridge : Building, IBlocker
 				item = ((tk2dSprite)o);
 				float alpha_ = 1 - sec;
 				UnityEngine.Color color_ = item.color;
-				float a = alpha_;
 				float r = color_.r;
 				float g = color_.g;
 				float b = color_.b;
-				a = alpha_;
-				UnityEngine.Color newColor = new UnityEngine.Color(r, g, b, a);
-				item.color = newColor;
+				item.color = new UnityEngine.Color(r, g, b, alpha_);
 			}
 			System.Collections.IEnumerator iterator0 = worked.GetEnumerator();
 			while (iterator0.MoveNext())
@@ -72,13 +69,10 @@ public class BlockerCfaBigBridge : Building, IBlocker
 				item = ((tk2dSprite)o0);
 				float alpha_0 = sec;
 				UnityEngine.Color color_0 = item.color;
-				float a0 = alpha_0;
 				float r0 = color_0.r;
 				float g0 = color_0.g;
 				float b0 = color_0.b;
-				a0 = alpha_0;
-				UnityEngine.Color newColor0 = new UnityEngine.Color(r0, g0, b0, a0);
-				item.color = newColor0;
+				item.color = new UnityEngine.Color(r0, g0, b0, alpha_0);
 			}
 			System.Collections.IEnumerator iterator1 = broken_.GetEnumerator();
 			while (iterator1.MoveNext())
@@ -91,13 +85,10 @@ public class BlockerCfaBigBridge : Building, IBlocker
 				sprite_ = ((UnityEngine.SpriteRenderer)o1);
 				float alpha_1 = 1 - sec;
 				UnityEngine.Color color_1 = sprite_.color;
-				float a1 = alpha_1;
 				float r1 = color_1.r;
 				float g1 = color_1.g;
 				float b1 = color_1.b;
-				a1 = alpha_1;
-				UnityEngine.Color newColor1 = new UnityEngine.Color(r1, g1, b1, a1);
-				sprite_.color = newColor1;
+				sprite_.color = new UnityEngine.Color(r1, g1, b1, alpha_1);
 			}
 			System.Collections.IEnumerator iterator2 = worked_.GetEnumerator();
 			while (iterator2.MoveNext())
@@ -110,13 +101,10 @@ public class BlockerCfaBigBridge : Building, IBlocker
 				sprite_ = ((UnityEngine.SpriteRenderer)o2);
 				float alpha_2 = sec;
 				UnityEngine.Color color_2 = sprite_.color;
-				float a2 = alpha_2;
 				float r2 = color_2.r;
 				float g2 = color_2.g;
 				float b2 = color_2.b;
-				a2 = alpha_2;
-				UnityEngine.Color newColor2 = new UnityEngine.Color(r2, g2, b2, a2);
-				sprite_.color = newColor2;
+				sprite_.color = new UnityEngine.Color(r2, g2, b2, alpha_2);
 			}
 			yield return null;
 		}
