@@ -162,7 +162,7 @@ public class Building : MonoBehaviour
 			icon.parent = icons;
 			var s = transform.localScale.x;
 			var ibtmp = icons.localScale;
-			float ibtmpx;ibtmp.x = ibtmpx = s;
+			ibtmp.x = s;
 			icons.localScale = ibtmp;				
 		}
 		var icon_time = (icon_time_anim) icon.GetComponent(typeof(icon_time_anim));	
@@ -170,7 +170,7 @@ public class Building : MonoBehaviour
 		var v = Camera.main.WorldToScreenPoint(ColliderCenter) + new Vector3(0,i,0);		
 		icon.position = iUI.instance.camUI.ScreenToWorldPoint(v);
 		
-		var tmp = -100;var ibtmp0 = icon.position;float ibtmpz0;ibtmp0.z = ibtmpz0 = tmp;icon.position = ibtmp0;
+		var tmp = -100;var ibtmp0 = icon.position;ibtmp0.z = tmp;icon.position = ibtmp0;
 		
 		if (p>=1) icon_time.Destroy();	
 		else icon_time.SetProgress(p);
@@ -215,9 +215,9 @@ public class Building : MonoBehaviour
 			_inverted=value;
 			int n = _inverted ? -1 : 1; 			
 			var sc = transform.localScale; 
-			float sc_x;sc.x = sc_x = n; transform.localScale = sc;
+			sc.x = n; transform.localScale = sc;
 			var tmp = transform.position.x - Anchor.x * 2 * transform.localScale.x;
-			var ptmp = transform.position;		float ptmp_x;ptmp.x = ptmp_x = tmp;transform.position = ptmp;
+			var ptmp = transform.position;		ptmp.x = tmp;transform.position = ptmp;
 			UpdateInverted();
 		}
 	}
@@ -239,7 +239,7 @@ public class Building : MonoBehaviour
 				{
 					var tmp = -250;
 					var pos = ob.position;
-					float pos_z;pos.z = pos_z = tmp;
+					pos.z = tmp;
 					ob.position = pos;
 				}
 			}
@@ -260,9 +260,9 @@ public class Building : MonoBehaviour
 				if (connectedPoint)
 				{
 					var x = connectedPoint.transform.position.x - _anchor.x*transform.localScale.x + Mathf.Sin(_angle3d * Mathf.PI / 180) * -_distance3d;
-					var ctmp = transform.position;float ctmp_x;ctmp.x = ctmp_x = x;transform.position = ctmp;
+					var ctmp = transform.position;ctmp.x = x;transform.position = ctmp;
 					var y = connectedPoint.transform.position.y - _anchor.y + Mathf.Cos(_angle3d * Mathf.PI / 180) * -_distance3d;
-					var rtmp = transform.position;float rtmp_y;rtmp.y = rtmp_y = y;transform.position = rtmp;			
+					var rtmp = transform.position;rtmp.y = y;transform.position = rtmp;			
 				}
 				return;
 			}
@@ -270,7 +270,7 @@ public class Building : MonoBehaviour
 			var z_tmp = _angle3d;
 			var qtmp = _ob3d.localRotation;
 			var angles = qtmp.eulerAngles;
-			float angles_y;angles.y = angles_y = z_tmp;
+			angles.y = z_tmp;
 			qtmp.eulerAngles = angles;
 			_ob3d.localRotation = qtmp;
 			_ob3d.localPosition = new Vector3(Mathf.Sin(_angle3d * Mathf.PI / 180) * -_distance3d, 
@@ -280,7 +280,7 @@ public class Building : MonoBehaviour
 			{
 				var tmp = -250;
 				var rq45 = _ob3d.position;
-				float rq45_z;rq45.z = rq45_z = tmp;
+				rq45.z = tmp;
 				_ob3d.position = rq45;
 			}
 
@@ -299,7 +299,7 @@ public class Building : MonoBehaviour
 				{
 					var tmp = -250;
 					var q7ip = ob.position;
-					float q7ip_z;q7ip.z = q7ip_z = tmp;
+					q7ip.z = tmp;
 					ob.position = q7ip;
 				}
 			}
@@ -317,9 +317,9 @@ public class Building : MonoBehaviour
 				if (connectedPoint)
 				{
 					var x = connectedPoint.transform.position.x - _anchor.x*transform.localScale.x + Mathf.Sin(_angle3d * Mathf.PI / 180) * -_distance3d;
-					var ctmp = transform.position;float ctmp_x;ctmp.x = ctmp_x = x;transform.position = ctmp;
+					var ctmp = transform.position;ctmp.x = x;transform.position = ctmp;
 					var y = connectedPoint.transform.position.y - _anchor.y + Mathf.Cos(_angle3d * Mathf.PI / 180) * -_distance3d;
-					var rtmp = transform.position;float rtmp_y;rtmp.y = rtmp_y = y;transform.position = rtmp;			
+					var rtmp = transform.position;rtmp.y = y;transform.position = rtmp;			
 				}
 				return;
 			}
@@ -331,7 +331,7 @@ public class Building : MonoBehaviour
 			{
 				var tmp = -250;
 				var pos = _ob3d.position;
-				float pos_z;pos.z = pos_z = tmp;
+				pos.z = tmp;
 				_ob3d.position = pos;
 			}
 			
@@ -1086,7 +1086,7 @@ public class Building : MonoBehaviour
 									check.parent = transform;
 									check.position = SelectPos.center;
 									var tmp = -210;
-									var check_tmp = check.position;float check_tmp_z;check_tmp.z = check_tmp_z = tmp;check.position = check_tmp;
+									var check_tmp = check.position;check_tmp.z = tmp;check.position = check_tmp;
 								}
 								if (!isBO)
 								{
@@ -1111,7 +1111,7 @@ public class Building : MonoBehaviour
 									check.parent = transform;
 									check.position = SelectPos.center;
 									var tmp = -210;
-									var check_tmp = check.position;float check_tmp_z;check_tmp.z = check_tmp_z = tmp;check.position = check_tmp;
+									var check_tmp = check.position;check_tmp.z = tmp;check.position = check_tmp;
 								}
 								BuildingsController.instance.TakeResourcesForUpgrade(this);
 							}
@@ -1345,7 +1345,7 @@ public class Building : MonoBehaviour
 												check.parent = transform;
 												check.position = SelectPos.center;
 												var tmp = -210;
-												var check_tmp = check.position;float check_tmp_z;check_tmp.z = check_tmp_z = tmp;check.position = check_tmp;
+												var check_tmp = check.position;check_tmp.z = tmp;check.position = check_tmp;
 											}
 										}
 										BuildingsController.instance.UpdateIcons();
@@ -1478,11 +1478,11 @@ public class Building : MonoBehaviour
 			var relPos = cursor.pos_main();
 			var x_tmp = Mathf.RoundToInt(relPos.x) - _anchor.x;
 			var ctmp = transform.position;
-			float ctmp_x;ctmp.x = ctmp_x = x_tmp;
+			ctmp.x = x_tmp;
 			transform.position = ctmp;
 			var y_tmp = Mathf.RoundToInt(relPos.y) - _anchor.y;
 			var qtmp = transform.position;
-			float qtmp_y;qtmp.y = qtmp_y = y_tmp;
+			qtmp.y = y_tmp;
 			transform.position = qtmp;
 			ChangePosition();
 		}
@@ -1565,11 +1565,11 @@ public class Building : MonoBehaviour
 			{
 				var x = connectedPoint.transform.position.x - _anchor.x*transform.localScale.x;
 				var ctmp = transform.position;
-				float ctmp_x;ctmp.x = ctmp_x = x;
+				ctmp.x = x;
 				transform.position = ctmp;
 				var y = connectedPoint.transform.position.y - _anchor.y;
 				var rtmp = transform.position;
-				float rtmp_y;rtmp.y = rtmp_y = y;
+				rtmp.y = y;
 				transform.position = rtmp;
 				if (this as MainBuilding)
 				{
@@ -2078,7 +2078,7 @@ public class Building : MonoBehaviour
 	public virtual int Order
 	{
 		get{return _order;}
-		set{if (_order==value) return; _order=value; var tmp = -_order; var ibtmp = transform.localPosition; float ibtmpz;ibtmp.z = ibtmpz = tmp; transform.localPosition = ibtmp;}
+		set{if (_order==value) return; _order=value; var tmp = -_order; var ibtmp = transform.localPosition; ibtmp.z = tmp; transform.localPosition = ibtmp;}
 	}
 
 }
