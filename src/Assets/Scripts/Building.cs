@@ -161,16 +161,16 @@ public class Building : MonoBehaviour
 			icon.name = "icon_time";	
 			icon.parent = icons;
 			var s = transform.localScale.x;
-			var ibtmp = icons.localScale;
-			ibtmp.x = s;
-			icons.localScale = ibtmp;				
+			var scale = icons.localScale;
+			scale.x = s;
+			icons.localScale = scale;				
 		}
 		var icon_time = (icon_time_anim) icon.GetComponent(typeof(icon_time_anim));	
 		int i;i = icon_time.ChangeVerticalPosition ? 150 : 100;
 		var v = Camera.main.WorldToScreenPoint(ColliderCenter) + new Vector3(0,i,0);		
 		icon.position = iUI.instance.camUI.ScreenToWorldPoint(v);
 		
-		var tmp = -100;var ibtmp0 = icon.position;ibtmp0.z = tmp;icon.position = ibtmp0;
+		var tmp = -100;var pos = icon.position;pos.z = tmp;icon.position = pos;
 		
 		if (p>=1) icon_time.Destroy();	
 		else icon_time.SetProgress(p);
@@ -279,9 +279,9 @@ public class Building : MonoBehaviour
 			if (this as NeutralCatapult)
 			{
 				var tmp = -250;
-				var rq45 = _ob3d.position;
-				rq45.z = tmp;
-				_ob3d.position = rq45;
+				var pos = _ob3d.position;
+				pos.z = tmp;
+				_ob3d.position = pos;
 			}
 
 			_ob3d.parent.FindChild("_colliders").localPosition = _ob3d.localPosition;
@@ -298,9 +298,9 @@ public class Building : MonoBehaviour
 				if (this as NeutralCatapult)
 				{
 					var tmp = -250;
-					var q7ip = ob.position;
-					q7ip.z = tmp;
-					ob.position = q7ip;
+					var pos = ob.position;
+					pos.z = tmp;
+					ob.position = pos;
 				}
 			}
 		}
@@ -1131,8 +1131,8 @@ public class Building : MonoBehaviour
                         
 						if (this as IResourcePostament !=null && !((IResourcePostament) this).ResourceAvailable()) return;
 						
-						var capma = this as IResourceGenerator;
-						if (capma !=null) 
+						var generator = this as IResourceGenerator;
+						if (generator !=null) 
 							if (Level < 3){
 								if (BuildingsController.instance.IsEnoughResourcesForUpgrade(this) && (!isBO))
 								upgrade = true;
@@ -2078,7 +2078,7 @@ public class Building : MonoBehaviour
 	public virtual int Order
 	{
 		get{return _order;}
-		set{if (_order==value) return; _order=value; var tmp = -_order; var ibtmp = transform.localPosition; ibtmp.z = tmp; transform.localPosition = ibtmp;}
+		set{if (_order==value) return; _order=value; var tmp = -_order; var pos = transform.localPosition; pos.z = tmp; transform.localPosition = pos;}
 	}
 
 }
