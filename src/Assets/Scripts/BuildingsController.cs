@@ -404,7 +404,7 @@ public class BuildingsController : MonoBehaviour
 					NeutralSnow nsnow = (b2 as NeutralSnow);
 					if (nsnow)
 					{
-						if (((nsnow.lavina == true) && !((UnityEngine.Component)nsnow.transform.FindChild("Broken/snow")).gameObject.active))
+						if (((nsnow.lavina == true) && !nsnow.transform.FindChild("Broken/snow").gameObject.active))
 						{
 							StartCoroutine_Auto(nsnow.AnimLavina());
 						}
@@ -449,8 +449,8 @@ public class BuildingsController : MonoBehaviour
 		}
 		if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(b), typeof(ItemGoldLeaf)) && b.Level == 1))
 		{
-			Material chest1 = ((MeshRenderer)((UnityEngine.Component)b.transform.FindChild("Level1/golden_chest/golden_chest_box")).GetComponent(typeof(MeshRenderer))).material;
-			Material chest2 = ((MeshRenderer)((UnityEngine.Component)b.transform.FindChild("Level1/golden_chest/golden_chest_cap")).GetComponent(typeof(MeshRenderer))).material;
+			Material chest1 = ((MeshRenderer)b.transform.FindChild("Level1/golden_chest/golden_chest_box").GetComponent(typeof(MeshRenderer))).material;
+			Material chest2 = ((MeshRenderer)b.transform.FindChild("Level1/golden_chest/golden_chest_cap").GetComponent(typeof(MeshRenderer))).material;
 			while (tmr < 1)
 			{
 				tmr += Time.deltaTime;
@@ -496,7 +496,7 @@ public class BuildingsController : MonoBehaviour
 					NeutralSnow nsnow = (b2 as NeutralSnow);
 					if (nsnow)
 					{
-						if (((nsnow.lavina == true) && !((UnityEngine.Component)nsnow.transform.FindChild("Broken/snow")).gameObject.active))
+						if (((nsnow.lavina == true) && !nsnow.transform.FindChild("Broken/snow").gameObject.active))
 						{
 							StartCoroutine_Auto(nsnow.AnimLavina());
 						}
@@ -2223,7 +2223,7 @@ public class BuildingsController : MonoBehaviour
 		{
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(f[e]), res[n]))
 			{
-				a.Add((tk2dSprite)((UnityEngine.Component)f[e].transform.FindChild("img_level0/hl")).GetComponent(typeof(tk2dSprite)));
+				a.Add((tk2dSprite)f[e].transform.FindChild("img_level0/hl").GetComponent(typeof(tk2dSprite)));
 			}
 			else
 			{
@@ -2232,13 +2232,13 @@ public class BuildingsController : MonoBehaviour
 				{
 					if (((r.GetResourceType() == n) && r.ResourceAvailable()))
 					{
-						a.Add((tk2dSprite)((UnityEngine.Component)f[e].transform.FindChild("Worked/hl")).GetComponent(typeof(tk2dSprite)));
+						a.Add((tk2dSprite)f[e].transform.FindChild("Worked/hl").GetComponent(typeof(tk2dSprite)));
 					}
 				}
 			}
 		}
-		tk2dSprite res_img = (tk2dSprite)((UnityEngine.Component)iUI.instance.transform.FindChild(("root/resources_panel/back/" + strres[n]))).GetComponent(typeof(tk2dSprite));
-		((tk2dTextMesh)((UnityEngine.Component)res_img.transform.GetChild(0)).GetComponent(typeof(tk2dTextMesh))).color = Color.red;
+		tk2dSprite res_img = (tk2dSprite)iUI.instance.transform.FindChild(("root/resources_panel/back/" + strres[n])).GetComponent(typeof(tk2dSprite));
+		((tk2dTextMesh)res_img.transform.GetChild(0).GetComponent(typeof(tk2dTextMesh))).color = Color.red;
 		float tmr = 0;
 		while (tmr < 3)
 		{
@@ -2284,7 +2284,7 @@ public class BuildingsController : MonoBehaviour
 			Color z;
 			spr.color = z = p;
 		}
-		((tk2dTextMesh)((UnityEngine.Component)res_img.transform.GetChild(0)).GetComponent(typeof(tk2dTextMesh))).color = Color.white;
+		((tk2dTextMesh)res_img.transform.GetChild(0).GetComponent(typeof(tk2dTextMesh))).color = Color.white;
 	}
 	public virtual void  EnableEditor(bool enable)
 	{
@@ -2306,16 +2306,16 @@ public class BuildingsController : MonoBehaviour
 				a = (c[b] as NeutralRedDragon);
 				if ((enable && a.IsKilled))
 				{
-					((UnityEngine.Component)a.transform.FindChild("ModelHolder")).gameObject.active = true;
+					a.transform.FindChild("ModelHolder").gameObject.active = true;
 				}
 				else if ((!enable && a.IsKilled))
 				{
-					((UnityEngine.Component)a.transform.FindChild("ModelHolder")).gameObject.active = false;
+					a.transform.FindChild("ModelHolder").gameObject.active = false;
 				}
 			}
 			else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(c[b]), typeof(ItemLava)))
 			{
-				((UnityEngine.Component)c[b].transform.FindChild("Worked/img")).gameObject.active = enable;
+				c[b].transform.FindChild("Worked/img").gameObject.active = enable;
 			}
 		}
 	}
@@ -2325,7 +2325,7 @@ public class BuildingsController : MonoBehaviour
 		{
 			return;
 		}
-		if (((((UnityEngine.Component)building.transform.FindChild("circle")) == null) == false))
+		if (((building.transform.FindChild("circle") == null) == false))
 		{
 			return;
 		}
@@ -2341,11 +2341,11 @@ public class BuildingsController : MonoBehaviour
 		{
 			return;
 		}
-		if (((((UnityEngine.Component)building.transform.FindChild("circle")) == null) == true))
+		if (((building.transform.FindChild("circle") == null) == true))
 		{
 			return;
 		}
-		UnityEngine.Object.Destroy(((UnityEngine.Component)building.transform.FindChild("circle")).gameObject);
+		UnityEngine.Object.Destroy(building.transform.FindChild("circle").gameObject);
 	}
 	public virtual MainBuilding GetMainBuilding()
 	{

@@ -10,7 +10,7 @@ public class Canteen : Building, IResourceGenerator
        public override void  Start (){
 	base.Start();
 	_timeToUpgrade=4;
-	boostFX=(ParticleSystem)((Component)this.transform.FindChild("improve_buldings_bonus_effect")).GetComponent(typeof(ParticleSystem));
+	boostFX=(ParticleSystem)this.transform.FindChild("improve_buldings_bonus_effect").GetComponent(typeof(ParticleSystem));
 }
 
        public override void  Initialize (){
@@ -116,8 +116,8 @@ public class Canteen : Building, IResourceGenerator
 	}else {
 		Achievements.instance.CheckModernizer();
 	}
-	((ParticleSystem)((Component)this.transform.FindChild("building_upgrade_effect")).GetComponent(typeof(ParticleSystem))).Play();
-	((Animator)((Component)this.transform.FindChild("building_upgrade_effect/Arrow/arrow_1")).GetComponent(typeof(Animator))).Play("Arrow1");
+	((ParticleSystem)this.transform.FindChild("building_upgrade_effect").GetComponent(typeof(ParticleSystem))).Play();
+	((Animator)this.transform.FindChild("building_upgrade_effect/Arrow/arrow_1").GetComponent(typeof(Animator))).Play("Arrow1");
 	yield break ;
 }
 

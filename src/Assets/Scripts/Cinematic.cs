@@ -152,7 +152,7 @@ public class Cinematic : MonoBehaviour {
 		while(fading) yield return null;
 		fading = true;
 	    tk2dTextMesh txt;
-		txt = (tk2dTextMesh)((Transform)transform.FindChild("back/text")).GetComponent(typeof(tk2dTextMesh));
+		txt = (tk2dTextMesh)transform.FindChild("back/text").GetComponent(typeof(tk2dTextMesh));
 	    txt.text = LanguageManager_js.GetText("Cinematic."+selectedLevel+"."+page);		
 		txt.Commit();
 		int cp;

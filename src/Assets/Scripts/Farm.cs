@@ -10,7 +10,7 @@ public class Farm : Building, IResourceGenerator
        public override void  Start (){
 	base.Start();
 	_timeToUpgrade=4;
-	boostFX=(ParticleSystem)((Component)this.transform.FindChild("improve_buldings_bonus_effect")).GetComponent(typeof(ParticleSystem));
+	boostFX=(ParticleSystem)this.transform.FindChild("improve_buldings_bonus_effect").GetComponent(typeof(ParticleSystem));
 }
 
        public override void  Initialize (){

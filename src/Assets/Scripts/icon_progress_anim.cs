@@ -7,7 +7,7 @@ public class icon_progress_anim : MonoBehaviour
     
 	public void Awake()
 	{
-		bar=(tk2dSlicedSprite)((Component)transform.FindChild("front")).GetComponent(typeof(tk2dSlicedSprite));
+		bar=(tk2dSlicedSprite)transform.FindChild("front").GetComponent(typeof(tk2dSlicedSprite));
 	}
 	public void SetProgress(float p)
 	{

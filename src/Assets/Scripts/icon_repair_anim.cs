@@ -8,8 +8,8 @@ public class icon_repair_anim : icons
     
 	public new void Awake()
 	{
-		bw=(tk2dSprite)((Component)transform.FindChild("bw")).GetComponent(typeof(tk2dSprite));
-		color=(tk2dSprite)((Component)transform.FindChild("color")).GetComponent(typeof(tk2dSprite));
+		bw=(tk2dSprite)transform.FindChild("bw").GetComponent(typeof(tk2dSprite));
+		color=(tk2dSprite)transform.FindChild("color").GetComponent(typeof(tk2dSprite));
 	}
 	public void CanRepair(bool b)
 	{

@@ -9,7 +9,7 @@ public class icon_time_anim : MonoBehaviour
     
 	public void Awake()
 	{
- 		bar=(progressbar)((Component)transform.FindChild("front")).GetComponent(typeof(progressbar));
+ 		bar=(progressbar)transform.FindChild("front").GetComponent(typeof(progressbar));
 		StartCoroutine(animAlpha(true));
 	}
 	public IEnumerator animAlpha(bool i)

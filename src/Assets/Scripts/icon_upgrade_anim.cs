@@ -8,7 +8,7 @@ public class icon_upgrade_anim : icons
     
 	public new void Awake()
 	{
-		star=(tk2dSprite)((Component)transform.FindChild("star")).GetComponent(typeof(tk2dSprite));
+		star=(tk2dSprite)transform.FindChild("star").GetComponent(typeof(tk2dSprite));
 	}
 	public void CanUpgrade(bool b)
 	{

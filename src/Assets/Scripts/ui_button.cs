@@ -29,16 +29,16 @@ public class ui_button : MonoBehaviour
 	public void OnEnable()
 	{ 
 		Transform f=null;
-		frame=(tk2dSlicedSprite)((Component)transform.FindChild("frame")).GetComponent(typeof(tk2dSlicedSprite));
+		frame=(tk2dSlicedSprite)transform.FindChild("frame").GetComponent(typeof(tk2dSlicedSprite));
 		boxcollider=(BoxCollider)GetComponent(typeof(BoxCollider));
-		f=transform.FindChild("_tophl_for_rt");if(f) _tophl_for_rt=(tk2dSlicedSprite)((Component)f).GetComponent(typeof(tk2dSlicedSprite));
+		f=transform.FindChild("_tophl_for_rt");if(f) _tophl_for_rt=(tk2dSlicedSprite)f.GetComponent(typeof(tk2dSlicedSprite));
 		f=transform.FindChild("left");if(f) _l=f;
 		f=transform.FindChild("right");if(f) _r=f;
 		alfa=0;
 		f=transform.FindChild("hl");
 		if(f)
 		{
-			hl=(tk2dSlicedSprite)((Component)f).GetComponent(typeof(tk2dSlicedSprite)); 
+			hl=(tk2dSlicedSprite)f.GetComponent(typeof(tk2dSlicedSprite)); 
 			{
 				int i=0;
 				Color k = hl.color;

@@ -26,10 +26,10 @@ public class ui_frame : MonoBehaviour
 		frame_ul=transform.FindChild("frame/corner_ul");
 		frame_dr=transform.FindChild("frame/corner_dr");
 		frame_dl=transform.FindChild("frame/corner_dl");
-		frame_u=(tk2dSlicedSprite)((Component)transform.FindChild("frame/u")).GetComponent(typeof(tk2dSlicedSprite));
-		frame_d=(tk2dSlicedSprite)((Component)transform.FindChild("frame/d")).GetComponent(typeof(tk2dSlicedSprite));
-		frame_l=(tk2dSlicedSprite)((Component)transform.FindChild("frame/l")).GetComponent(typeof(tk2dSlicedSprite));
-		frame_r=(tk2dSlicedSprite)((Component)transform.FindChild("frame/r")).GetComponent(typeof(tk2dSlicedSprite));
+		frame_u=(tk2dSlicedSprite)transform.FindChild("frame/u").GetComponent(typeof(tk2dSlicedSprite));
+		frame_d=(tk2dSlicedSprite)transform.FindChild("frame/d").GetComponent(typeof(tk2dSlicedSprite));
+		frame_l=(tk2dSlicedSprite)transform.FindChild("frame/l").GetComponent(typeof(tk2dSlicedSprite));
+		frame_r=(tk2dSlicedSprite)transform.FindChild("frame/r").GetComponent(typeof(tk2dSlicedSprite));
 		frame_header=transform.FindChild("header");
 		frame_footer=transform.FindChild("footer");
 		frame_content=transform.FindChild("content");
