@@ -361,12 +361,12 @@ public class BuildingsController : MonoBehaviour
 		float tmr = 0;
 		GameObject fx = null;
 		b.Deactivate();
-		if ((((object)b) is IResource))
+		if ((b is IResource))
 		{
 			fx = (GameObject)UnityEngine.Object.Instantiate(fx_resource_pickup);
 			fx.transform.position = b.ConnectedPoint.transform.position;
 			((ParticleSystem)fx.GetComponent(typeof(ParticleSystem))).Play();
-			Object.Destroy(fx, (float)2);
+			Object.Destroy(fx, 2);
 		}
 		Transform t = b.transform;
 		while (tmr < 1)
@@ -396,7 +396,7 @@ public class BuildingsController : MonoBehaviour
 				while (f.MoveNext())
 				{
 					object g = f.Current;
-					if (!((((object)g) is Building)))
+					if (!((g is Building)))
 					{
 						g = Boo.Lang.Runtime.RuntimeServices.Coerce(g, typeof(Building));
 					}
@@ -433,7 +433,7 @@ public class BuildingsController : MonoBehaviour
 				while (dx.MoveNext())
 				{
 					object yy = dx.Current;
-					if (!((((object)yy) is Building)))
+					if (!((yy is Building)))
 					{
 						yy = Boo.Lang.Runtime.RuntimeServices.Coerce(yy, typeof(Building));
 					}
@@ -488,7 +488,7 @@ public class BuildingsController : MonoBehaviour
 				while (dy.MoveNext())
 				{
 					object act = dy.Current;
-					if (!((((object)act) is Building)))
+					if (!((act is Building)))
 					{
 						act = Boo.Lang.Runtime.RuntimeServices.Coerce(act, typeof(Building));
 					}
@@ -512,7 +512,7 @@ public class BuildingsController : MonoBehaviour
 		while (tmr < 1)
 		{
 			tmr += Time.deltaTime;
-			if (((System.Array)skms).Length > 0)
+			if (skms.Length > 0)
 			{
 				int i = 0;
 				UnityEngine.Component[] m = skms;
@@ -530,7 +530,7 @@ public class BuildingsController : MonoBehaviour
 					i++;
 				}
 			}
-			else if (((System.Array)sprites1).Length > 0)
+			else if (sprites1.Length > 0)
 			{
 				int p = 0;
 				UnityEngine.Component[] r = sprites1;
@@ -548,7 +548,7 @@ public class BuildingsController : MonoBehaviour
 					p++;
 				}
 			}
-			else if (((System.Array)sprites2).Length > 0)
+			else if (sprites2.Length > 0)
 			{
 				int t = 0;
 				UnityEngine.Component[] u = sprites2;
@@ -638,11 +638,11 @@ public class BuildingsController : MonoBehaviour
 				{
 					a = Economics.jim_cost;
 				}
-				else if ((((object)b) is IBlocker))
+				else if ((b is IBlocker))
 				{
 					a = (b as IBlocker).NeedToRemove();
 				}
-				else if ((((object)b) is INeutral))
+				else if ((b is INeutral))
 				{
 					a = (b as INeutral).NeedToUpgrade();
 				}
@@ -2247,7 +2247,7 @@ public class BuildingsController : MonoBehaviour
 			while (b.MoveNext())
 			{
 				object @as = b.Current;
-				if (!((((object)@as) is tk2dSprite)))
+				if (!((@as is tk2dSprite)))
 				{
 					@as = Boo.Lang.Runtime.RuntimeServices.Coerce(@as, typeof(tk2dSprite));
 				}
@@ -2270,7 +2270,7 @@ public class BuildingsController : MonoBehaviour
 		while (c.MoveNext())
 		{
 			object bb = c.Current;
-			if (!((((object)bb) is tk2dSprite)))
+			if (!((bb is tk2dSprite)))
 			{
 				bb = Boo.Lang.Runtime.RuntimeServices.Coerce(bb, typeof(tk2dSprite));
 			}
@@ -2479,12 +2479,12 @@ public class BuildingsController : MonoBehaviour
 		c = 0;
 		for (; c < Buildings.Length; c++)
 		{
-			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), ((System.Array)a), ((System.Array)(new Transform[]{Buildings[c].transform})));
+			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), a, new Transform[]{Buildings[c].transform});
 		}
 		c = 0;
 		for (; c < DecorsController.instance.Decors.Length; c++)
 		{
-			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), ((System.Array)a), ((System.Array)(new Transform[]{DecorsController.instance.Decors[c].transform})));
+			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), a, new Transform[]{DecorsController.instance.Decors[c].transform});
 		}
 		c = 0;
 		int f;
@@ -2533,7 +2533,7 @@ public class BuildingsController : MonoBehaviour
 	}
 	public virtual void  AnimBulk(Building b)
 	{
-		if ((((object)b) is IBlocker) || ((((object)b) is IResourcePostament)))
+		if ((b is IBlocker) || ((b is IResourcePostament)))
 		{
 			print("blocker");
 			StartCoroutine_Auto(AnimBulk(b, 0.5f));
