@@ -290,10 +290,10 @@ public class BuildingsController : MonoBehaviour
 		if (a != string.Empty)
 		{
 			GameObject b = (GameObject)Resources.Load(("Prefabs/Buildings/" + a), typeof(GameObject));
-			if (((b == null) || (((object)b) is bool && ((bool)((object)b) == false))))
+			if ((b == null))
 			{
 				b = (GameObject)Resources.Load(("Prefabs/Buildings/cfa/" + a), typeof(GameObject));
-				if (((b == null) || (((object)b) is bool && ((bool)((object)b) == false))))
+				if ((b == null))
 				{
 					Debug.Log("Этот объект еще не создан - " + a);
 					return null;
@@ -322,7 +322,7 @@ public class BuildingsController : MonoBehaviour
 	}
 	public virtual void  Delete(Building building, bool fast)
 	{
-		if (((building == null) || (((object)building) is bool && ((bool)((object)building) == false))))
+		if ((building == null))
 		{
 			return;
 		}
@@ -384,7 +384,7 @@ public class BuildingsController : MonoBehaviour
 		Building b2 = null;
 		Building[] bb = null;
 		UnityEngine.Component[] nsnows = instance.GetComponentsInChildren(typeof(NeutralSnow));
-		if ((((nsnows == null) || (((object)nsnows) is bool && ((bool)((object)nsnows) == false))) == false))
+		if (((nsnows == null) == false))
 		{
 			int a = 0;
 			WayPoint[] c = b.ConnectedPoint.ConnectedWayPoints;
@@ -476,7 +476,7 @@ public class BuildingsController : MonoBehaviour
 			yield break;
 		}
 		UnityEngine.Component[] nsnows = instance.GetComponentsInChildren(typeof(NeutralSnow));
-		if ((((nsnows == null) || (((object)nsnows) is bool && ((bool)((object)nsnows) == false))) == false))
+		if (((nsnows == null) == false))
 		{
 			int f = 0;
 			WayPoint[] g = b.ConnectedPoint.ConnectedWayPoints;
@@ -664,7 +664,7 @@ public class BuildingsController : MonoBehaviour
 			return false;
 		}
 		int[] c = GetBuildingCost(b);
-		if (((c == null) || (((object)c) is bool && ((bool)((object)c) == false))))
+		if ((c == null))
 		{
 			Debug.Log("Здание не описано");
 			return false;
@@ -2192,7 +2192,7 @@ public class BuildingsController : MonoBehaviour
 	{
 		UnityScript.Lang.Array a;
 		Building[] f;
-		if (((wp == null) || (((object)wp) is bool && ((bool)((object)wp) == false))))
+		if ((wp == null))
 		{
 			f = new Building[0];
 		}
@@ -2228,7 +2228,7 @@ public class BuildingsController : MonoBehaviour
 			else
 			{
 				Renewable r = (f[e] as Renewable);
-				if (((r == null) || (((object)r) is bool && ((bool)((object)r) == false))) == false)
+				if ((r == null) == false)
 				{
 					if (((r.GetResourceType() == n) && r.ResourceAvailable()))
 					{
@@ -2321,7 +2321,7 @@ public class BuildingsController : MonoBehaviour
 	}
 	public virtual void  AddCircle(Building building)
 	{
-		if (((building == null) || (((object)building) is bool && ((bool)((object)building) == false))))
+		if ((building == null))
 		{
 			return;
 		}
@@ -2337,7 +2337,7 @@ public class BuildingsController : MonoBehaviour
 	}
 	public virtual void  DeleteCircle(Building building)
 	{
-		if (((building == null) || (((object)building) is bool && ((bool)((object)building) == false))))
+		if ((building == null))
 		{
 			return;
 		}
@@ -2387,9 +2387,9 @@ public class BuildingsController : MonoBehaviour
 		Building[] e = Buildings;
 		for (int f = e.Length; c < f; c++) 
 		{
-			if ((((e[c] as HealerPlace) || (((object)(e[c] as HealerPlace)) is bool && ((bool)((object)(e[c] as HealerPlace)) == false))) && (e[c].Level == 1)))
+			if (((e[c] as HealerPlace) && (e[c].Level == 1)))
 			{
-				if (((a == null) || (((object)a) is bool && ((bool)((object)a) == false))))
+				if ((a == null))
 				{
 					a = e[c];
 				}
@@ -2443,7 +2443,7 @@ public class BuildingsController : MonoBehaviour
 		{
 			if ((f[e] as JimPlace))
 			{
-				if (((b == null) || (((object)b) is bool && ((bool)((object)b) == false))))
+				if ((b == null))
 				{
 					b = f[e];
 				}
@@ -2462,7 +2462,7 @@ public class BuildingsController : MonoBehaviour
 				}
 			}
 		}
-		if ((((b == null) || (((object)b) is bool && ((bool)((object)b) == false))) == false))
+		if (((b == null) == false))
 		{
 			if ((b.Level == 1))
 			{
