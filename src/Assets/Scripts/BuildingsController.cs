@@ -454,22 +454,14 @@ public class BuildingsController : MonoBehaviour
 			while (tmr < 1)
 			{
 				tmr += Time.deltaTime;
-				float fw;
-				float w = fw = 1 - tmr;
-				Color fx;
-				Color x = fx = chest1.color;
-				float go;
-				x.a = go = w;
-				Color hl;
-				chest1.color = hl = x;
-				float id;
-				float y = id = 1 - tmr;
-				Color @if;
-				Color z = @if = chest2.color;
-				float @in;
-				z.a = @in = y;
-				Color @is;
-				chest2.color = @is = z;
+				float w = 1 - tmr;
+				Color x = chest1.color;
+				x.a = w;
+				chest1.color = x;
+				float y = 1 - tmr;
+				Color z = chest2.color;
+				z.a = y;
+				chest2.color = z;
 				yield return null;
 			}
 			Object.Destroy(b.gameObject);
@@ -519,14 +511,10 @@ public class BuildingsController : MonoBehaviour
 				int n = m.Length;
 				while (i < n)
 				{
-					float ns;
-					float @as = ns = 1 - tmr;
-					Color ob;
-					Color bw = ob = ((SkinnedMeshRenderer)m[i]).material.color;
-					float on;
-					bw.a = on = @as;
-					Color @or;
-					((SkinnedMeshRenderer)m[i]).material.color = @or = bw;
+					float @as = 1 - tmr;
+					Color bw = ((SkinnedMeshRenderer)m[i]).material.color;
+					bw.a = @as;
+					((SkinnedMeshRenderer)m[i]).material.color = bw;
 					i++;
 				}
 			}
@@ -537,14 +525,10 @@ public class BuildingsController : MonoBehaviour
 				int s = r.Length;
 				while (p < s)
 				{
-					float ph;
-					float by = ph = 1 - tmr;
-					Color ps;
-					Color cl = ps = ((tk2dSprite)r[p]).color;
-					float rr;
-					cl.a = rr = by;
-					Color sc;
-					((tk2dSprite)r[p]).color = sc = cl;
+					float by = 1 - tmr;
+					Color cl = ((tk2dSprite)r[p]).color;
+					cl.a = by;
+					((tk2dSprite)r[p]).color = cl;
 					p++;
 				}
 			}
@@ -555,14 +539,10 @@ public class BuildingsController : MonoBehaviour
 				int v = u.Length;
 				while (t < v)
 				{
-					float sp;
-					float cm = sp = 1 - tmr;
-					Color to;
-					Color @do = to = ((SpriteRenderer)u[t]).color;
-					float wp;
-					@do.a = wp = cm;
-					Color xx;
-					((SpriteRenderer)u[t]).color = xx = @do;
+					float cm = 1 - tmr;
+					Color @do = ((SpriteRenderer)u[t]).color;
+					@do.a = cm;
+					((SpriteRenderer)u[t]).color = @do;
 					t++;
 				}
 			}
@@ -2252,14 +2232,10 @@ public class BuildingsController : MonoBehaviour
 					@as = Boo.Lang.Runtime.RuntimeServices.Coerce(@as, typeof(tk2dSprite));
 				}
 				tk2dSprite spr = (tk2dSprite)@as;
-				float s;
-				float h = s = Mathf.Abs(Mathf.Sin(tmr * Mathf.PI));
-				Color t;
-				Color i = t = spr.color;
-				float u;
-				i.a = u = h;
-				Color v;
-				spr.color = v = i;
+				float h = Mathf.Abs(Mathf.Sin(tmr * Mathf.PI));
+				Color i = spr.color;
+				i.a = h;
+				spr.color = i;
 			}
 			float scale = 1 + Mathf.Sin(tmr * Mathf.PI) * 0.2f;
 			res_img.scale = new Vector3(scale, scale, 1);
@@ -2275,14 +2251,10 @@ public class BuildingsController : MonoBehaviour
 				bb = Boo.Lang.Runtime.RuntimeServices.Coerce(bb, typeof(tk2dSprite));
 			}
 			tk2dSprite spr = (tk2dSprite)bb;
-			int w;
-			int m = w = 0;
-			Color x;
-			Color p = x = spr.color;
-			float y;
-			p.a = y = m;
-			Color z;
-			spr.color = z = p;
+			int m = 0;
+			Color p = spr.color;
+			p.a = m;
+			spr.color = p;
 		}
 		((tk2dTextMesh)res_img.transform.GetChild(0).GetComponent(typeof(tk2dTextMesh))).color = Color.white;
 	}
@@ -2512,10 +2484,8 @@ public class BuildingsController : MonoBehaviour
 		{
 			i = (h = (h - 10));
 			m = a[c].localPosition;
-			float r;
-			m.z = r = i;
-			Vector3 s;
-			a[c].localPosition = s = m;
+			m.z = i;
+			a[c].localPosition = m;
 		}
 	}
 	public virtual void  CheckNeutralWorkers()
