@@ -429,15 +429,15 @@ public class BuildingsController : MonoBehaviour
 			while (a < e)
 			{
 				bb = instance.GetConnected(c[a]);
-				System.Collections.IEnumerator dx = bb.GetEnumerator();
-				while (dx.MoveNext())
+				System.Collections.IEnumerator enumerator = bb.GetEnumerator();
+				while (enumerator.MoveNext())
 				{
-					object yy = dx.Current;
-					if (!((yy is Building)))
+					object item = enumerator.Current;
+					if (!((item is Building)))
 					{
-						yy = Boo.Lang.Runtime.RuntimeServices.Coerce(yy, typeof(Building));
+						item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Building));
 					}
-					b2 = (Building)yy;
+					b2 = (Building)item;
 					if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(b2), typeof(BlockerFire2)))
 					{
 						StartCoroutine_Auto(((b2 as BlockerFire2)).FireDown());
@@ -454,14 +454,14 @@ public class BuildingsController : MonoBehaviour
 			while (tmr < 1)
 			{
 				tmr += Time.deltaTime;
-				float w = 1 - tmr;
-				Color x = chest1.color;
-				x.a = w;
-				chest1.color = x;
-				float y = 1 - tmr;
-				Color z = chest2.color;
-				z.a = y;
-				chest2.color = z;
+				float boxAlpha = 1 - tmr;
+				Color boxColor = chest1.color;
+				boxColor.a = boxAlpha;
+				chest1.color = boxColor;
+				float capAlpha = 1 - tmr;
+				Color capColor = chest2.color;
+				capColor.a = capAlpha;
+				chest2.color = capColor;
 				yield return null;
 			}
 			Object.Destroy(b.gameObject);
@@ -476,15 +476,15 @@ public class BuildingsController : MonoBehaviour
 			while (f < h)
 			{
 				bb = instance.GetConnected(g[f]);
-				System.Collections.IEnumerator dy = bb.GetEnumerator();
-				while (dy.MoveNext())
+				System.Collections.IEnumerator enumerator = bb.GetEnumerator();
+				while (enumerator.MoveNext())
 				{
-					object act = dy.Current;
-					if (!((act is Building)))
+					object item = enumerator.Current;
+					if (!((item is Building)))
 					{
-						act = Boo.Lang.Runtime.RuntimeServices.Coerce(act, typeof(Building));
+						item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Building));
 					}
-					b2 = (Building)act;
+					b2 = (Building)item;
 					NeutralSnow nsnow = (b2 as NeutralSnow);
 					if (nsnow)
 					{
@@ -511,10 +511,10 @@ public class BuildingsController : MonoBehaviour
 				int n = m.Length;
 				while (i < n)
 				{
-					float @as = 1 - tmr;
-					Color bw = ((SkinnedMeshRenderer)m[i]).material.color;
-					bw.a = @as;
-					((SkinnedMeshRenderer)m[i]).material.color = bw;
+					float alpha = 1 - tmr;
+					Color color = ((SkinnedMeshRenderer)m[i]).material.color;
+					color.a = alpha;
+					((SkinnedMeshRenderer)m[i]).material.color = color;
 					i++;
 				}
 			}
@@ -525,10 +525,10 @@ public class BuildingsController : MonoBehaviour
 				int s = r.Length;
 				while (p < s)
 				{
-					float by = 1 - tmr;
-					Color cl = ((tk2dSprite)r[p]).color;
-					cl.a = by;
-					((tk2dSprite)r[p]).color = cl;
+					float alpha = 1 - tmr;
+					Color color = ((tk2dSprite)r[p]).color;
+					color.a = alpha;
+					((tk2dSprite)r[p]).color = color;
 					p++;
 				}
 			}
@@ -539,10 +539,10 @@ public class BuildingsController : MonoBehaviour
 				int v = u.Length;
 				while (t < v)
 				{
-					float cm = 1 - tmr;
-					Color @do = ((SpriteRenderer)u[t]).color;
-					@do.a = cm;
-					((SpriteRenderer)u[t]).color = @do;
+					float alpha = 1 - tmr;
+					Color color = ((SpriteRenderer)u[t]).color;
+					color.a = alpha;
+					((SpriteRenderer)u[t]).color = color;
 					t++;
 				}
 			}
@@ -2226,16 +2226,16 @@ public class BuildingsController : MonoBehaviour
 			System.Collections.IEnumerator b = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(a);
 			while (b.MoveNext())
 			{
-				object @as = b.Current;
-				if (!((@as is tk2dSprite)))
+				object item = b.Current;
+				if (!((item is tk2dSprite)))
 				{
-					@as = Boo.Lang.Runtime.RuntimeServices.Coerce(@as, typeof(tk2dSprite));
+					item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 				}
-				tk2dSprite spr = (tk2dSprite)@as;
-				float h = Mathf.Abs(Mathf.Sin(tmr * Mathf.PI));
-				Color i = spr.color;
-				i.a = h;
-				spr.color = i;
+				tk2dSprite spr = (tk2dSprite)item;
+				float alpha = Mathf.Abs(Mathf.Sin(tmr * Mathf.PI));
+				Color color = spr.color;
+				color.a = alpha;
+				spr.color = color;
 			}
 			float scale = 1 + Mathf.Sin(tmr * Mathf.PI) * 0.2f;
 			res_img.scale = new Vector3(scale, scale, 1);
@@ -2245,16 +2245,16 @@ public class BuildingsController : MonoBehaviour
 		System.Collections.IEnumerator c = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(a);
 		while (c.MoveNext())
 		{
-			object bb = c.Current;
-			if (!((bb is tk2dSprite)))
+			object item = c.Current;
+			if (!((item is tk2dSprite)))
 			{
-				bb = Boo.Lang.Runtime.RuntimeServices.Coerce(bb, typeof(tk2dSprite));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 			}
-			tk2dSprite spr = (tk2dSprite)bb;
-			int m = 0;
-			Color p = spr.color;
-			p.a = m;
-			spr.color = p;
+			tk2dSprite spr = (tk2dSprite)item;
+			int alpha = 0;
+			Color color = spr.color;
+			color.a = alpha;
+			spr.color = color;
 		}
 		((tk2dTextMesh)res_img.transform.GetChild(0).GetComponent(typeof(tk2dTextMesh))).color = Color.white;
 	}
