@@ -2051,7 +2051,7 @@ public class Building : MonoBehaviour
 		string[] txts = {"Resource_trees", "Resource_foods", "Resource_crystalls", "Resource_waters"};
 		string txt = null;
 		txt = LanguageManager_js.GetText("Renewable_info");
-		txt = txt.Replace("%d",((IResourcePostament) b).ResourceForGet().ToString())+" "+LanguageManager_js.GetText(txts[((IResourcePostament) b).GetResourceType()]);
+		txt = txt.Replace("%d",b.ResourceForGet().ToString())+" "+LanguageManager_js.GetText(txts[b.GetResourceType()]);
 		return txt;
 	}
 	
@@ -2060,8 +2060,8 @@ public class Building : MonoBehaviour
 		string[] txts = {"Resource_trees", "Resource_foods", "Resource_crystalls", "Resource_waters"};
 		string txt = null;
 		txt = LanguageManager_js.GetText("Market_info");
-		txt = txt.Replace("%res1",LanguageManager_js.GetText(txts[((Market) b).GetCostType()]));
-		txt = txt.Replace("%res2",LanguageManager_js.GetText(txts[((Market) b).GetResourceType()]));
+		txt = txt.Replace("%res1",LanguageManager_js.GetText(txts[b.GetCostType()]));
+		txt = txt.Replace("%res2",LanguageManager_js.GetText(txts[b.GetResourceType()]));
 		return txt;
 	}
 	
