@@ -51,12 +51,12 @@ public class Canteen : Building, IResourceGenerator
 }
 
        public override IEnumerator  AnimFade (){
-	var next=Level-1;
+	var prev=Level-1;
 	var curr=Level;
-	ObjectLevels[next].active=true;
-	 var broken=ObjectLevels[next].GetComponentsInChildren(typeof(tk2dSprite),true);
+	ObjectLevels[prev].active=true;
+	 var broken=ObjectLevels[prev].GetComponentsInChildren(typeof(tk2dSprite),true);
 	 var worked=ObjectLevels[curr].GetComponentsInChildren(typeof(tk2dSprite),true);
-	 var broken_=ObjectLevels[next].GetComponentsInChildren(typeof(SpriteRenderer),true);
+	 var broken_=ObjectLevels[prev].GetComponentsInChildren(typeof(SpriteRenderer),true);
 	 var worked_=ObjectLevels[curr].GetComponentsInChildren(typeof(SpriteRenderer),true);
 	float alpha;
 	 float tmr=0;
@@ -88,7 +88,7 @@ public class Canteen : Building, IResourceGenerator
 		}
 		yield return null;
 	}
-	ObjectLevels[next].active=false;
+	ObjectLevels[prev].active=false;
 }
 
        public override IEnumerator  ReturnAfterWork ( Worker worker ){
