@@ -1237,8 +1237,8 @@ public class CinemaController : MonoBehaviour
             bgMusic.inst.stop(LevelController.instance.musicSound);
         bgMusic.inst.play("el2_dialogs_theme", true);
 
-        Transform tmp1 = iUI.instance.transform.FindChild("root/buildingInfo_panel");
-        tmp1.active = false;
+        Transform infoPanel = iUI.instance.transform.FindChild("root/buildingInfo_panel");
+        infoPanel.active = false;
 
         // сдвигаем панели назад
 

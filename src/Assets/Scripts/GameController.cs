@@ -8,14 +8,14 @@ public class GameController : MonoBehaviour {
 	
     public void Awake() {
 		instance = this;
- 		MenuController _def1 = Object.FindObjectsOfTypeAll(typeof(MenuController))[0] as MenuController;
-		_def1.gameObject.active = true;_def1.gameObject.active = false;;
+ 		MenuController _menu = Object.FindObjectsOfTypeAll(typeof(MenuController))[0] as MenuController;
+		_menu.gameObject.active = true;_menu.gameObject.active = false;
 
 		LevelController _level = Object.FindObjectsOfTypeAll(typeof(LevelController))[0] as LevelController;
 		_level.gameObject.active = true;
 		
-		EditorController _def2 = Object.FindObjectsOfTypeAll(typeof(EditorController))[0] as EditorController;
-		_def2.gameObject.active = true;_def2.gameObject.active = false;;		
+		EditorController _editor = Object.FindObjectsOfTypeAll(typeof(EditorController))[0] as EditorController;
+		_editor.gameObject.active = true;_editor.gameObject.active = false;		
 	}
 	
 	bool _isPlaying;
