@@ -12,12 +12,12 @@ public class NeutralCFAPit : Building, INeutral
 	
 	public override void Initialize (){
 		AccessLevels = new int[] {0,1,2,3,4};
-		var obj1 = transform.FindChild("Level0");
-		var obj2 = transform.FindChild("Level1");
-		var obj3 = transform.FindChild("Level2");
-		var obj4 = transform.FindChild("Level3");
-		var obj5 = transform.FindChild("Level4");
-		ObjectLevels = new []{obj1,obj2,obj3,obj4,obj5};
+		var level0 = transform.FindChild("Level0");
+		var level1 = transform.FindChild("Level1");
+		var level2 = transform.FindChild("Level2");
+		var level3 = transform.FindChild("Level3");
+		var level4 = transform.FindChild("Level4");
+		ObjectLevels = new []{level0,level1,level2,level3,level4};
 
 		
 		Level = 0;
