@@ -85,13 +85,13 @@ public class NeutralBigPot : Building, INeutral
 	}
 	
 	public override IEnumerator AnimFade (){
-		var level0 = Level-1;	
-		var level1 = Level;
-		ObjectLevels[level0].active = true; 
-		var broken = ObjectLevels[level0].GetComponentsInChildren(typeof(tk2dSprite),true);
-		var worked = ObjectLevels[level1].GetComponentsInChildren(typeof(tk2dSprite),true);
-		var broken_ = ObjectLevels[level0].GetComponentsInChildren(typeof(SpriteRenderer),true);
-		var worked_ = ObjectLevels[level1].GetComponentsInChildren(typeof(SpriteRenderer),true);
+		var prev = Level-1;	
+		var curr = Level;
+		ObjectLevels[prev].active = true; 
+		var broken = ObjectLevels[prev].GetComponentsInChildren(typeof(tk2dSprite),true);
+		var worked = ObjectLevels[curr].GetComponentsInChildren(typeof(tk2dSprite),true);
+		var broken_ = ObjectLevels[prev].GetComponentsInChildren(typeof(SpriteRenderer),true);
+		var worked_ = ObjectLevels[curr].GetComponentsInChildren(typeof(SpriteRenderer),true);
 		tk2dSprite spr = null;
 		SpriteRenderer spr_ = null;
 		var tmr = 0f;
@@ -99,35 +99,35 @@ public class NeutralBigPot : Building, INeutral
 			tmr += Time.deltaTime;	
 			foreach (tk2dSprite spr2 in broken){
 				spr = spr2;
-				var a = 1-tmr;
-				var b = spr.color;
-				b.a =  a;
-				spr.color = b;			
+				var alpha = 1-tmr;
+				var color = spr.color;
+				color.a =  alpha;
+				spr.color = color;			
 			}
 			foreach (tk2dSprite spr3 in worked){
 				spr = spr3;
-				var c = tmr;
-				var e = spr.color;
-				e.a =  c;
-				spr.color = e;			
+				var alpha = tmr;
+				var color = spr.color;
+				color.a =  alpha;
+				spr.color = color;			
 			}
 			foreach (SpriteRenderer spr2 in broken_){
 				spr_ = spr2;
-				var f = 1-tmr;
-				var g = spr_.color;
-				g.a =  f;
-				spr_.color = g;			
+				var alpha = 1-tmr;
+				var color = spr_.color;
+				color.a =  alpha;
+				spr_.color = color;			
 			}
 			foreach (SpriteRenderer spr3 in worked_){
 				spr_ = spr3;
-				var h = tmr;
-				var i = spr_.color;
-				i.a =  h;
-				spr_.color = i;			
+				var alpha = tmr;
+				var color = spr_.color;
+				color.a =  alpha;
+				spr_.color = color;			
 			}
 			yield return null;
 		}
-		ObjectLevels[level0].active = false;
+		ObjectLevels[prev].active = false;
 		yield break;
 	}
 	
