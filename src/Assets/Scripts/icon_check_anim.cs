@@ -4,15 +4,15 @@ using System.Collections;
 [System.Serializable]
 public class icon_check_anim : MonoBehaviour
 {
-	private Transform f;
-	private Transform c;
-	private tk2dTextMesh n;
+	private Transform flag;
+	private Transform check;
+	private tk2dTextMesh num;
 
 	public void Awake()
 	{
-		f = transform.FindChild("flag");
-		n = (tk2dTextMesh)f.FindChild("num").GetComponent(typeof(tk2dTextMesh));
-		c = transform.FindChild("check");
+		flag = transform.FindChild("flag");
+		num = (tk2dTextMesh)flag.FindChild("num").GetComponent(typeof(tk2dTextMesh));
+		check = transform.FindChild("check");
 		ToCheck();
 		StartCoroutine(animAlpha(true));
 	}
@@ -21,13 +21,13 @@ public class icon_check_anim : MonoBehaviour
 		if(transform.localScale.x==-1) 
 		{
 			float v=-0.75f;
-			Vector3 k = f.localScale;
+			Vector3 k = flag.localScale;
 			k.x = v;
-			f.localScale = k;
+			flag.localScale = k;
 			int v2=-1;
-			Vector3 k2 = c.localScale;
+			Vector3 k2 = check.localScale;
 			k2.x = v2;
-			c.localScale = k2;
+			check.localScale = k2;
 		}
 	}
 	public IEnumerator animAlpha(bool i)
@@ -53,18 +53,18 @@ public class icon_check_anim : MonoBehaviour
 	public void ToFlag()
 	{ 
 	    PlaySndStackAdd();
-	    f.active = true; 
-	    c.active = false;
+	    flag.active = true; 
+	    check.active = false;
 	}
 	public void ToCheck()
 	{ 
-	    f.active = false; 
-	    c.active = true; 
+	    flag.active = false; 
+	    check.active = true; 
 	}
 	public void SetNum(int i)
 	{
-		n.text = i.ToString();
-		n.Commit();
+		num.text = i.ToString();
+		num.Commit();
 	}
 	public void Destroy()
 	{

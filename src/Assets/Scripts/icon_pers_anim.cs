@@ -3,56 +3,56 @@ using UnityEngine;
 [System.Serializable]
 public class icon_pers_anim : MonoBehaviour
 {
-	Transform a,g,g_a,a_a,w_a,h_a,c,s;
+	Transform aerin,gryphon,gryphonAvatar,aerinAvatar,workerAvatar,healerAvatar,homeCircle,s;
 	public void Awake()
 	{
-		c=transform.FindChild("circle");
-		a=transform.FindChild("aerin");
-		g=transform.FindChild("gryphon"); 
-		g_a=transform.FindChild("gryphon_avatar");
-		a_a=transform.FindChild("aerin_avatar");
-		w_a=transform.FindChild("worker_avatar");
-		h_a=transform.FindChild("healer_avatar");
+		homeCircle=transform.FindChild("circle");
+		aerin=transform.FindChild("aerin");
+		gryphon=transform.FindChild("gryphon"); 
+		gryphonAvatar=transform.FindChild("gryphon_avatar");
+		aerinAvatar=transform.FindChild("aerin_avatar");
+		workerAvatar=transform.FindChild("worker_avatar");
+		healerAvatar=transform.FindChild("healer_avatar");
 		SetHomeIcon();
 	}
 	public void SetHomeIcon()
 	{
-		c.active=true;
-		((tk2dSprite)g.GetComponent(typeof(tk2dSprite))).scale=new Vector3(0.5f,0.5f,1);
+		homeCircle.active=true;
+		((tk2dSprite)gryphon.GetComponent(typeof(tk2dSprite))).scale=new Vector3(0.5f,0.5f,1);
 	}
 	public void SetTargetIcon()
 	{
-		c.active=false; 
-		((tk2dSprite)g.GetComponent(typeof(tk2dSprite))).scale=new Vector3(1,1,1);
+		homeCircle.active=false; 
+		((tk2dSprite)gryphon.GetComponent(typeof(tk2dSprite))).scale=new Vector3(1,1,1);
 		this.active=false; 
 	}
 	public void SetAerin()
 	{
-		a.active=true; 
+		aerin.active=true; 
 	}
 	public void SetHealer()
 	{
-		h_a.active=true; 
+		healerAvatar.active=true; 
 	}
 	public void SetJim()
 	{
-		g.active=true; 
+		gryphon.active=true; 
 	} 		 
 	public void SetJimAvatar()
 	{
-		g_a.active=true;
+		gryphonAvatar.active=true;
 	}
 	public void SetHealerAvatar()
 	{
-		h_a.active=true;
+		healerAvatar.active=true;
 	} 		
 	public void SetAerinAvatar()
 	{
-		a_a.active=true; 
+		aerinAvatar.active=true; 
 	} 		 
 	public void SetWorkerAvatar()
 	{
-		w_a.active=true; 
+		workerAvatar.active=true; 
 	} 		 
 	public void Hide()
 	{
