@@ -303,7 +303,7 @@ public class BuildingsController : MonoBehaviour
 			c.transform.parent = transform;
 			c.transform.localPosition = new Vector3(0, 0, 0);
 			c.transform.localScale = new Vector3(1, 1, 1);
-			UnityScript.Lang.Array e = (UnityScript.Lang.Array)(System.Array)Buildings;
+			UnityScript.Lang.Array e = (UnityScript.Lang.Array)Buildings;
 			e.Add(c);
 			Buildings = (Building[])e.ToBuiltin(typeof(Building));
 			iUI.instance.AddIcon(c);
@@ -330,7 +330,7 @@ public class BuildingsController : MonoBehaviour
 		{
 			UnitsController.instance.DelJim();
 		}
-		UnityScript.Lang.Array a = (UnityScript.Lang.Array)(System.Array)Buildings;
+		UnityScript.Lang.Array a = (UnityScript.Lang.Array)Buildings;
 		a.Remove(building);
 		Buildings = (Building[])a.ToBuiltin(typeof(Building));
 		if (iUI.instance.IsInfoFor(building))
