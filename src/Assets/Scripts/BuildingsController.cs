@@ -290,10 +290,10 @@ public class BuildingsController : MonoBehaviour
 		if (a != string.Empty)
 		{
 			GameObject b = (GameObject)Resources.Load(("Prefabs/Buildings/" + a), typeof(GameObject));
-			if (((b == null) || (((object)b) is bool && ((bool)((object)b) == false))))
+			if ((b == null))
 			{
 				b = (GameObject)Resources.Load(("Prefabs/Buildings/cfa/" + a), typeof(GameObject));
-				if (((b == null) || (((object)b) is bool && ((bool)((object)b) == false))))
+				if ((b == null))
 				{
 					Debug.Log("Этот объект еще не создан - " + a);
 					return null;
@@ -303,7 +303,7 @@ public class BuildingsController : MonoBehaviour
 			c.transform.parent = transform;
 			c.transform.localPosition = new Vector3(0, 0, 0);
 			c.transform.localScale = new Vector3(1, 1, 1);
-			UnityScript.Lang.Array e = (UnityScript.Lang.Array)(System.Array)Buildings;
+			UnityScript.Lang.Array e = (UnityScript.Lang.Array)Buildings;
 			e.Add(c);
 			Buildings = (Building[])e.ToBuiltin(typeof(Building));
 			iUI.instance.AddIcon(c);
@@ -322,7 +322,7 @@ public class BuildingsController : MonoBehaviour
 	}
 	public virtual void  Delete(Building building, bool fast)
 	{
-		if (((building == null) || (((object)building) is bool && ((bool)((object)building) == false))))
+		if ((building == null))
 		{
 			return;
 		}
@@ -330,7 +330,7 @@ public class BuildingsController : MonoBehaviour
 		{
 			UnitsController.instance.DelJim();
 		}
-		UnityScript.Lang.Array a = (UnityScript.Lang.Array)(System.Array)Buildings;
+		UnityScript.Lang.Array a = (UnityScript.Lang.Array)Buildings;
 		a.Remove(building);
 		Buildings = (Building[])a.ToBuiltin(typeof(Building));
 		if (iUI.instance.IsInfoFor(building))
@@ -361,12 +361,12 @@ public class BuildingsController : MonoBehaviour
 		float tmr = 0;
 		GameObject fx = null;
 		b.Deactivate();
-		if ((((object)b) is IResource))
+		if ((b is IResource))
 		{
 			fx = (GameObject)UnityEngine.Object.Instantiate(fx_resource_pickup);
 			fx.transform.position = b.ConnectedPoint.transform.position;
 			((ParticleSystem)fx.GetComponent(typeof(ParticleSystem))).Play();
-			Object.Destroy(fx, (float)2);
+			Object.Destroy(fx, 2);
 		}
 		Transform t = b.transform;
 		while (tmr < 1)
@@ -384,7 +384,7 @@ public class BuildingsController : MonoBehaviour
 		Building b2 = null;
 		Building[] bb = null;
 		UnityEngine.Component[] nsnows = instance.GetComponentsInChildren(typeof(NeutralSnow));
-		if ((((nsnows == null) || (((object)nsnows) is bool && ((bool)((object)nsnows) == false))) == false))
+		if (((nsnows == null) == false))
 		{
 			int a = 0;
 			WayPoint[] c = b.ConnectedPoint.ConnectedWayPoints;
@@ -396,7 +396,7 @@ public class BuildingsController : MonoBehaviour
 				while (f.MoveNext())
 				{
 					object g = f.Current;
-					if (!((((object)g) is Building)))
+					if (!((g is Building)))
 					{
 						g = Boo.Lang.Runtime.RuntimeServices.Coerce(g, typeof(Building));
 					}
@@ -404,7 +404,7 @@ public class BuildingsController : MonoBehaviour
 					NeutralSnow nsnow = (b2 as NeutralSnow);
 					if (nsnow)
 					{
-						if (((nsnow.lavina == true) && !((UnityEngine.Component)nsnow.transform.FindChild("Broken/snow")).gameObject.active))
+						if (((nsnow.lavina == true) && !nsnow.transform.FindChild("Broken/snow").gameObject.active))
 						{
 							StartCoroutine_Auto(nsnow.AnimLavina());
 						}
@@ -429,15 +429,15 @@ public class BuildingsController : MonoBehaviour
 			while (a < e)
 			{
 				bb = instance.GetConnected(c[a]);
-				System.Collections.IEnumerator dx = bb.GetEnumerator();
-				while (dx.MoveNext())
+				System.Collections.IEnumerator enumerator = bb.GetEnumerator();
+				while (enumerator.MoveNext())
 				{
-					object yy = dx.Current;
-					if (!((((object)yy) is Building)))
+					object item = enumerator.Current;
+					if (!((item is Building)))
 					{
-						yy = Boo.Lang.Runtime.RuntimeServices.Coerce(yy, typeof(Building));
+						item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Building));
 					}
-					b2 = (Building)yy;
+					b2 = (Building)item;
 					if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(b2), typeof(BlockerFire2)))
 					{
 						StartCoroutine_Auto(((b2 as BlockerFire2)).FireDown());
@@ -449,34 +449,26 @@ public class BuildingsController : MonoBehaviour
 		}
 		if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(b), typeof(ItemGoldLeaf)) && b.Level == 1))
 		{
-			Material chest1 = ((MeshRenderer)((UnityEngine.Component)b.transform.FindChild("Level1/golden_chest/golden_chest_box")).GetComponent(typeof(MeshRenderer))).material;
-			Material chest2 = ((MeshRenderer)((UnityEngine.Component)b.transform.FindChild("Level1/golden_chest/golden_chest_cap")).GetComponent(typeof(MeshRenderer))).material;
+			Material chest1 = ((MeshRenderer)b.transform.FindChild("Level1/golden_chest/golden_chest_box").GetComponent(typeof(MeshRenderer))).material;
+			Material chest2 = ((MeshRenderer)b.transform.FindChild("Level1/golden_chest/golden_chest_cap").GetComponent(typeof(MeshRenderer))).material;
 			while (tmr < 1)
 			{
 				tmr += Time.deltaTime;
-				float fw;
-				float w = fw = 1 - tmr;
-				Color fx;
-				Color x = fx = chest1.color;
-				float go;
-				x.a = go = w;
-				Color hl;
-				chest1.color = hl = x;
-				float id;
-				float y = id = 1 - tmr;
-				Color @if;
-				Color z = @if = chest2.color;
-				float @in;
-				z.a = @in = y;
-				Color @is;
-				chest2.color = @is = z;
+				float boxAlpha = 1 - tmr;
+				Color boxColor = chest1.color;
+				boxColor.a = boxAlpha;
+				chest1.color = boxColor;
+				float capAlpha = 1 - tmr;
+				Color capColor = chest2.color;
+				capColor.a = capAlpha;
+				chest2.color = capColor;
 				yield return null;
 			}
 			Object.Destroy(b.gameObject);
 			yield break;
 		}
 		UnityEngine.Component[] nsnows = instance.GetComponentsInChildren(typeof(NeutralSnow));
-		if ((((nsnows == null) || (((object)nsnows) is bool && ((bool)((object)nsnows) == false))) == false))
+		if (((nsnows == null) == false))
 		{
 			int f = 0;
 			WayPoint[] g = b.ConnectedPoint.ConnectedWayPoints;
@@ -484,19 +476,19 @@ public class BuildingsController : MonoBehaviour
 			while (f < h)
 			{
 				bb = instance.GetConnected(g[f]);
-				System.Collections.IEnumerator dy = bb.GetEnumerator();
-				while (dy.MoveNext())
+				System.Collections.IEnumerator enumerator = bb.GetEnumerator();
+				while (enumerator.MoveNext())
 				{
-					object act = dy.Current;
-					if (!((((object)act) is Building)))
+					object item = enumerator.Current;
+					if (!((item is Building)))
 					{
-						act = Boo.Lang.Runtime.RuntimeServices.Coerce(act, typeof(Building));
+						item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Building));
 					}
-					b2 = (Building)act;
+					b2 = (Building)item;
 					NeutralSnow nsnow = (b2 as NeutralSnow);
 					if (nsnow)
 					{
-						if (((nsnow.lavina == true) && !((UnityEngine.Component)nsnow.transform.FindChild("Broken/snow")).gameObject.active))
+						if (((nsnow.lavina == true) && !nsnow.transform.FindChild("Broken/snow").gameObject.active))
 						{
 							StartCoroutine_Auto(nsnow.AnimLavina());
 						}
@@ -512,57 +504,45 @@ public class BuildingsController : MonoBehaviour
 		while (tmr < 1)
 		{
 			tmr += Time.deltaTime;
-			if (((System.Array)skms).Length > 0)
+			if (skms.Length > 0)
 			{
 				int i = 0;
 				UnityEngine.Component[] m = skms;
 				int n = m.Length;
 				while (i < n)
 				{
-					float ns;
-					float @as = ns = 1 - tmr;
-					Color ob;
-					Color bw = ob = ((SkinnedMeshRenderer)m[i]).material.color;
-					float on;
-					bw.a = on = @as;
-					Color @or;
-					((SkinnedMeshRenderer)m[i]).material.color = @or = bw;
+					float alpha = 1 - tmr;
+					Color color = ((SkinnedMeshRenderer)m[i]).material.color;
+					color.a = alpha;
+					((SkinnedMeshRenderer)m[i]).material.color = color;
 					i++;
 				}
 			}
-			else if (((System.Array)sprites1).Length > 0)
+			else if (sprites1.Length > 0)
 			{
 				int p = 0;
 				UnityEngine.Component[] r = sprites1;
 				int s = r.Length;
 				while (p < s)
 				{
-					float ph;
-					float by = ph = 1 - tmr;
-					Color ps;
-					Color cl = ps = ((tk2dSprite)r[p]).color;
-					float rr;
-					cl.a = rr = by;
-					Color sc;
-					((tk2dSprite)r[p]).color = sc = cl;
+					float alpha = 1 - tmr;
+					Color color = ((tk2dSprite)r[p]).color;
+					color.a = alpha;
+					((tk2dSprite)r[p]).color = color;
 					p++;
 				}
 			}
-			else if (((System.Array)sprites2).Length > 0)
+			else if (sprites2.Length > 0)
 			{
 				int t = 0;
 				UnityEngine.Component[] u = sprites2;
 				int v = u.Length;
 				while (t < v)
 				{
-					float sp;
-					float cm = sp = 1 - tmr;
-					Color to;
-					Color @do = to = ((SpriteRenderer)u[t]).color;
-					float wp;
-					@do.a = wp = cm;
-					Color xx;
-					((SpriteRenderer)u[t]).color = xx = @do;
+					float alpha = 1 - tmr;
+					Color color = ((SpriteRenderer)u[t]).color;
+					color.a = alpha;
+					((SpriteRenderer)u[t]).color = color;
 					t++;
 				}
 			}
@@ -638,11 +618,11 @@ public class BuildingsController : MonoBehaviour
 				{
 					a = Economics.jim_cost;
 				}
-				else if ((((object)b) is IBlocker))
+				else if ((b is IBlocker))
 				{
 					a = (b as IBlocker).NeedToRemove();
 				}
-				else if ((((object)b) is INeutral))
+				else if ((b is INeutral))
 				{
 					a = (b as INeutral).NeedToUpgrade();
 				}
@@ -664,7 +644,7 @@ public class BuildingsController : MonoBehaviour
 			return false;
 		}
 		int[] c = GetBuildingCost(b);
-		if (((c == null) || (((object)c) is bool && ((bool)((object)c) == false))))
+		if ((c == null))
 		{
 			Debug.Log("Здание не описано");
 			return false;
@@ -2192,7 +2172,7 @@ public class BuildingsController : MonoBehaviour
 	{
 		UnityScript.Lang.Array a;
 		Building[] f;
-		if (((wp == null) || (((object)wp) is bool && ((bool)((object)wp) == false))))
+		if ((wp == null))
 		{
 			f = new Building[0];
 		}
@@ -2223,22 +2203,22 @@ public class BuildingsController : MonoBehaviour
 		{
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(f[e]), res[n]))
 			{
-				a.Add((tk2dSprite)((UnityEngine.Component)f[e].transform.FindChild("img_level0/hl")).GetComponent(typeof(tk2dSprite)));
+				a.Add((tk2dSprite)f[e].transform.FindChild("img_level0/hl").GetComponent(typeof(tk2dSprite)));
 			}
 			else
 			{
 				Renewable r = (f[e] as Renewable);
-				if (((r == null) || (((object)r) is bool && ((bool)((object)r) == false))) == false)
+				if ((r == null) == false)
 				{
 					if (((r.GetResourceType() == n) && r.ResourceAvailable()))
 					{
-						a.Add((tk2dSprite)((UnityEngine.Component)f[e].transform.FindChild("Worked/hl")).GetComponent(typeof(tk2dSprite)));
+						a.Add((tk2dSprite)f[e].transform.FindChild("Worked/hl").GetComponent(typeof(tk2dSprite)));
 					}
 				}
 			}
 		}
-		tk2dSprite res_img = (tk2dSprite)((UnityEngine.Component)iUI.instance.transform.FindChild(("root/resources_panel/back/" + strres[n]))).GetComponent(typeof(tk2dSprite));
-		((tk2dTextMesh)((UnityEngine.Component)res_img.transform.GetChild(0)).GetComponent(typeof(tk2dTextMesh))).color = Color.red;
+		tk2dSprite res_img = (tk2dSprite)iUI.instance.transform.FindChild(("root/resources_panel/back/" + strres[n])).GetComponent(typeof(tk2dSprite));
+		((tk2dTextMesh)res_img.transform.GetChild(0).GetComponent(typeof(tk2dTextMesh))).color = Color.red;
 		float tmr = 0;
 		while (tmr < 3)
 		{
@@ -2246,20 +2226,16 @@ public class BuildingsController : MonoBehaviour
 			System.Collections.IEnumerator b = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(a);
 			while (b.MoveNext())
 			{
-				object @as = b.Current;
-				if (!((((object)@as) is tk2dSprite)))
+				object item = b.Current;
+				if (!((item is tk2dSprite)))
 				{
-					@as = Boo.Lang.Runtime.RuntimeServices.Coerce(@as, typeof(tk2dSprite));
+					item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 				}
-				tk2dSprite spr = (tk2dSprite)@as;
-				float s;
-				float h = s = Mathf.Abs(Mathf.Sin(tmr * Mathf.PI));
-				Color t;
-				Color i = t = spr.color;
-				float u;
-				i.a = u = h;
-				Color v;
-				spr.color = v = i;
+				tk2dSprite spr = (tk2dSprite)item;
+				float alpha = Mathf.Abs(Mathf.Sin(tmr * Mathf.PI));
+				Color color = spr.color;
+				color.a = alpha;
+				spr.color = color;
 			}
 			float scale = 1 + Mathf.Sin(tmr * Mathf.PI) * 0.2f;
 			res_img.scale = new Vector3(scale, scale, 1);
@@ -2269,22 +2245,18 @@ public class BuildingsController : MonoBehaviour
 		System.Collections.IEnumerator c = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(a);
 		while (c.MoveNext())
 		{
-			object bb = c.Current;
-			if (!((((object)bb) is tk2dSprite)))
+			object item = c.Current;
+			if (!((item is tk2dSprite)))
 			{
-				bb = Boo.Lang.Runtime.RuntimeServices.Coerce(bb, typeof(tk2dSprite));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 			}
-			tk2dSprite spr = (tk2dSprite)bb;
-			int w;
-			int m = w = 0;
-			Color x;
-			Color p = x = spr.color;
-			float y;
-			p.a = y = m;
-			Color z;
-			spr.color = z = p;
+			tk2dSprite spr = (tk2dSprite)item;
+			int alpha = 0;
+			Color color = spr.color;
+			color.a = alpha;
+			spr.color = color;
 		}
-		((tk2dTextMesh)((UnityEngine.Component)res_img.transform.GetChild(0)).GetComponent(typeof(tk2dTextMesh))).color = Color.white;
+		((tk2dTextMesh)res_img.transform.GetChild(0).GetComponent(typeof(tk2dTextMesh))).color = Color.white;
 	}
 	public virtual void  EnableEditor(bool enable)
 	{
@@ -2306,26 +2278,26 @@ public class BuildingsController : MonoBehaviour
 				a = (c[b] as NeutralRedDragon);
 				if ((enable && a.IsKilled))
 				{
-					((UnityEngine.Component)a.transform.FindChild("ModelHolder")).gameObject.active = true;
+					a.transform.FindChild("ModelHolder").gameObject.active = true;
 				}
 				else if ((!enable && a.IsKilled))
 				{
-					((UnityEngine.Component)a.transform.FindChild("ModelHolder")).gameObject.active = false;
+					a.transform.FindChild("ModelHolder").gameObject.active = false;
 				}
 			}
 			else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetTypeOf(c[b]), typeof(ItemLava)))
 			{
-				((UnityEngine.Component)c[b].transform.FindChild("Worked/img")).gameObject.active = enable;
+				c[b].transform.FindChild("Worked/img").gameObject.active = enable;
 			}
 		}
 	}
 	public virtual void  AddCircle(Building building)
 	{
-		if (((building == null) || (((object)building) is bool && ((bool)((object)building) == false))))
+		if ((building == null))
 		{
 			return;
 		}
-		if (((((UnityEngine.Component)building.transform.FindChild("circle")) == null) == false))
+		if (((building.transform.FindChild("circle") == null) == false))
 		{
 			return;
 		}
@@ -2337,15 +2309,15 @@ public class BuildingsController : MonoBehaviour
 	}
 	public virtual void  DeleteCircle(Building building)
 	{
-		if (((building == null) || (((object)building) is bool && ((bool)((object)building) == false))))
+		if ((building == null))
 		{
 			return;
 		}
-		if (((((UnityEngine.Component)building.transform.FindChild("circle")) == null) == true))
+		if (((building.transform.FindChild("circle") == null) == true))
 		{
 			return;
 		}
-		UnityEngine.Object.Destroy(((UnityEngine.Component)building.transform.FindChild("circle")).gameObject);
+		UnityEngine.Object.Destroy(building.transform.FindChild("circle").gameObject);
 	}
 	public virtual MainBuilding GetMainBuilding()
 	{
@@ -2387,9 +2359,9 @@ public class BuildingsController : MonoBehaviour
 		Building[] e = Buildings;
 		for (int f = e.Length; c < f; c++) 
 		{
-			if ((((e[c] as HealerPlace) || (((object)(e[c] as HealerPlace)) is bool && ((bool)((object)(e[c] as HealerPlace)) == false))) && (e[c].Level == 1)))
+			if (((e[c] as HealerPlace) && (e[c].Level == 1)))
 			{
-				if (((a == null) || (((object)a) is bool && ((bool)((object)a) == false))))
+				if ((a == null))
 				{
 					a = e[c];
 				}
@@ -2443,7 +2415,7 @@ public class BuildingsController : MonoBehaviour
 		{
 			if ((f[e] as JimPlace))
 			{
-				if (((b == null) || (((object)b) is bool && ((bool)((object)b) == false))))
+				if ((b == null))
 				{
 					b = f[e];
 				}
@@ -2462,7 +2434,7 @@ public class BuildingsController : MonoBehaviour
 				}
 			}
 		}
-		if ((((b == null) || (((object)b) is bool && ((bool)((object)b) == false))) == false))
+		if (((b == null) == false))
 		{
 			if ((b.Level == 1))
 			{
@@ -2479,12 +2451,12 @@ public class BuildingsController : MonoBehaviour
 		c = 0;
 		for (; c < Buildings.Length; c++)
 		{
-			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), ((System.Array)a), ((System.Array)(new Transform[]{Buildings[c].transform})));
+			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), a, new Transform[]{Buildings[c].transform});
 		}
 		c = 0;
 		for (; c < DecorsController.instance.Decors.Length; c++)
 		{
-			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), ((System.Array)a), ((System.Array)(new Transform[]{DecorsController.instance.Decors[c].transform})));
+			a = (UnityEngine.Transform[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Transform), a, new Transform[]{DecorsController.instance.Decors[c].transform});
 		}
 		c = 0;
 		int f;
@@ -2512,10 +2484,8 @@ public class BuildingsController : MonoBehaviour
 		{
 			i = (h = (h - 10));
 			m = a[c].localPosition;
-			float r;
-			m.z = r = i;
-			Vector3 s;
-			a[c].localPosition = s = m;
+			m.z = i;
+			a[c].localPosition = m;
 		}
 	}
 	public virtual void  CheckNeutralWorkers()
@@ -2533,7 +2503,7 @@ public class BuildingsController : MonoBehaviour
 	}
 	public virtual void  AnimBulk(Building b)
 	{
-		if ((((object)b) is IBlocker) || ((((object)b) is IResourcePostament)))
+		if ((b is IBlocker) || ((b is IResourcePostament)))
 		{
 			print("blocker");
 			StartCoroutine_Auto(AnimBulk(b, 0.5f));
