@@ -7,7 +7,7 @@ public class clickManager
 {
 	public static clickManager instance = new clickManager();
 
-	public CompilerGenerated.aoc AfterClick;
+	public CompilerGenerated.ObjectCallback AfterClick;
 	private List<Transform> locked = new List<Transform>();
 
 	public void Lock(Transform window)

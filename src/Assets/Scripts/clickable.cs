@@ -4,11 +4,11 @@ using UnityEngine;
 [System.Serializable]
 public class clickable : MonoBehaviour
 {
-	public CompilerGenerated.aoc OnClick;
-	public CompilerGenerated.aoc OnIn;
-	public CompilerGenerated.aoc OnOut;
-	public CompilerGenerated.aoc OnDown;
-	public CompilerGenerated.aoc OnUp;
+	public CompilerGenerated.ObjectCallback OnClick;
+	public CompilerGenerated.ObjectCallback OnIn;
+	public CompilerGenerated.ObjectCallback OnOut;
+	public CompilerGenerated.ObjectCallback OnDown;
+	public CompilerGenerated.ObjectCallback OnUp;
 	public bool MouseOver;
 	public string command;
 	private bool entered;

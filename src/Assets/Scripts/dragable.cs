@@ -4,13 +4,13 @@ using UnityEngine;
 [System.Serializable]
 public class dragable : MonoBehaviour
 {
-	public CompilerGenerated.aoc OnClick;
-	public CompilerGenerated.aoc OnIn;
-	public CompilerGenerated.aoc OnOut;
-	public CompilerGenerated.aoc OnDown;
-	public CompilerGenerated.aob OnDragBegin;
+	public CompilerGenerated.ObjectCallback OnClick;
+	public CompilerGenerated.ObjectCallback OnIn;
+	public CompilerGenerated.ObjectCallback OnOut;
+	public CompilerGenerated.ObjectCallback OnDown;
+	public CompilerGenerated.Callback OnDragBegin;
 	public System.Action<Vector2> OnDrag;
-	public CompilerGenerated.aob OnDragEnd;
+	public CompilerGenerated.Callback OnDragEnd;
 	public bool freezed;
 	private bool entered;
 	private bool pressed;

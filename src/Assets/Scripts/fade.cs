@@ -15,7 +15,7 @@ public class fade : MonoBehaviour
 		instance = this;
 	}
 
-	public IEnumerator In(CompilerGenerated.aob callback)
+	public IEnumerator In(CompilerGenerated.Callback callback)
 	{
 		fading = true;
 		state = 1;

@@ -4,14 +4,14 @@ using UnityEngine;
 namespace CompilerGenerated
 {
 	// обработчик без аргументов
-	public delegate void aob();
+	public delegate void Callback();
 
 	// обработчик мыши: получает объект, по которому щёлкнули или над которым мышь
-	public delegate void aoc(GameObject ob);
+	public delegate void ObjectCallback(GameObject ob);
 
-	public static class aoe
+	public static class CallbackAdapter
 	{
-		public static aoc Adapt(aob f)
+		public static ObjectCallback Adapt(Callback f)
 		{
 			return delegate(GameObject ob) { f(); };
 		}

@@ -148,7 +148,7 @@ public class Tutorial : MonoBehaviour
 
 	public virtual void ShowCapital()
 	{
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		text1.text = LanguageManager_js.GetText("Tutorial.Capital1");
 		text2.text = LanguageManager_js.GetText("Tutorial.Capital2");
 		text1.Commit();
@@ -199,7 +199,7 @@ public class Tutorial : MonoBehaviour
 			}
 		}
 
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		iUI.instance.HideInfo();
 		text1.text = LanguageManager_js.GetText("Tutorial.L01_1_1");
 		text1.Commit();
@@ -304,7 +304,7 @@ public class Tutorial : MonoBehaviour
 
 			if ((bool)((UnityEngine.Object)((object)c[b] as BlockerPit)))
 			{
-				clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
 				{
 					c[b]
@@ -356,7 +356,7 @@ public class Tutorial : MonoBehaviour
 			}
 		}
 
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		iUI.instance.HideInfo();
 		text1.text = LanguageManager_js.GetText("Tutorial.L01_3_1");
 		text1.Commit();
@@ -378,7 +378,7 @@ public class Tutorial : MonoBehaviour
 	public virtual void ShowL01_4()
 	{
 		current = "ShowL01_4";
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		((Component)click).active = true;
 		((Component)click).transform.position = ((Component)iUI.instance).transform.FindChild("root/items").GetChild(0).position;
 		int n = -1;
@@ -387,7 +387,7 @@ public class Tutorial : MonoBehaviour
 		localPosition.z = num = n;
 		Vector3 localPosition2;
 		((Component)click).transform.localPosition = (localPosition2 = localPosition);
-		click.OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Close));
+		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
 		text1.text = LanguageManager_js.GetText("Tutorial.L01_4_1");
@@ -514,7 +514,7 @@ public class Tutorial : MonoBehaviour
 		{
 			if ((bool)((UnityEngine.Object)((object)b[a] as BlockerEvilTotem)))
 			{
-				clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L01_5_1");
 				text1.Commit();
@@ -547,7 +547,7 @@ public class Tutorial : MonoBehaviour
 	public virtual void ShowL02_1()
 	{
 		print("tutor2");
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		((Component)click).active = true;
 		int n = 160;
 		Quaternion q = ((Component)click).transform.localRotation;
@@ -565,14 +565,14 @@ public class Tutorial : MonoBehaviour
 		localPosition.z = num2 = n2;
 		Vector3 localPosition2;
 		((Component)click).transform.localPosition = (localPosition2 = localPosition);
-		click.OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Close));
+		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
 		text1.text = LanguageManager_js.GetText("Tutorial.L02_1_1");
 		text1.Commit();
 		StartCoroutine_Auto(ArrowAnim());
 		current = "ShowL02_1";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.aob(this.Close);
+		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
 		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)0, (float)0, (float)(-1));
 		windowTutorial.instance.Show();
 		StartCoroutine_Auto(AnimPanel());
@@ -671,11 +671,11 @@ public class Tutorial : MonoBehaviour
 			}
 		}
 
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		text1.text = LanguageManager_js.GetText("Tutorial.L02_2_1");
 		text1.Commit();
 		current = "ShowL02_2";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.aob(this.Close);
+		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
 		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)6, (float)(-122), (float)(-1));
 		windowTutorial.instance.Show();
 		holes = new Hole[]
@@ -698,7 +698,7 @@ public class Tutorial : MonoBehaviour
 		}
 
 		was_showL02_3 = true;
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		((Component)click).active = true;
 		((Component)click).transform.position = ((Component)iUI.instance).transform.FindChild("root/bonus_panel/back/fill").GetChild(0).position;
 		int n = -1;
@@ -707,7 +707,7 @@ public class Tutorial : MonoBehaviour
 		localPosition.z = num = n;
 		Vector3 localPosition2;
 		((Component)click).transform.localPosition = (localPosition2 = localPosition);
-		click.OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Close));
+		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
 		text1.text = LanguageManager_js.GetText("Tutorial.L02_3_1");
@@ -734,7 +734,7 @@ public class Tutorial : MonoBehaviour
 		{
 			if ((bool)((UnityEngine.Object)((object)b[a] as NeutralPhotoCamera)))
 			{
-				clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L02_4_1");
 				text1.Commit();
@@ -761,7 +761,7 @@ public class Tutorial : MonoBehaviour
 		{
 			if ((bool)((UnityEngine.Object)((object)b[a] as NeutralPhotoCamera)))
 			{
-				clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L02_5_1");
 				text1.Commit();
@@ -801,11 +801,11 @@ public class Tutorial : MonoBehaviour
 		}
 
 		SetupClickPosition(a);
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		text1.text = LanguageManager_js.GetText("Tutorial.L03_1_1");
 		text1.Commit();
 		current = "ShowL03_1";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.aob(this.Close);
+		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
 		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)(-225), (float)(-52), (float)(-1));
 		windowTutorial.instance.Show();
 		holes = new Hole[]
@@ -826,7 +826,7 @@ public class Tutorial : MonoBehaviour
 		{
 			if ((bool)((UnityEngine.Object)((object)b[a] as Canteen)))
 			{
-				clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L03_2_1");
 				text1.Commit();
@@ -846,7 +846,7 @@ public class Tutorial : MonoBehaviour
 
 	public virtual void ShowL03_3()
 	{
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		text1.text = LanguageManager_js.GetText("Tutorial.L03_3_1");
 		text1.Commit();
 		current = "ShowL03_3";
@@ -874,11 +874,11 @@ public class Tutorial : MonoBehaviour
 			}
 		}
 
-		clickManager.instance.AfterClick = new CompilerGenerated.aoc(this.BuildingClick);
+		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		text1.text = LanguageManager_js.GetText("Tutorial.L04_1_1");
 		text1.Commit();
 		current = "ShowL04_1";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.aob(this.Close);
+		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
 		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)0, (float)0, (float)(-1));
 		windowTutorial.instance.Show();
 		holes = new Hole[]

@@ -24,7 +24,7 @@ public class windowPhoto : ui_window
         if (!UnityEngine.Application.isPlaying)
             return;
         _photo = string.Empty;
-        (transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob (this.Ok));
+        (transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback (this.Ok));
     }
     public override void Show(string photo)
     {

@@ -19,9 +19,9 @@ public class windowProfiles : ui_window
 		{
 			return;
 		}
-		(base.transform.FindChild("window/footer/button_add").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Add));
-		(base.transform.FindChild("window/footer/button_select").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Select));
-		(base.transform.FindChild("window/footer/button_delete").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Delete));
+		(base.transform.FindChild("window/footer/button_add").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Add));
+		(base.transform.FindChild("window/footer/button_select").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Select));
+		(base.transform.FindChild("window/footer/button_delete").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Delete));
 	}
 	public override void Show()
 	{

@@ -19,8 +19,8 @@ public class windowReplay : ui_window
 		{
 			return;
 		}
-		(base.transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Ok));
-		(base.transform.FindChild("window/footer/button_cancel").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob(this.Cancel));
+		(base.transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Ok));
+		(base.transform.FindChild("window/footer/button_cancel").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Cancel));
 	}
 	public override void Show()
 	{
@@ -34,7 +34,7 @@ public class windowReplay : ui_window
 	}
 	public override void Ok()
 	{
-		StartCoroutine_Auto(fade.instance.In(new CompilerGenerated.aob(this.LoadLevel)));
+		StartCoroutine_Auto(fade.instance.In(new CompilerGenerated.Callback(this.LoadLevel)));
 		windowMode.instance.SetSelectedMode();
 		this.Hide();
 		windowMode.instance.Hide();

@@ -8,8 +8,8 @@ using System.Collections;
 public class ui_window : MonoBehaviour
 {
 	public WindowState windowState;
-	public CompilerGenerated.aob FadeClick;
-	private CompilerGenerated.aob onHidden;
+	public CompilerGenerated.Callback FadeClick;
+	private CompilerGenerated.Callback onHidden;
 	private int anim;
 
 	public virtual void Awake() {}
@@ -58,7 +58,7 @@ public class ui_window : MonoBehaviour
 		StartCoroutine(ScaleOut(++anim));
 	}
 
-	public void Hide(CompilerGenerated.aob callback)
+	public void Hide(CompilerGenerated.Callback callback)
 	{
 		onHidden = callback;
 		Hide();
@@ -123,7 +123,7 @@ public class ui_window : MonoBehaviour
 
 	private void Hidden()
 	{
-		CompilerGenerated.aob cb = onHidden;
+		CompilerGenerated.Callback cb = onHidden;
 		onHidden = null;
 		if (cb != null) cb();
 	}

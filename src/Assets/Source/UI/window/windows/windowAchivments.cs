@@ -17,7 +17,7 @@ public class windowAchivments : ui_window
         if(!Application.isPlaying)
             return;
 
-        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = CompilerGenerated.aoe.Adapt(Close);
+        transform.FindChild("window/footer/button_ok").GetComponent<clickable>().OnClick = CompilerGenerated.CallbackAdapter.Adapt(Close);
 
         slider = transform.FindChild("window/content/slider").GetComponent<dragable>();
         slider.OnDrag = Drag;
