@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// вызываемые типы, оставленные компилятором UnityScript в декомпилированных скриптах
+// вызываемые типы скриптов UnityScript
 namespace CompilerGenerated
 {
 	// обработчик без аргументов
