@@ -1,4 +1,4 @@
-// Stands in for the Boo runtime (Boo.Lang): the generator base classes and RuntimeServices called by decompiled Boo/UnityScript code.
+// Stands in for the Boo runtime (Boo.Lang): the generator base classes and RuntimeServices called by the Boo/UnityScript scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;

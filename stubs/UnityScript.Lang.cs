@@ -1,4 +1,4 @@
-// Stands in for the UnityScript runtime (UnityScript.Lang): the growable JS-style Array and the helpers called by decompiled UnityScript code.
+// Stands in for the UnityScript runtime (UnityScript.Lang): the growable JS-style Array and the helpers called by the UnityScript scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
