@@ -406,15 +406,15 @@ public class iUI : MonoBehaviour {
 		
 		// расположение прогресса по размеру фона
 		
-		float data = (o.FindChild("back").GetComponent(typeof(tk2dSlicedSprite)) as tk2dSlicedSprite).dimensions.x-20;
+		float barWidth = (o.FindChild("back").GetComponent(typeof(tk2dSlicedSprite)) as tk2dSlicedSprite).dimensions.x-20;
 		Vector2 barDims = prBar.dimensions;
-		barDims.x = data;
+		barDims.x = barWidth;
 		prBar.dimensions = barDims;
 		
-		float dat2 = -prBar.dimensions.x/2 + 10;
+		float fillX = -prBar.dimensions.x/2 + 10;
 		
 		Vector3 fillPos = prFill.localPosition;
-		fillPos.x = dat2;
+		fillPos.x = fillX;
 		prFill.localPosition = fillPos;
 		
 
@@ -438,9 +438,9 @@ public class iUI : MonoBehaviour {
 
 		if (o.transform.position.y > (camUI.GetComponent(typeof(tk2dCamera)) as tk2dCamera).resolution.y)
 		{
-			float uaa = (camUI.GetComponent(typeof(tk2dCamera)) as tk2dCamera).resolution.y;
+			float maxY = (camUI.GetComponent(typeof(tk2dCamera)) as tk2dCamera).resolution.y;
 			Vector3 oPos = o.transform.position;
-			oPos.y = uaa;
+			oPos.y = maxY;
 			o.transform.position = oPos;
 		}
 			

@@ -24,12 +24,12 @@ public class windowBriffing : ui_window
         tmesh.text = text;
         tmesh.Commit();
 
-        var sob = Tasks.instance.GetTasksCount();
+        var taskCount = Tasks.instance.GetTasksCount();
         var prefix = LanguageManager_js.GetText("UI.Briffing.goalprefix");
 
         var tbase = transform.FindChild("window/content/goals_text/goals"); 
 
-        for(var i=0;i<sob;i++)
+        for(var i=0;i<taskCount;i++)
         {
             var child = tbase.GetChild( i );
             child.active = true;
