@@ -424,14 +424,14 @@ public class Tutorial : MonoBehaviour
 
 				while (enumerator.MoveNext())
 				{
-					object z = enumerator.Current;
+					object item = enumerator.Current;
 
-					if (!(z is tk2dSprite))
+					if (!(item is tk2dSprite))
 					{
-						z = Boo.Lang.Runtime.RuntimeServices.Coerce(z, typeof(tk2dSprite));
+						item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 					}
 
-					spr = (tk2dSprite)z;
+					spr = (tk2dSprite)item;
 
 					if (((UnityEngine.Object)spr).name == "hl")
 					{
@@ -459,14 +459,14 @@ public class Tutorial : MonoBehaviour
 
 				while (enumerator.MoveNext())
 				{
-					object @as = enumerator.Current;
+					object item = enumerator.Current;
 
-					if (!(@as is tk2dSprite))
+					if (!(item is tk2dSprite))
 					{
-						@as = Boo.Lang.Runtime.RuntimeServices.Coerce(@as, typeof(tk2dSprite));
+						item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 					}
 
-					spr = (tk2dSprite)@as;
+					spr = (tk2dSprite)item;
 					float f;
 					float num = f = a;
 					Color color;
@@ -485,14 +485,14 @@ public class Tutorial : MonoBehaviour
 
 		while (enumerator2.MoveNext())
 		{
-			object bb = enumerator2.Current;
+			object item = enumerator2.Current;
 
-			if (!(bb is tk2dSprite))
+			if (!(item is tk2dSprite))
 			{
-				bb = Boo.Lang.Runtime.RuntimeServices.Coerce(bb, typeof(tk2dSprite));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 			}
 
-			spr = (tk2dSprite)bb;
+			spr = (tk2dSprite)item;
 			int v;
 			int num3 = v = 0;
 			Color color4;
@@ -596,13 +596,13 @@ public class Tutorial : MonoBehaviour
 			IEnumerator enumerator = hls.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				object dx = enumerator.Current;
-				if (!(dx is tk2dSprite))
+				object item = enumerator.Current;
+				if (!(item is tk2dSprite))
 				{
-					dx = Boo.Lang.Runtime.RuntimeServices.Coerce(dx, typeof(tk2dSprite));
+					item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 				}
 
-				spr = (tk2dSprite)dx;
+				spr = (tk2dSprite)item;
 				float f;
 				float num = f = sin;
 				Color color;
@@ -628,14 +628,14 @@ public class Tutorial : MonoBehaviour
 
 		while (enumerator2.MoveNext())
 		{
-			object @in = enumerator2.Current;
+			object item = enumerator2.Current;
 
-			if (!(@in is tk2dSprite))
+			if (!(item is tk2dSprite))
 			{
-				@in = Boo.Lang.Runtime.RuntimeServices.Coerce(@in, typeof(tk2dSprite));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(tk2dSprite));
 			}
 
-			spr = (tk2dSprite)@in;
+			spr = (tk2dSprite)item;
 			int z;
 			int num5 = z = 0;
 			Color color7;
