@@ -449,9 +449,9 @@ public class windowItemMulty : ui_window
 		newAnim.FindChild("anim/2".ToString()).active = false;
 		newAnim.FindChild("anim/3".ToString()).active = false;
 		spr_c.active = true;
-		object hdx = i1[0];
-		if (!(hdx is string)) hdx = RuntimeServices.Coerce(hdx, typeof(string));
-		string itm = (string) hdx;
+		object setItem = i1[0];
+		if (!(setItem is string)) setItem = RuntimeServices.Coerce(setItem, typeof(string));
+		string itm = (string) setItem;
 		Inventory.instance.Add(itm);
 	}
 	

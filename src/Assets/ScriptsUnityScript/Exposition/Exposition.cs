@@ -33,9 +33,9 @@ public class Exposition : MonoBehaviour
 		Transform b = null;
 		int n = 0;
 		bool animPlay = false;
-		System.Array colorEnum = Enum.GetNames (typeof(Exposition_name));
+		System.Array names = Enum.GetNames (typeof(Exposition_name));
 		
-		foreach (string name in colorEnum)
+		foreach (string name in names)
 		{			
 			animPlay = axiTools.Contains(stack, name) && !Exposition_anim[n];			
 			
@@ -159,9 +159,9 @@ public class Exposition : MonoBehaviour
 	{
 		int n = 0;
 		bool animPlay = false;
-		System.Array colorEnum = Enum.GetNames (typeof(Exposition_name));
+		System.Array names = Enum.GetNames (typeof(Exposition_name));
 		
-		foreach (string name in colorEnum)
+		foreach (string name in names)
 		{			
 			
 			if (name == s)
