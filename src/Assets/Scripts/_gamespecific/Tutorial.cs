@@ -47,9 +47,9 @@ public class Tutorial : MonoBehaviour
 
 	public virtual void Start()
 	{
-		click = (clickable)((Component)((Component)transform.FindChild("click"))).GetComponent(typeof(clickable));
-		text1 = (tk2dTextMesh)((Component)((Component)windowTutorial.instance.transform.FindChild("window/content/text1"))).GetComponent(typeof(tk2dTextMesh));
-		text2 = (tk2dTextMesh)((Component)((Component)windowTutorial.instance.transform.FindChild("window/content/text2"))).GetComponent(typeof(tk2dTextMesh));
+		click = (clickable)transform.FindChild("click").GetComponent(typeof(clickable));
+		text1 = (tk2dTextMesh)windowTutorial.instance.transform.FindChild("window/content/text1").GetComponent(typeof(tk2dTextMesh));
+		text2 = (tk2dTextMesh)windowTutorial.instance.transform.FindChild("window/content/text2").GetComponent(typeof(tk2dTextMesh));
 		Reset();
 	}
 
@@ -79,13 +79,13 @@ public class Tutorial : MonoBehaviour
 
 	public virtual bool IsShown()
 	{
-		return ((ui_window)(windowTutorial.instance)).windowState == WindowState.opened;
+		return windowTutorial.instance.windowState == WindowState.opened;
 	}
 
 	public virtual void Reset()
 	{
-		((Component)((Component)windowTutorial.instance.transform.GetChild(0))).active = false;
-		((Component)((Component)transform.FindChild("click"))).active = false;
+		windowTutorial.instance.transform.GetChild(0).active = false;
+		transform.FindChild("click").active = false;
 		show = true;
 		dontshowagain = false;
 		current = string.Empty;
@@ -94,16 +94,16 @@ public class Tutorial : MonoBehaviour
 
 	public virtual void Close()
 	{
-		((Component)click).active = false;
+		click.active = false;
 
 		if (dontshowagain)
 		{
 			show = false;
 		}
-		else if (((ui_window)(windowTutorial.instance)).windowState == WindowState.opened)
+		else if (windowTutorial.instance.windowState == WindowState.opened)
 		{
 			windowTutorial.instance.Hide();
-			((Component)click).active = false;
+			click.active = false;
 		}
 	}
 
@@ -117,30 +117,30 @@ public class Tutorial : MonoBehaviour
 
 	public virtual void SetupClickPosition(Building[] b)
 	{
-		((Component)click).active = true;
+		click.active = true;
 		int i;
 		Vector3 p;
 		int n = 0;
-		Quaternion q = ((Component)click).transform.localRotation;
+		Quaternion q = click.transform.localRotation;
 		Vector3 vector = q.eulerAngles;
 		float num;
 		vector.z = num = n;
 		Vector3 eulerAngles;
 		q.eulerAngles = (eulerAngles = vector);
 		Quaternion localRotation;
-		((Component)click).transform.localRotation = (localRotation = q);
+		click.transform.localRotation = (localRotation = q);
 
 		for (i = 0; i < b.Length; i++)
 		{
 			p = Camera.main.WorldToScreenPoint(b[i].ColliderCenter);
-			((Component)arrows[i]).transform.position = iUI.instance.camUI.ScreenToWorldPoint(p);
+			arrows[i].transform.position = iUI.instance.camUI.ScreenToWorldPoint(p);
 			int num2 = 0;
-			Vector3 vector2 = ((Component)arrows[i]).transform.localPosition;
+			Vector3 vector2 = arrows[i].transform.localPosition;
 			float num3;
 			vector2.z = num3 = num2;
 			Vector3 localPosition;
-			((Component)arrows[i]).transform.localPosition = (localPosition = vector2);
-			((Component)arrows[i]).active = true;
+			arrows[i].transform.localPosition = (localPosition = vector2);
+			arrows[i].active = true;
 		}
 
 		StartCoroutine_Auto(ArrowAnim());
@@ -153,14 +153,14 @@ public class Tutorial : MonoBehaviour
 		text2.text = LanguageManager_js.GetText("Tutorial.Capital2");
 		text1.Commit();
 		text2.Commit();
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)0, (float)0, (float)(-1));
+		windowTutorial.instance.transform.localPosition = new Vector3(0, 0, -1);
 		windowTutorial.instance.Show();
 		StartCoroutine_Auto(WaitForEnterCapitalName());
 	}
 
 	public virtual IEnumerator WaitForEnterCapitalName()
 	{
-		while (((ui_window)(windowTutorial.instance)).windowState != WindowState.closed)
+		while (windowTutorial.instance.windowState != WindowState.closed)
 		{
 			yield return null;
 		}
@@ -180,22 +180,22 @@ public class Tutorial : MonoBehaviour
 		Building[] c = BuildingsController.instance.Buildings;
 		int e;
 
-		for (e = ((Array)c).Length; b < e; b++)
+		for (e = c.Length; b < e; b++)
 		{
-			if ((bool)((UnityEngine.Object)((object)c[b] as RWater)) && c[b].ConnectedPoint.index == 4)
+			if ((bool)(c[b] as RWater) && c[b].ConnectedPoint.index == 4)
 			{
-				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
+				a = (Building[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), a, new Building[]
 				{
 					c[b]
-				}));
+				});
 			}
 
-			if ((bool)((UnityEngine.Object)((object)c[b] as RFood)) && c[b].ConnectedPoint.index == 7)
+			if ((bool)(c[b] as RFood) && c[b].ConnectedPoint.index == 7)
 			{
-				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
+				a = (Building[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), a, new Building[]
 				{
 					c[b]
-				}));
+				});
 			}
 		}
 
@@ -204,29 +204,29 @@ public class Tutorial : MonoBehaviour
 		text1.text = LanguageManager_js.GetText("Tutorial.L01_1_1");
 		text1.Commit();
 		current = "ShowL01_1";
-		((ui_window)(windowTutorial.instance)).FadeClick = null;
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)167, (float)(-156), (float)(-1));
+		windowTutorial.instance.FadeClick = null;
+		windowTutorial.instance.transform.localPosition = new Vector3(167, -156, -1);
 		windowTutorial.instance.Show();
 		SetupClickPosition(a);
 		holes = new Hole[0];
 		int f = 0;
 		Building[] g = a;
 
-		for (int h = ((Array)g).Length; f < h; f++)
+		for (int h = g.Length; f < h; f++)
 		{
-			if ((bool)((UnityEngine.Object)((object)g[f] as RWater)))
+			if ((bool)(g[f] as RWater))
 			{
-				holes = (Hole[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Hole), (Array)holes, (Array)new Hole[]
+				holes = (Hole[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Hole), holes, new Hole[]
 				{
 					new Hole(new Vector2(0.43f, 0.55f), 0.03f)
-				}));
+				});
 			}
-			else if ((bool)((UnityEngine.Object)((object)g[f] as RFood)))
+			else if ((bool)(g[f] as RFood))
 			{
-				holes = (Hole[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Hole), (Array)holes, (Array)new Hole[]
+				holes = (Hole[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Hole), holes, new Hole[]
 				{
 					new Hole(new Vector2(0.33f, 0.47f), 0.03f)
-				}));
+				});
 			}
 		}
 
@@ -238,37 +238,37 @@ public class Tutorial : MonoBehaviour
 	{
 		yield return null;
 		int n = default(int);
-		Transform hole = ((Component)this).transform.FindChild("hole");
-		Material mat = ((Component)hole).renderer.sharedMaterial;
-		((Component)hole).active = true;
-		mat.SetFloat("_Radius1", (float)0);
-		mat.SetFloat("_Radius2", (float)0);
-		mat.SetFloat("_Radius3", (float)0);
-		mat.SetFloat("_Radius4", (float)0);
+		Transform hole = transform.FindChild("hole");
+		Material mat = hole.renderer.sharedMaterial;
+		hole.active = true;
+		mat.SetFloat("_Radius1", 0);
+		mat.SetFloat("_Radius2", 0);
+		mat.SetFloat("_Radius3", 0);
+		mat.SetFloat("_Radius4", 0);
 		n = 0;
 
-		for (; n < ((Array)holes).Length; mat.SetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition("_Radius", (n + 1).ToString()), holes[n].r * 4), n++)
+		for (; n < holes.Length; mat.SetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition("_Radius", (n + 1).ToString()), holes[n].r * 4), n++)
 		{
-			mat.SetVector(Boo.Lang.Runtime.RuntimeServices.op_Addition("_Center", (n + 1).ToString()), new Vector4(holes[n].coord.x, holes[n].coord.y, (float)0, (float)0));
+			mat.SetVector(Boo.Lang.Runtime.RuntimeServices.op_Addition("_Center", (n + 1).ToString()), new Vector4(holes[n].coord.x, holes[n].coord.y, 0, 0));
 		}
 		#pragma warning disable 168
 
 		float tmr = 0;
 		float sin;
 
-		while (((ui_window)(windowTutorial.instance)).windowState != WindowState.closed)
+		while (windowTutorial.instance.windowState != WindowState.closed)
 		{
-			tmr = Mathf.Clamp(tmr + Time.deltaTime * 2, (float)0, 0.5f);
+			tmr = Mathf.Clamp(tmr + Time.deltaTime * 2, 0, 0.5f);
 			sin = Mathf.Sin(tmr * 3.1415927f / 2);
 			float a = Mathf.Sin(Time.realtimeSinceStartup * 10f) * 0.05f;
 			n = 0;
 
-			for (; n < ((Array)holes).Length; n++)
+			for (; n < holes.Length; n++)
 			{
 				mat.SetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition("_Shape", (n + 1).ToString()), 0.4f + a);
 			}
 
-			mat.SetColor("_Color", new Color((float)0, (float)0, (float)0, sin));
+			mat.SetColor("_Color", new Color(0, 0, 0, sin));
 			yield return null;
 		}
 
@@ -276,14 +276,14 @@ public class Tutorial : MonoBehaviour
 
 		while (tmr > 0)
 		{
-			tmr = Mathf.Clamp(tmr - Time.deltaTime * 2, (float)0, 0.5f);
+			tmr = Mathf.Clamp(tmr - Time.deltaTime * 2, 0, 0.5f);
 			sin = Mathf.Sin(tmr * 3.1415927f / 2);
-			mat.SetColor("_Color", new Color((float)0, (float)0, (float)0, sin));
+			mat.SetColor("_Color", new Color(0, 0, 0, sin));
 			yield return null;
 		}
 		#pragma warning restore 168
 
-		((Component)hole).active = false;
+		hole.active = false;
 	}
 
 	public virtual void ShowL01_2()
@@ -292,30 +292,30 @@ public class Tutorial : MonoBehaviour
 		int b = 0;
 		Building[] c = BuildingsController.instance.Buildings;
 
-		for (int e = ((Array)c).Length; b < e; b++)
+		for (int e = c.Length; b < e; b++)
 		{
-			if ((bool)((UnityEngine.Object)((object)c[b] as BlockerBulkSticks)))
+			if ((bool)(c[b] as BlockerBulkSticks))
 			{
-				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
+				a = (Building[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), a, new Building[]
 				{
 					c[b]
-				}));
+				});
 			}
 
-			if ((bool)((UnityEngine.Object)((object)c[b] as BlockerPit)))
+			if ((bool)(c[b] as BlockerPit))
 			{
 				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
-				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
+				a = (Building[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), a, new Building[]
 				{
 					c[b]
-				}));
+				});
 				SetupClickPosition(c[b]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L01_2_1");
 				text1.Commit();
 				StartCoroutine_Auto(ArrowAnim());
 				current = "ShowL01_2";
-				((ui_window)(windowTutorial.instance)).FadeClick = null;
-				((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)(-204), (float)(-174), (float)(-1));
+				windowTutorial.instance.FadeClick = null;
+				windowTutorial.instance.transform.localPosition = new Vector3(-204, -174, -1);
 				windowTutorial.instance.Show();
 			}
 		}
@@ -337,22 +337,22 @@ public class Tutorial : MonoBehaviour
 		int b = 0;
 		Building[] c = BuildingsController.instance.Buildings;
 
-		for (int e = ((Array)c).Length; b < e; b++)
+		for (int e = c.Length; b < e; b++)
 		{
-			if ((bool)((UnityEngine.Object)((object)c[b] as ItemGlasses_g2)))
+			if ((bool)(c[b] as ItemGlasses_g2))
 			{
-				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
+				a = (Building[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), a, new Building[]
 				{
 					c[b]
-				}));
+				});
 			}
 
-			if ((bool)((UnityEngine.Object)((object)c[b] as Item_Boxes)))
+			if ((bool)(c[b] as Item_Boxes))
 			{
-				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
+				a = (Building[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), a, new Building[]
 				{
 					c[b]
-				}));
+				});
 			}
 		}
 
@@ -361,8 +361,8 @@ public class Tutorial : MonoBehaviour
 		text1.text = LanguageManager_js.GetText("Tutorial.L01_3_1");
 		text1.Commit();
 		current = "ShowL01_3";
-		((ui_window)(windowTutorial.instance)).FadeClick = null;
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)167, (float)(-156), (float)(-1));
+		windowTutorial.instance.FadeClick = null;
+		windowTutorial.instance.transform.localPosition = new Vector3(167, -156, -1);
 		windowTutorial.instance.Show();
 		SetupClickPosition(a);
 		holes = new Hole[]
@@ -379,30 +379,30 @@ public class Tutorial : MonoBehaviour
 	{
 		current = "ShowL01_4";
 		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
-		((Component)click).active = true;
-		((Component)click).transform.position = ((Component)iUI.instance).transform.FindChild("root/items").GetChild(0).position;
+		click.active = true;
+		click.transform.position = iUI.instance.transform.FindChild("root/items").GetChild(0).position;
 		int n = -1;
-		Vector3 localPosition = ((Component)click).transform.localPosition;
+		Vector3 localPosition = click.transform.localPosition;
 		float num;
 		localPosition.z = num = n;
 		Vector3 localPosition2;
-		((Component)click).transform.localPosition = (localPosition2 = localPosition);
+		click.transform.localPosition = (localPosition2 = localPosition);
 		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
 		text1.text = LanguageManager_js.GetText("Tutorial.L01_4_1");
 		text1.Commit();
 		StartCoroutine_Auto(ArrowAnim());
-		((ui_window)(windowTutorial.instance)).FadeClick = null;
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)100, (float)(-100), (float)(-1));
+		windowTutorial.instance.FadeClick = null;
+		windowTutorial.instance.transform.localPosition = new Vector3(100, -100, -1);
 		windowTutorial.instance.Show();
 		holes = new Hole[]
 		{
 			new Hole(new Vector2(0.83f, 0.26f), 0.05f)
 		};
 		StartCoroutine_Auto(AnimHoles());
-		((Component)arrows[0]).transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-		((Component)arrows[0]).active = true;
+		arrows[0].transform.localPosition = new Vector3(0, 0, 0);
+		arrows[0].active = true;
 	}
 
 	public virtual IEnumerator AnimHighlight(Building[] buildings)
@@ -412,11 +412,11 @@ public class Tutorial : MonoBehaviour
 		tk2dSprite[] sprites = new tk2dSprite[0];
 		int b = 0;
 		Building[] c = buildings;
-		int e = ((Array)c).Length;
+		int e = c.Length;
 
 		while (b < e)
 		{
-			tmp = ((Component)c[b].transform).GetComponentsInChildren(typeof(tk2dSprite));
+			tmp = c[b].transform.GetComponentsInChildren(typeof(tk2dSprite));
 
 			if (tmp != null)
 			{
@@ -433,12 +433,12 @@ public class Tutorial : MonoBehaviour
 
 					spr = (tk2dSprite)item;
 
-					if (((UnityEngine.Object)spr).name == "hl")
+					if (spr.name == "hl")
 					{
-						sprites = (tk2dSprite[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(tk2dSprite), (Array)sprites, (Array)new tk2dSprite[]
+						sprites = (tk2dSprite[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(tk2dSprite), sprites, new tk2dSprite[]
 						{
 							spr
-						}));
+						});
 					}
 				}
 			}
@@ -449,11 +449,11 @@ public class Tutorial : MonoBehaviour
 		yield return null;
 		#pragma warning disable 168
 
-		while (((ui_window)(windowTutorial.instance)).windowState != WindowState.closed)
+		while (windowTutorial.instance.windowState != WindowState.closed)
 		{
 			float a = 0.5f + Mathf.Sin(Time.realtimeSinceStartup * 10f) * 0.5f;
 
-			if (((Array)sprites).Length > 0)
+			if (sprites.Length > 0)
 			{
 				IEnumerator enumerator = sprites.GetEnumerator();
 
@@ -510,17 +510,17 @@ public class Tutorial : MonoBehaviour
 		int a = 0;
 		Building[] b = BuildingsController.instance.Buildings;
 
-		for (int c = ((Array)b).Length; a < c; a++)
+		for (int c = b.Length; a < c; a++)
 		{
-			if ((bool)((UnityEngine.Object)((object)b[a] as BlockerEvilTotem)))
+			if ((bool)(b[a] as BlockerEvilTotem))
 			{
 				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L01_5_1");
 				text1.Commit();
 				current = "ShowL01_5";
-				((ui_window)(windowTutorial.instance)).FadeClick = null;
-				((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)(-100), (float)(-130), (float)(-1));
+				windowTutorial.instance.FadeClick = null;
+				windowTutorial.instance.transform.localPosition = new Vector3(-100, -130, -1);
 				windowTutorial.instance.Show();
 				holes = new Hole[]
 				{
@@ -548,23 +548,23 @@ public class Tutorial : MonoBehaviour
 	{
 		print("tutor2");
 		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
-		((Component)click).active = true;
+		click.active = true;
 		int n = 160;
-		Quaternion q = ((Component)click).transform.localRotation;
+		Quaternion q = click.transform.localRotation;
 		Vector3 vector = q.eulerAngles;
 		float num;
 		vector.z = num = n;
 		Vector3 eulerAngles;
 		q.eulerAngles = (eulerAngles = vector);
 		Quaternion localRotation;
-		((Component)click).transform.localRotation = (localRotation = q);
-		((Component)click).transform.position = ((Component)iUI.instance).transform.FindChild("root/resources_panel/btnPause").position + new Vector3((float)0, (float)0, (float)0);
+		click.transform.localRotation = (localRotation = q);
+		click.transform.position = iUI.instance.transform.FindChild("root/resources_panel/btnPause").position + new Vector3(0, 0, 0);
 		int n2 = -1;
-		Vector3 localPosition = ((Component)click).transform.localPosition;
+		Vector3 localPosition = click.transform.localPosition;
 		float num2;
 		localPosition.z = num2 = n2;
 		Vector3 localPosition2;
-		((Component)click).transform.localPosition = (localPosition2 = localPosition);
+		click.transform.localPosition = (localPosition2 = localPosition);
 		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
@@ -572,25 +572,25 @@ public class Tutorial : MonoBehaviour
 		text1.Commit();
 		StartCoroutine_Auto(ArrowAnim());
 		current = "ShowL02_1";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)0, (float)0, (float)(-1));
+		windowTutorial.instance.FadeClick = new CompilerGenerated.Callback(this.Close);
+		windowTutorial.instance.transform.localPosition = new Vector3(0, 0, -1);
 		windowTutorial.instance.Show();
 		StartCoroutine_Auto(AnimPanel());
-		((Component)arrows[0]).transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-		((Component)arrows[0]).active = true;
+		arrows[0].transform.localPosition = new Vector3(0, 0, 0);
+		arrows[0].active = true;
 	}
 
 	public virtual IEnumerator AnimPanel()
 	{
 		yield return null;
 		tk2dSprite spr = null;
-		Transform hl = ((Component)this).transform.parent.FindChild("resources_panel/back/deorHL");
-		Component[] hls = ((Component)hl).GetComponentsInChildren(typeof(tk2dSprite), true);
-		tk2dSlicedSprite taskhl = (tk2dSlicedSprite)((Component)((Component)hl).transform.FindChild("back")).GetComponent(typeof(tk2dSlicedSprite));
-		((Component)hl).active = true;
+		Transform hl = transform.parent.FindChild("resources_panel/back/deorHL");
+		Component[] hls = hl.GetComponentsInChildren(typeof(tk2dSprite), true);
+		tk2dSlicedSprite taskhl = (tk2dSlicedSprite)hl.transform.FindChild("back").GetComponent(typeof(tk2dSlicedSprite));
+		hl.active = true;
 		#pragma warning disable 168
 
-		while (((ui_window)(windowTutorial.instance)).windowState != WindowState.closed)
+		while (windowTutorial.instance.windowState != WindowState.closed)
 		{
 			float sin = 0.5f + Mathf.Sin(Time.realtimeSinceStartup * 2) * 0.5f;
 			IEnumerator enumerator = hls.GetEnumerator();
@@ -655,7 +655,7 @@ public class Tutorial : MonoBehaviour
 		}
 		#pragma warning restore 168
 
-		((Component)hl).active = false;
+		hl.active = false;
 	}
 
 	public virtual void ShowL02_2()
@@ -663,9 +663,9 @@ public class Tutorial : MonoBehaviour
 		int a = 0;
 		Building[] b = BuildingsController.instance.Buildings;
 
-		for (int c = ((Array)b).Length; a < c; a++)
+		for (int c = b.Length; a < c; a++)
 		{
-			if ((bool)((UnityEngine.Object)((object)b[a] as Renewable)))
+			if ((bool)(b[a] as Renewable))
 			{
 				SetupClickPosition(b[a]);
 			}
@@ -675,8 +675,8 @@ public class Tutorial : MonoBehaviour
 		text1.text = LanguageManager_js.GetText("Tutorial.L02_2_1");
 		text1.Commit();
 		current = "ShowL02_2";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)6, (float)(-122), (float)(-1));
+		windowTutorial.instance.FadeClick = new CompilerGenerated.Callback(this.Close);
+		windowTutorial.instance.transform.localPosition = new Vector3(6, -122, -1);
 		windowTutorial.instance.Show();
 		holes = new Hole[]
 		{
@@ -699,30 +699,30 @@ public class Tutorial : MonoBehaviour
 
 		was_showL02_3 = true;
 		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
-		((Component)click).active = true;
-		((Component)click).transform.position = ((Component)iUI.instance).transform.FindChild("root/bonus_panel/back/fill").GetChild(0).position;
+		click.active = true;
+		click.transform.position = iUI.instance.transform.FindChild("root/bonus_panel/back/fill").GetChild(0).position;
 		int n = -1;
-		Vector3 localPosition = ((Component)click).transform.localPosition;
+		Vector3 localPosition = click.transform.localPosition;
 		float num;
 		localPosition.z = num = n;
 		Vector3 localPosition2;
-		((Component)click).transform.localPosition = (localPosition2 = localPosition);
+		click.transform.localPosition = (localPosition2 = localPosition);
 		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
 		text1.text = LanguageManager_js.GetText("Tutorial.L02_3_1");
 		text1.Commit();
 		StartCoroutine_Auto(ArrowAnim());
-		((ui_window)(windowTutorial.instance)).FadeClick = null;
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)200, (float)(-100), (float)(-1));
+		windowTutorial.instance.FadeClick = null;
+		windowTutorial.instance.transform.localPosition = new Vector3(200, -100, -1);
 		windowTutorial.instance.Show();
 		holes = new Hole[]
 		{
 			new Hole(new Vector2(0.5f, 0.248f), 0.05f)
 		};
 		StartCoroutine_Auto(AnimHoles());
-		((Component)arrows[0]).transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-		((Component)arrows[0]).active = true;
+		arrows[0].transform.localPosition = new Vector3(0, 0, 0);
+		arrows[0].active = true;
 	}
 
 	public virtual void ShowL02_4()
@@ -730,17 +730,17 @@ public class Tutorial : MonoBehaviour
 		int a = 0;
 		Building[] b = BuildingsController.instance.Buildings;
 
-		for (int c = ((Array)b).Length; a < c; a++)
+		for (int c = b.Length; a < c; a++)
 		{
-			if ((bool)((UnityEngine.Object)((object)b[a] as NeutralPhotoCamera)))
+			if ((bool)(b[a] as NeutralPhotoCamera))
 			{
 				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L02_4_1");
 				text1.Commit();
 				current = "ShowL02_4";
-				((ui_window)(windowTutorial.instance)).FadeClick = null;
-				((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)(-125), (float)(-155), (float)(-1));
+				windowTutorial.instance.FadeClick = null;
+				windowTutorial.instance.transform.localPosition = new Vector3(-125, -155, -1);
 				windowTutorial.instance.Show();
 				holes = new Hole[]
 				{
@@ -757,17 +757,17 @@ public class Tutorial : MonoBehaviour
 		int a = 0;
 		Building[] b = BuildingsController.instance.Buildings;
 
-		for (int c = ((Array)b).Length; a < c; a++)
+		for (int c = b.Length; a < c; a++)
 		{
-			if ((bool)((UnityEngine.Object)((object)b[a] as NeutralPhotoCamera)))
+			if ((bool)(b[a] as NeutralPhotoCamera))
 			{
 				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L02_5_1");
 				text1.Commit();
 				current = "ShowL02_5";
-				((ui_window)(windowTutorial.instance)).FadeClick = null;
-				((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)(-125), (float)(-155), (float)(-1));
+				windowTutorial.instance.FadeClick = null;
+				windowTutorial.instance.transform.localPosition = new Vector3(-125, -155, -1);
 				windowTutorial.instance.Show();
 				holes = new Hole[]
 				{
@@ -789,14 +789,14 @@ public class Tutorial : MonoBehaviour
 		int b = 0;
 		Building[] c = BuildingsController.instance.Buildings;
 
-		for (int e = ((Array)c).Length; b < e; b++)
+		for (int e = c.Length; b < e; b++)
 		{
-			if ((bool)((UnityEngine.Object)((object)c[b] as BlockerMonster)) || (bool)((UnityEngine.Object)((object)c[b] as JimPlace)))
+			if ((bool)(c[b] as BlockerMonster) || (bool)(c[b] as JimPlace))
 			{
-				a = (Building[])((object)Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), (Array)a, (Array)new Building[]
+				a = (Building[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(Building), a, new Building[]
 				{
 					c[b]
-				}));
+				});
 			}
 		}
 
@@ -805,8 +805,8 @@ public class Tutorial : MonoBehaviour
 		text1.text = LanguageManager_js.GetText("Tutorial.L03_1_1");
 		text1.Commit();
 		current = "ShowL03_1";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)(-225), (float)(-52), (float)(-1));
+		windowTutorial.instance.FadeClick = new CompilerGenerated.Callback(this.Close);
+		windowTutorial.instance.transform.localPosition = new Vector3(-225, -52, -1);
 		windowTutorial.instance.Show();
 		holes = new Hole[]
 		{
@@ -822,17 +822,17 @@ public class Tutorial : MonoBehaviour
 		int a = 0;
 		Building[] b = BuildingsController.instance.Buildings;
 
-		for (int c = ((Array)b).Length; a < c; a++)
+		for (int c = b.Length; a < c; a++)
 		{
-			if ((bool)((UnityEngine.Object)((object)b[a] as Canteen)))
+			if ((bool)(b[a] as Canteen))
 			{
 				clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 				SetupClickPosition(b[a]);
 				text1.text = LanguageManager_js.GetText("Tutorial.L03_2_1");
 				text1.Commit();
 				current = "ShowL03_2";
-				((ui_window)(windowTutorial.instance)).FadeClick = null;
-				((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)125, (float)(-155), (float)(-1));
+				windowTutorial.instance.FadeClick = null;
+				windowTutorial.instance.transform.localPosition = new Vector3(125, -155, -1);
 				windowTutorial.instance.Show();
 				holes = new Hole[]
 				{
@@ -850,8 +850,8 @@ public class Tutorial : MonoBehaviour
 		text1.text = LanguageManager_js.GetText("Tutorial.L03_3_1");
 		text1.Commit();
 		current = "ShowL03_3";
-		((ui_window)(windowTutorial.instance)).FadeClick = null;
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)(-5), (float)(-125), (float)(-1));
+		windowTutorial.instance.FadeClick = null;
+		windowTutorial.instance.transform.localPosition = new Vector3(-5, -125, -1);
 		windowTutorial.instance.Show();
 		holes = new Hole[]
 		{
@@ -865,9 +865,9 @@ public class Tutorial : MonoBehaviour
 		int a = 0;
 		Building[] b = BuildingsController.instance.Buildings;
 
-		for (int c = ((Array)b).Length; a < c; a++)
+		for (int c = b.Length; a < c; a++)
 		{
-			if ((bool)((UnityEngine.Object)((object)b[a] as MainBuilding)))
+			if ((bool)(b[a] as MainBuilding))
 			{
 				SetupClickPosition(b[a]);
 				break;
@@ -878,8 +878,8 @@ public class Tutorial : MonoBehaviour
 		text1.text = LanguageManager_js.GetText("Tutorial.L04_1_1");
 		text1.Commit();
 		current = "ShowL04_1";
-		((ui_window)(windowTutorial.instance)).FadeClick = new CompilerGenerated.Callback(this.Close);
-		((Component)windowTutorial.instance).transform.localPosition = new Vector3((float)0, (float)0, (float)(-1));
+		windowTutorial.instance.FadeClick = new CompilerGenerated.Callback(this.Close);
+		windowTutorial.instance.transform.localPosition = new Vector3(0, 0, -1);
 		windowTutorial.instance.Show();
 		holes = new Hole[]
 		{
@@ -903,7 +903,7 @@ public class Tutorial : MonoBehaviour
 			return;
 		}
 
-		click_building.MouseIn(((Component)click_building).gameObject);
+		click_building.MouseIn(click_building.gameObject);
 	}
 
 	public virtual void MouseOut()
@@ -919,9 +919,9 @@ public class Tutorial : MonoBehaviour
 			return;
 		}
 
-		if ((bool)((UnityEngine.Object)ob))
+		if ((bool)ob)
 		{
-			if (ob.transform.IsChildOf(((Component)this).transform))
+			if (ob.transform.IsChildOf(transform))
 			{
 				return;
 			}
@@ -929,19 +929,19 @@ public class Tutorial : MonoBehaviour
 
 		clickManager.instance.AfterClick = null;
 		windowTutorial.instance.Close();
-		((Component)click).active = false;
+		click.active = false;
 	}
 
 	public virtual IEnumerator ArrowAnim()
 	{
-		tk2dSprite l = (tk2dSprite)((Component)((Component)this).transform.FindChild("click/light")).GetComponent(typeof(tk2dSprite));
+		tk2dSprite l = (tk2dSprite)transform.FindChild("click/light").GetComponent(typeof(tk2dSprite));
 
-		while (((Component)click).active)
+		while (click.active)
 		{
 			float sin = 0.5f + Mathf.Sin(Time.realtimeSinceStartup * 2) * 0.5f;
 			int a = 0;
 			Transform[] b = arrows;
-			int c = ((Array)b).Length;
+			int c = b.Length;
 			float p;
 			Quaternion r;
 			Vector3 s;
@@ -979,9 +979,9 @@ public class Tutorial : MonoBehaviour
 			yield return null;
 		}
 
-		((Component)arrows[0]).active = false;
-		((Component)arrows[1]).active = false;
-		((Component)arrows[2]).active = false;
+		arrows[0].active = false;
+		arrows[1].active = false;
+		arrows[2].active = false;
 	}
 
 	public virtual void CinemaEvent(string cmd)
