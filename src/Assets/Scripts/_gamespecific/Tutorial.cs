@@ -120,26 +120,19 @@ public class Tutorial : MonoBehaviour
 		click.active = true;
 		int i;
 		Vector3 p;
-		int n = 0;
 		Quaternion q = click.transform.localRotation;
 		Vector3 vector = q.eulerAngles;
-		float num;
-		vector.z = num = n;
-		Vector3 eulerAngles;
-		q.eulerAngles = (eulerAngles = vector);
-		Quaternion localRotation;
-		click.transform.localRotation = (localRotation = q);
+		vector.z = 0;
+		q.eulerAngles = vector;
+		click.transform.localRotation = q;
 
 		for (i = 0; i < b.Length; i++)
 		{
 			p = Camera.main.WorldToScreenPoint(b[i].ColliderCenter);
 			arrows[i].transform.position = iUI.instance.camUI.ScreenToWorldPoint(p);
-			int num2 = 0;
 			Vector3 vector2 = arrows[i].transform.localPosition;
-			float num3;
-			vector2.z = num3 = num2;
-			Vector3 localPosition;
-			arrows[i].transform.localPosition = (localPosition = vector2);
+			vector2.z = 0;
+			arrows[i].transform.localPosition = vector2;
 			arrows[i].active = true;
 		}
 
@@ -381,12 +374,9 @@ public class Tutorial : MonoBehaviour
 		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		click.active = true;
 		click.transform.position = iUI.instance.transform.FindChild("root/items").GetChild(0).position;
-		int n = -1;
 		Vector3 localPosition = click.transform.localPosition;
-		float num;
-		localPosition.z = num = n;
-		Vector3 localPosition2;
-		click.transform.localPosition = (localPosition2 = localPosition);
+		localPosition.z = -1;
+		click.transform.localPosition = localPosition;
 		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
@@ -447,7 +437,6 @@ public class Tutorial : MonoBehaviour
 		}
 
 		yield return null;
-		#pragma warning disable 168
 
 		while (windowTutorial.instance.windowState != WindowState.closed)
 		{
@@ -467,14 +456,9 @@ public class Tutorial : MonoBehaviour
 					}
 
 					spr = (tk2dSprite)item;
-					float f;
-					float num = f = a;
-					Color color;
-					Color color2 = color = spr.color;
-					float num2;
-					color2.a = num2 = num;
-					Color color3;
-					spr.color = (color3 = color2);
+					Color color = spr.color;
+					color.a = a;
+					spr.color = color;
 				}
 			}
 
@@ -493,16 +477,10 @@ public class Tutorial : MonoBehaviour
 			}
 
 			spr = (tk2dSprite)item;
-			int v;
-			int num3 = v = 0;
-			Color color4;
-			Color tk2dBaseSprite2 = color4 = spr.color;
-			float num4;
-			tk2dBaseSprite2.a = num4 = num3;
-			Color color5;
-			spr.color = (color5 = tk2dBaseSprite2);
+			Color color = spr.color;
+			color.a = 0;
+			spr.color = color;
 		}
-		#pragma warning restore 168
 	}
 
 	public virtual void ShowL01_5()
@@ -549,22 +527,15 @@ public class Tutorial : MonoBehaviour
 		print("tutor2");
 		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		click.active = true;
-		int n = 160;
 		Quaternion q = click.transform.localRotation;
 		Vector3 vector = q.eulerAngles;
-		float num;
-		vector.z = num = n;
-		Vector3 eulerAngles;
-		q.eulerAngles = (eulerAngles = vector);
-		Quaternion localRotation;
-		click.transform.localRotation = (localRotation = q);
+		vector.z = 160;
+		q.eulerAngles = vector;
+		click.transform.localRotation = q;
 		click.transform.position = iUI.instance.transform.FindChild("root/resources_panel/btnPause").position + new Vector3(0, 0, 0);
-		int n2 = -1;
 		Vector3 localPosition = click.transform.localPosition;
-		float num2;
-		localPosition.z = num2 = n2;
-		Vector3 localPosition2;
-		click.transform.localPosition = (localPosition2 = localPosition);
+		localPosition.z = -1;
+		click.transform.localPosition = localPosition;
 		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
@@ -588,7 +559,6 @@ public class Tutorial : MonoBehaviour
 		Component[] hls = hl.GetComponentsInChildren(typeof(tk2dSprite), true);
 		tk2dSlicedSprite taskhl = (tk2dSlicedSprite)hl.transform.FindChild("back").GetComponent(typeof(tk2dSlicedSprite));
 		hl.active = true;
-		#pragma warning disable 168
 
 		while (windowTutorial.instance.windowState != WindowState.closed)
 		{
@@ -603,22 +573,12 @@ public class Tutorial : MonoBehaviour
 				}
 
 				spr = (tk2dSprite)item;
-				float f;
-				float num = f = sin;
-				Color color;
-				Color color2 = color = spr.color;
-				float num2;
-				color2.a = num2 = num;
-				Color color3;
-				spr.color = (color3 = color2);
-				float f2;
-				float num3 = f2 = sin;
-				Color color4;
-				Color color5 = color4 = taskhl.color;
-				float num4;
-				color5.a = num4 = num3;
-				Color color6;
-				taskhl.color = (color6 = color5);
+				Color color = spr.color;
+				color.a = sin;
+				spr.color = color;
+				color = taskhl.color;
+				color.a = sin;
+				taskhl.color = color;
 			}
 
 			yield return null;
@@ -636,24 +596,13 @@ public class Tutorial : MonoBehaviour
 			}
 
 			spr = (tk2dSprite)item;
-			int z;
-			int num5 = z = 0;
-			Color color7;
-			Color tk2dBaseSprite2 = color7 = spr.color;
-			float num6;
-			tk2dBaseSprite2.a = num6 = num5;
-			Color color8;
-			spr.color = (color8 = tk2dBaseSprite2);
-			int bb;
-			int num7 = bb = 0;
-			Color color9;
-			Color color10 = color9 = taskhl.color;
-			float num8;
-			color10.a = num8 = num7;
-			Color color11;
-			taskhl.color = (color11 = color10);
+			Color color = spr.color;
+			color.a = 0;
+			spr.color = color;
+			color = taskhl.color;
+			color.a = 0;
+			taskhl.color = color;
 		}
-		#pragma warning restore 168
 
 		hl.active = false;
 	}
@@ -701,12 +650,9 @@ public class Tutorial : MonoBehaviour
 		clickManager.instance.AfterClick = new CompilerGenerated.ObjectCallback(this.BuildingClick);
 		click.active = true;
 		click.transform.position = iUI.instance.transform.FindChild("root/bonus_panel/back/fill").GetChild(0).position;
-		int n = -1;
 		Vector3 localPosition = click.transform.localPosition;
-		float num;
-		localPosition.z = num = n;
-		Vector3 localPosition2;
-		click.transform.localPosition = (localPosition2 = localPosition);
+		localPosition.z = -1;
+		click.transform.localPosition = localPosition;
 		click.OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback(this.Close));
 		click.OnIn = null;
 		click.OnOut = null;
@@ -942,40 +888,24 @@ public class Tutorial : MonoBehaviour
 			int a = 0;
 			Transform[] b = arrows;
 			int c = b.Length;
-			float p;
-			Quaternion r;
-			Vector3 s;
-			Vector3 euler;
-			Quaternion q;
 
 			while (a < c)
 			{
-				float e = p = sin * 45f;
-				Quaternion f = r = b[a].localRotation;
-				Vector3 vector = s = f.eulerAngles;
-				float num;
-				vector.z = num = e;
-				f.eulerAngles = (euler = vector);
-				b[a].localRotation = (q = f);
+				float e = sin * 45f;
+				Quaternion f = b[a].localRotation;
+				Vector3 vector = f.eulerAngles;
+				vector.z = e;
+				f.eulerAngles = vector;
+				b[a].localRotation = f;
 				a++;
 			}
 
-			float f2;
-			float tk2dBaseSprite2 = f2 = 0.2f + Mathf.Sin(Time.realtimeSinceStartup * 3) * 0.2f;
-			Color color;
-			Color color2 = color = l.color;
-			float num2;
-			color2.a = num2 = tk2dBaseSprite2;
-			Color color3;
-			l.color = (color3 = color2);
-			int @as;
-			int num3 = @as = 0;
-			Vector3 eulerAngles;
-			Vector3 vector2 = eulerAngles = l.transform.eulerAngles;
-			float num4;
-			vector2.z = num4 = num3;
-			Vector3 eulerAngles2;
-			l.transform.eulerAngles = (eulerAngles2 = vector2);
+			Color color = l.color;
+			color.a = 0.2f + Mathf.Sin(Time.realtimeSinceStartup * 3) * 0.2f;
+			l.color = color;
+			Vector3 vector2 = l.transform.eulerAngles;
+			vector2.z = 0;
+			l.transform.eulerAngles = vector2;
 			yield return null;
 		}
 
