@@ -307,7 +307,7 @@ public class EditorController : MonoBehaviour {
         
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Масштаб:", GUILayout.Width(70));
-		cam.nativeResolutionHeight = (int)GUILayout.HorizontalSlider((float)cam.nativeResolutionHeight, (float)768, (float)1536);
+		cam.nativeResolutionHeight = (int)GUILayout.HorizontalSlider((float)cam.nativeResolutionHeight, 768, 1536);
 		GUILayout.EndHorizontal();
 		levelName = GUILayout.TextField(levelName);
 
@@ -1135,8 +1135,8 @@ public class EditorController : MonoBehaviour {
         if (selectedResStore as NeutralWell) {
 			GUILayout.BeginHorizontal();
             GUILayout.Label("Уровень:");
-            GUILayout.TextField(((Building)(selectedResStore as NeutralWell)).Level.ToString(), GUILayout.Width(50));
-            ((Building)(selectedResStore as NeutralWell)).Level = (int)GUILayout.HorizontalSlider((float)((Building)(selectedResStore as NeutralWell)).Level, (float)((Building)(selectedResStore as NeutralWell)).MinAccessLevels, (float)((Building)(selectedResStore as NeutralWell)).MaxAccessLevels);
+            GUILayout.TextField((selectedResStore as NeutralWell).Level.ToString(), GUILayout.Width(50));
+            (selectedResStore as NeutralWell).Level = (int)GUILayout.HorizontalSlider((float)(selectedResStore as NeutralWell).Level, (float)(selectedResStore as NeutralWell).MinAccessLevels, (float)(selectedResStore as NeutralWell).MaxAccessLevels);
 			GUILayout.EndHorizontal();
         }
         GUILayout.BeginHorizontal();
@@ -1222,7 +1222,7 @@ public class EditorController : MonoBehaviour {
 		GUILayout.Label("Слой:");
 		if(GUILayout.Button("стандарт", GUILayout.Width(70))) selectedDecor.Order = 0;
 		GUILayout.TextField(selectedDecor.Order.ToString(),GUILayout.Width(30));
-		selectedDecor.Order = (int)GUILayout.HorizontalSlider((float)selectedDecor.Order, (float)-100, (float)100, GUILayout.Width(80));
+		selectedDecor.Order = (int)GUILayout.HorizontalSlider((float)selectedDecor.Order, -100, 100, GUILayout.Width(80));
 		GUILayout.EndHorizontal();
 
 		GUILayout.BeginHorizontal();
@@ -1252,23 +1252,23 @@ public class EditorController : MonoBehaviour {
 		int a = selectedDecor.DecorColor.a;
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Light:");
-		selectedDecor.DecorLight = (int)GUILayout.HorizontalSlider((float)selectedDecor.DecorLight, (float)0, (float)255, GUILayout.Width(80));
+		selectedDecor.DecorLight = (int)GUILayout.HorizontalSlider((float)selectedDecor.DecorLight, 0, 255, GUILayout.Width(80));
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("R:");
-		r = (int)GUILayout.HorizontalSlider((float)r, (float)0, (float)255, GUILayout.Width(80));
+		r = (int)GUILayout.HorizontalSlider((float)r, 0, 255, GUILayout.Width(80));
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("G:");
-		g = (int)GUILayout.HorizontalSlider((float)g, (float)0, (float)255, GUILayout.Width(80));
+		g = (int)GUILayout.HorizontalSlider((float)g, 0, 255, GUILayout.Width(80));
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("B:");
-		b = (int)GUILayout.HorizontalSlider((float)b, (float)0, (float)255, GUILayout.Width(80));
+		b = (int)GUILayout.HorizontalSlider((float)b, 0, 255, GUILayout.Width(80));
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("A:");
-		a = (int)GUILayout.HorizontalSlider((float)a, (float)0, (float)255, GUILayout.Width(80));
+		a = (int)GUILayout.HorizontalSlider((float)a, 0, 255, GUILayout.Width(80));
 		GUILayout.EndHorizontal();
 
 		selectedDecor.DecorColor = new Color32((byte)r,(byte)g,(byte)b,(byte)a);
@@ -1482,7 +1482,7 @@ public class EditorController : MonoBehaviour {
 		if(!b) return;
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Слой:");
-		b.Order = (int)GUILayout.HorizontalSlider((float)b.Order, (float)-40, (float)100, GUILayout.Width(80));
+		b.Order = (int)GUILayout.HorizontalSlider((float)b.Order, -40, 100, GUILayout.Width(80));
 		GUILayout.EndHorizontal();		
 	}
 
@@ -1582,7 +1582,7 @@ public class EditorController : MonoBehaviour {
 				ActiveBuilding.ConnectedPoint = attachTo;
 				CircleConnected(ActiveBuilding);
 			}else{
-				CircleDisconnected(ActiveBuilding as Building);
+				CircleDisconnected(ActiveBuilding);
 				ActiveBuilding.ConnectedPoint = null;
 			}
 		}
@@ -1622,15 +1622,15 @@ public class EditorController : MonoBehaviour {
 
 	public virtual void CircleSetColor(WayPoint wp, Color color){
 		if(!wp) return;
-		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color);
+		((wp.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).SetColor(color);
 	}
 	public virtual void CircleActivate(WayPoint wp){
 		if(!wp) return;
-		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate();
+		((wp.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Activate();
 	}
 	public virtual void CircleDeactivate(WayPoint wp){
 		if(!wp) return;
-		(((wp as WayPoint).transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate();
+		((wp.transform.FindChild("circle").GetComponent(typeof(circle))) as circle).Deactivate();
 	}
 	public virtual void CircleSetColor(Building building, Color color){
 		if(!building) return;
