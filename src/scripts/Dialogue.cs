@@ -187,7 +187,7 @@ public class Dialogue : MonoBehaviour {
 		    _currentSpeech.asked = true;		    
 		   
 		if (_currentSpeech.pos == Speech.Pos.left) {
-            if (person1 && person1.name != _currentSpeech.person.ToString())
+            if (person1 && person1.name != _currentSpeech.person)
                 person1.active = false;
 
             person1 = _bg.FindChild("frame/" + _currentSpeech.person);
@@ -197,7 +197,7 @@ public class Dialogue : MonoBehaviour {
             if(!person1.active) StartCoroutine(showAvatar(person1));
 		}
 		else {
-            if (person2 && person2.name != _currentSpeech.person.ToString())
+            if (person2 && person2.name != _currentSpeech.person)
                 person2.active = false;
 
             person2 = _bg.FindChild("frame/" + _currentSpeech.person);

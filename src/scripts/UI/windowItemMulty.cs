@@ -119,7 +119,7 @@ public class windowItemMulty : ui_window
 	
 	public override void Start()
 	{
-		((clickable) ((Component) ((Component) transform.FindChild("window/footer/button_ok")).GetComponent(typeof(clickable)))).OnClick = ob => Ok();
+		((clickable) transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable))).OnClick = ob => Ok();
 		sunLights = transform.FindChild("window/content/crystall/sunLights");
 	}
 	
@@ -445,9 +445,9 @@ public class windowItemMulty : ui_window
 			yield return null;
 		}
 		
-		newAnim.FindChild("anim/1".ToString()).active = false;
-		newAnim.FindChild("anim/2".ToString()).active = false;
-		newAnim.FindChild("anim/3".ToString()).active = false;
+		newAnim.FindChild("anim/1").active = false;
+		newAnim.FindChild("anim/2").active = false;
+		newAnim.FindChild("anim/3").active = false;
 		spr_c.active = true;
 		object setItem = i1[0];
 		if (!(setItem is string)) setItem = RuntimeServices.Coerce(setItem, typeof(string));
