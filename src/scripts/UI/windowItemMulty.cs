@@ -550,7 +550,7 @@ public class windowItemMulty : ui_window
 		var z = itemroot.localPosition.z;
 		var posTo = (Vector2) itemroot.localPosition;
 		var angle = axiTools.Angle(Vector2.zero, posTo);
-		var posFrom = new Vector2(Mathf.Sin(angle * 3.1415927f / 180f) * 260, Mathf.Cos(angle * 3.1415927f / 180f) * 260);
+		var posFrom = new Vector2(Mathf.Sin(angle * Mathf.PI / 180f) * 260, Mathf.Cos(angle * Mathf.PI / 180f) * 260);
 		
 		while (windowState != WindowState.opened)
 			yield return null;

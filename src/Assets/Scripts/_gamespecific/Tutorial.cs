@@ -252,7 +252,7 @@ public class Tutorial : MonoBehaviour
 		while (windowTutorial.instance.windowState != WindowState.closed)
 		{
 			tmr = Mathf.Clamp(tmr + Time.deltaTime * 2, 0, 0.5f);
-			sin = Mathf.Sin(tmr * 3.1415927f / 2);
+			sin = Mathf.Sin(tmr * Mathf.PI / 2);
 			float a = Mathf.Sin(Time.realtimeSinceStartup * 10f) * 0.05f;
 			n = 0;
 
@@ -270,7 +270,7 @@ public class Tutorial : MonoBehaviour
 		while (tmr > 0)
 		{
 			tmr = Mathf.Clamp(tmr - Time.deltaTime * 2, 0, 0.5f);
-			sin = Mathf.Sin(tmr * 3.1415927f / 2);
+			sin = Mathf.Sin(tmr * Mathf.PI / 2);
 			mat.SetColor("_Color", new Color(0, 0, 0, sin));
 			yield return null;
 		}
