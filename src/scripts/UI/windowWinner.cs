@@ -73,29 +73,25 @@ public class windowWinner : ui_window
         {
             tmr += Time.deltaTime * 2;
             {
-                float a = tmr;
                 var c = txt.color;
-                c.a = a;
+                c.a = tmr;
                 txt.color = c;
             }
             {
-                float a = tmr;
                 var c = txt_shadow.color;
-                c.a = a;
+                c.a = tmr;
                 txt_shadow.color = c;
             }          
             yield return null;
         }
         {
-            int a = 1;
             var c = txt.color;
-            c.a = a;
+            c.a = 1;
             txt.color = c;
         }
         {
-            int a = 1;
             var c = txt_shadow.color;
-            c.a = a;
+            c.a = 1;
             txt_shadow.color = c;
         }
 
@@ -237,15 +233,13 @@ public class windowWinner : ui_window
         var txt_shadow = (TextMesh)transform.FindChild("txt/shadow").GetComponent(typeof(TextMesh));
 
         {
-            int a = 0;
             var c = txt.color;
-            c.a = a;
+            c.a = 0;
             txt.color = c;
         }
         {
-            int a = 0;
             var c = txt_shadow.color;
-            c.a = a;
+            c.a = 0;
             txt_shadow.color = c;
         }          
 
@@ -253,9 +247,8 @@ public class windowWinner : ui_window
         transform.FindChild("txt/shadow").active = false;
 
         {
-            int a = 800;
             var c = transform.FindChild("window").localPosition;
-            c.y = a;
+            c.y = 800;
             transform.FindChild("window").localPosition = c;
         }
     }

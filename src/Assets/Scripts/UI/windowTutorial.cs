@@ -68,17 +68,15 @@ public class windowTutorial : ui_window
             tmr += Time.deltaTime * 2f;
             for (var i = 0; i < images.Length; i++)
             {
-                float a = tmr;
                 var c = ((tk2dBaseSprite)images[i]).color;
-                c.a = a;
+                c.a = tmr;
                 ((tk2dBaseSprite)images[i]).color = c;
             }
 
             for (var i = 0; i < texts.Length; i++)
             {
-                float a = tmr;
                 var c = ((tk2dTextMesh)texts[i]).color;
-                c.a = a;
+                c.a = tmr;
                 ((tk2dTextMesh)texts[i]).color = c;
             }
 
