@@ -1503,9 +1503,9 @@ public class EditorController : MonoBehaviour {
 		selectedTreeOfLife = b as TreeOfLife;	
 		selectedTreeOfLife_p = b as TreeOfLife_place;
 		selectedDecor = b as Decor;
-        System.Object se = b as IResource;
-        if (!(b is IResource)) se = b as IBlocker;
-        selectedResOrBlock = se as Building;
+        System.Object resOrBlock = b as IResource;
+        if (!(b is IResource)) resOrBlock = b as IBlocker;
+        selectedResOrBlock = resOrBlock as Building;
         selectedResStore = (b as IResourceStorage) as Building;
         selectedRenewable = (b as IResourcePostament) as Building;
 		selectedMarket = b as Market;
