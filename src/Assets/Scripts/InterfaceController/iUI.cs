@@ -811,10 +811,9 @@ public class iUI : MonoBehaviour {
 		
 		paused = true;
 		
-		float op = 0.5f;
 		tk2dBaseSprite pauseSprite = (root.FindChild("pause").GetComponent(typeof(tk2dBaseSprite)) as tk2dBaseSprite);
 		Color pauseColor = pauseSprite.color;
-		pauseColor.a = op;
+		pauseColor.a = 0.5f;
 		pauseSprite.color = pauseColor;
 	}
 

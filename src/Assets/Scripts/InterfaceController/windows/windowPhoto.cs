@@ -64,14 +64,12 @@ public class windowPhoto : ui_window
         tk2dBaseSprite frame_image = frame.GetComponent(typeof(tk2dBaseSprite)) as tk2dBaseSprite;
         tk2dBaseSprite box_image = frame.transform.FindChild("black").GetComponent(typeof(tk2dBaseSprite)) as tk2dBaseSprite;
 
-        float A = 0.5f;
         UnityEngine.Color _color = frame_image.color;    
-        _color.a = A;
+        _color.a = 0.5f;
         frame_image.color = _color;
 
-        A = 0.5f;
         _color = box_image.color;
-        _color.a = A;
+        _color.a = 0.5f;
         box_image.color = _color;
 
         UnityEngine.Transform newPhoto;
