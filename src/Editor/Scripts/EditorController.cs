@@ -798,7 +798,7 @@ public class EditorController : MonoBehaviour {
 			GUILayout.EndHorizontal();
 			for(int i=0;i<BonusController.instance.Bonuses.Length;i++){
 				GUILayout.BeginHorizontal();
-				GUILayout.Label((Texture)editorToolsBonusImages[(int)BonusController.instance.Bonuses[i].Type-1],GUILayout.Width(40), GUILayout.Height(40));
+				GUILayout.Label(editorToolsBonusImages[(int)BonusController.instance.Bonuses[i].Type-1],GUILayout.Width(40), GUILayout.Height(40));
 				GUILayout.TextField(BonusController.instance.Bonuses[i].Pos.ToString(),GUILayout.Width(30));
 				BonusController.instance.Bonuses[i].Pos = (int)GUILayout.HorizontalSlider((float)BonusController.instance.Bonuses[i].Pos, 0, 100);
                 if (GUILayout.Button("x",GUILayout.Width(30))) BonusController.instance.Del(BonusController.instance.Bonuses[i]);
