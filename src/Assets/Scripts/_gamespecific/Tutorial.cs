@@ -244,7 +244,6 @@ public class Tutorial : MonoBehaviour
 		{
 			mat.SetVector(Boo.Lang.Runtime.RuntimeServices.op_Addition("_Center", (n + 1).ToString()), new Vector4(holes[n].coord.x, holes[n].coord.y, 0, 0));
 		}
-		#pragma warning disable 168
 
 		float tmr = 0;
 		float sin;
@@ -274,7 +273,6 @@ public class Tutorial : MonoBehaviour
 			mat.SetColor("_Color", new Color(0, 0, 0, sin));
 			yield return null;
 		}
-		#pragma warning restore 168
 
 		hole.active = false;
 	}
