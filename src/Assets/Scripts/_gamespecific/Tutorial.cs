@@ -264,8 +264,6 @@ public class Tutorial : MonoBehaviour
 			yield return null;
 		}
 
-		float time_begin = Time2.realtimeSinceStartup;
-
 		while (tmr > 0)
 		{
 			tmr = Mathf.Clamp(tmr - Time.deltaTime * 2, 0, 0.5f);
