@@ -119,7 +119,7 @@ public class windowItemMulty : ui_window
 	
 	public override void Start()
 	{
-		((clickable) ((Component) ((Component) transform.FindChild("window/footer/button_ok")).GetComponent(typeof(clickable)))).OnClick = ob => Ok();
+		((clickable) transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable))).OnClick = ob => Ok();
 		sunLights = transform.FindChild("window/content/crystall/sunLights");
 	}
 	
@@ -445,13 +445,13 @@ public class windowItemMulty : ui_window
 			yield return null;
 		}
 		
-		newAnim.FindChild("anim/1".ToString()).active = false;
-		newAnim.FindChild("anim/2".ToString()).active = false;
-		newAnim.FindChild("anim/3".ToString()).active = false;
+		newAnim.FindChild("anim/1").active = false;
+		newAnim.FindChild("anim/2").active = false;
+		newAnim.FindChild("anim/3").active = false;
 		spr_c.active = true;
-		object hdx = i1[0];
-		if (!(hdx is string)) hdx = RuntimeServices.Coerce(hdx, typeof(string));
-		string itm = (string) hdx;
+		object setItem = i1[0];
+		if (!(setItem is string)) setItem = RuntimeServices.Coerce(setItem, typeof(string));
+		string itm = (string) setItem;
 		Inventory.instance.Add(itm);
 	}
 	
@@ -550,7 +550,7 @@ public class windowItemMulty : ui_window
 		var z = itemroot.localPosition.z;
 		var posTo = (Vector2) itemroot.localPosition;
 		var angle = axiTools.Angle(Vector2.zero, posTo);
-		var posFrom = new Vector2(Mathf.Sin(angle * 3.1415927f / 180f) * 260, Mathf.Cos(angle * 3.1415927f / 180f) * 260);
+		var posFrom = new Vector2(Mathf.Sin(angle * Mathf.PI / 180f) * 260, Mathf.Cos(angle * Mathf.PI / 180f) * 260);
 		
 		while (windowState != WindowState.opened)
 			yield return null;

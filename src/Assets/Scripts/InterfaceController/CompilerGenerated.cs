@@ -1,17 +1,17 @@
 using UnityEngine;
 
-// вызываемые типы, оставленные компилятором UnityScript в декомпилированных скриптах
+// вызываемые типы скриптов UnityScript
 namespace CompilerGenerated
 {
 	// обработчик без аргументов
-	public delegate void aob();
+	public delegate void Callback();
 
 	// обработчик мыши: получает объект, по которому щёлкнули или над которым мышь
-	public delegate void aoc(GameObject ob);
+	public delegate void ObjectCallback(GameObject ob);
 
-	public static class aoe
+	public static class CallbackAdapter
 	{
-		public static aoc Adapt(aob f)
+		public static ObjectCallback Adapt(Callback f)
 		{
 			return delegate(GameObject ob) { f(); };
 		}

@@ -24,7 +24,7 @@ public class windowPhoto : ui_window
         if (!UnityEngine.Application.isPlaying)
             return;
         _photo = string.Empty;
-        (transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.aoe.Adapt(new CompilerGenerated.aob (this.Ok));
+        (transform.FindChild("window/footer/button_ok").GetComponent(typeof(clickable)) as clickable).OnClick = CompilerGenerated.CallbackAdapter.Adapt(new CompilerGenerated.Callback (this.Ok));
     }
     public override void Show(string photo)
     {
@@ -64,14 +64,12 @@ public class windowPhoto : ui_window
         tk2dBaseSprite frame_image = frame.GetComponent(typeof(tk2dBaseSprite)) as tk2dBaseSprite;
         tk2dBaseSprite box_image = frame.transform.FindChild("black").GetComponent(typeof(tk2dBaseSprite)) as tk2dBaseSprite;
 
-        float A = 0.5f;
         UnityEngine.Color _color = frame_image.color;    
-        _color.a = A;
+        _color.a = 0.5f;
         frame_image.color = _color;
 
-        A = 0.5f;
         _color = box_image.color;
-        _color.a = A;
+        _color.a = 0.5f;
         box_image.color = _color;
 
         UnityEngine.Transform newPhoto;
