@@ -8,8 +8,8 @@ using BuildingBase = Building;
 using DecorBase = Decor;
 
 public partial class Loader : MonoBehaviour {
-    internal sealed partial class aha : Boo.Lang.GenericGenerator<UnityEngine.WWW> {
-        internal sealed partial class ahb : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WWW>, System.Collections.IEnumerator {
+    internal sealed partial class LoadGenerator : Boo.Lang.GenericGenerator<UnityEngine.WWW> {
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WWW>, System.Collections.IEnumerator {
             private IEnumerator<UnityEngine.WWW> steps;
             private string __name;
 
