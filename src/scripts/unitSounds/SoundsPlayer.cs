@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class unitSoundsSoundsPlayer : MonoBehaviour {
+public class SoundsPlayer : MonoBehaviour {
 	public virtual void Start () {
 
 	}
