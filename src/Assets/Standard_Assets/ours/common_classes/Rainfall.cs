@@ -45,16 +45,16 @@ public class Rainfall : UnityEngine.MonoBehaviour
 		{
 		}
 		
-		ps = ((UnityEngine.ParticleSystem) ((UnityEngine.Component) ((UnityEngine.Component) this).transform.FindChild(((global::System.String) (type + "_particles")))).GetComponent(typeof(UnityEngine.ParticleSystem)));
+		ps = ((UnityEngine.ParticleSystem) transform.FindChild(type + "_particles").GetComponent(typeof(UnityEngine.ParticleSystem)));
 		
 		Reset();
 		
 		bool night = i >= 41 && i <= 45;
 		
-		((UnityEngine.Component) ((UnityEngine.Component) this).transform.FindChild("clouds_animation")).active = ! night;
-		((UnityEngine.Component) ((UnityEngine.Component) this).transform.FindChild("light_rays")).active = ! night;
-		((UnityEngine.Component) ((UnityEngine.Component) this).transform.FindChild("moon_light")).active = night;
-		((UnityEngine.Component) ((UnityEngine.Component) this).transform.FindChild("bird")).active = ! night;
+		transform.FindChild("clouds_animation").active = ! night;
+		transform.FindChild("light_rays").active = ! night;
+		transform.FindChild("moon_light").active = night;
+		transform.FindChild("bird").active = ! night;
 		
 		
 		if (! night)
@@ -76,8 +76,8 @@ public class Rainfall : UnityEngine.MonoBehaviour
 	public virtual void  Reset ()
 	{
 		time = 0;
-		pause = UnityEngine.Random.Range(this.min_raining_pause, (int) this.max_raining_pause);
-		length = UnityEngine.Random.Range(this.min_raining_length, (int) this.max_raining_length);
+		pause = UnityEngine.Random.Range(this.min_raining_pause, this.max_raining_pause);
+		length = UnityEngine.Random.Range(this.min_raining_length, this.max_raining_length);
 	}
 	
 	public virtual System.Collections.IEnumerator  Animate ()
@@ -89,7 +89,7 @@ public class Rainfall : UnityEngine.MonoBehaviour
 			{
 				if (!ps.isPlaying)
 				{
-					if (((UnityEngine.Object) ps).name == "rain_particles") bgMusic.inst.play("rain", true);
+					if (ps.name == "rain_particles") bgMusic.inst.play("rain", true);
 					ps.Play();
 				}
 				
@@ -103,7 +103,7 @@ public class Rainfall : UnityEngine.MonoBehaviour
 			{
 				if (ps.isPlaying)
 				{
-					if (((UnityEngine.Object) ps).name == "rain_particles") bgMusic.inst.stop("rain");
+					if (ps.name == "rain_particles") bgMusic.inst.stop("rain");
 					ps.Stop();
 				}
 				
@@ -121,9 +121,9 @@ public class Rainfall : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator  AnimBird ()
 	{
 		UnityEngine.Transform birdbody;
-		birdbody = ((UnityEngine.Component) this).transform.FindChild("bird");
+		birdbody = transform.FindChild("bird");
 		UnityEngine.Animator bird;
-		bird = ((UnityEngine.Animator) ((UnityEngine.Component) ((UnityEngine.Component) birdbody).transform.FindChild("eagle_parent")).GetComponent(typeof(UnityEngine.Animator)));
+		bird = ((UnityEngine.Animator) birdbody.transform.FindChild("eagle_parent").GetComponent(typeof(UnityEngine.Animator)));
 		bool firsttime = true;
 		while (iUI.instance.LevelLoaded)
 		{
@@ -155,14 +155,14 @@ public class Rainfall : UnityEngine.MonoBehaviour
 		UnityEngine.Transform fut1;
 		UnityEngine.Transform fdt1;
 		
-		fut1 = ((UnityEngine.Component) this).transform.FindChild("fogu1");
-		fdt1 = ((UnityEngine.Component) this).transform.FindChild("fogd1");
+		fut1 = transform.FindChild("fogu1");
+		fdt1 = transform.FindChild("fogd1");
 		
 		tk2dTiledSprite fus1;
 		tk2dTiledSprite fds1;
 		
-		fus1 = ((tk2dTiledSprite) ((UnityEngine.Component) fut1).GetComponent(typeof(tk2dTiledSprite)));
-		fds1 = ((tk2dTiledSprite) ((UnityEngine.Component) fdt1).GetComponent(typeof(tk2dTiledSprite)));
+		fus1 = ((tk2dTiledSprite) fut1.GetComponent(typeof(tk2dTiledSprite)));
+		fds1 = ((tk2dTiledSprite) fdt1.GetComponent(typeof(tk2dTiledSprite)));
 		
 		UnityEngine.Vector3 pointu;
 		UnityEngine.Vector3 pointd;
@@ -175,8 +175,8 @@ public class Rainfall : UnityEngine.MonoBehaviour
 
 		tmr = 0;
 		
-		((UnityEngine.Component) fut1).active = true;
-		((UnityEngine.Component) fdt1).active = true;
+		fut1.active = true;
+		fdt1.active = true;
 		
 		float alpha = 0;
 		
@@ -233,8 +233,8 @@ public class Rainfall : UnityEngine.MonoBehaviour
 			yield return null;
 		}
 		
-		((UnityEngine.Component) fut1).active = false;
-		((UnityEngine.Component) fdt1).active = false;
+		fut1.active = false;
+		fdt1.active = false;
 	}
 	
 	public virtual void  fogReset ()
@@ -247,17 +247,17 @@ public class Rainfall : UnityEngine.MonoBehaviour
 		UnityEngine.Transform fdt1;
 		UnityEngine.Transform fdt2;
 
-		fut1 = ((UnityEngine.Component) this).transform.FindChild("fogu1");
-		fut2 = ((UnityEngine.Component) this).transform.FindChild("fogu2");
+		fut1 = transform.FindChild("fogu1");
+		fut2 = transform.FindChild("fogu2");
 		
-		fdt1 = ((UnityEngine.Component) this).transform.FindChild("fogd1");
-		fdt2 = ((UnityEngine.Component) this).transform.FindChild("fogd2");
+		fdt1 = transform.FindChild("fogd1");
+		fdt2 = transform.FindChild("fogd2");
 		
-		((UnityEngine.Component) fut1).active = false;
-		((UnityEngine.Component) fut2).active = false;
+		fut1.active = false;
+		fut2.active = false;
 		
-		((UnityEngine.Component) fdt1).active = false;
-		((UnityEngine.Component) fdt2).active = false;
+		fdt1.active = false;
+		fdt2.active = false;
 	}
 	
 	private bool fog;
