@@ -190,14 +190,12 @@ public class Rainfall : UnityEngine.MonoBehaviour
 				
 				alpha = UnityEngine.Mathf.Clamp(alpha, 0, 0.5f);
 				
-				float al1 = alpha;
 				upColor = fus1.color;
-				upColor.a = al1;
+				upColor.a = alpha;
 				fus1.color = upColor;
 				
-				float al2 = alpha;
 				downColor = fds1.color;
-				downColor.a = al2;
+				downColor.a = alpha;
 				fds1.color = downColor;
 			}
 			else if (! fog)
@@ -208,14 +206,12 @@ public class Rainfall : UnityEngine.MonoBehaviour
 					
 					alpha = UnityEngine.Mathf.Clamp(alpha, 0, 0.5f);
 				
-					float al1 = alpha;
 					upColor = fus1.color;
-					upColor.a = al1;
+					upColor.a = alpha;
 					fus1.color = upColor;
 					
-					float al2 = alpha;
 					downColor = fds1.color;
-					downColor.a = al2;
+					downColor.a = alpha;
 					fds1.color = downColor;
 				}
 				else break;
