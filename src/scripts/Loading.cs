@@ -9,14 +9,14 @@ public class Loading : UnityEngine.MonoBehaviour
     public virtual void Awake()
     {
         instance = this;
-        back = ((UnityEngine.Component)this).transform.FindChild("back");
-        progressSpr = (tk2dSlicedSprite)((UnityEngine.Component)((UnityEngine.Component)this).transform.FindChild("back/loading/progress")).GetComponent(typeof(tk2dSlicedSprite));
+        back = transform.FindChild("back");
+        progressSpr = (tk2dSlicedSprite)transform.FindChild("back/loading/progress").GetComponent(typeof(tk2dSlicedSprite));
     }
     public virtual void Start()
     {
         int a = 0;
-        UnityEngine.Component[] b = ((UnityEngine.Component)this).GetComponentsInChildren(typeof(tk2dTextMesh), true);
-        for (int c = ((System.Array)b).Length; a < c; a++) if (((tk2dTextMesh)b[a]).text.IndexOf("UI.") == 0)
+        UnityEngine.Component[] b = GetComponentsInChildren(typeof(tk2dTextMesh), true);
+        for (int c = b.Length; a < c; a++) if (((tk2dTextMesh)b[a]).text.IndexOf("UI.") == 0)
             {
                 ((tk2dTextMesh)b[a]).text = LanguageManager_js.GetText(((tk2dTextMesh)b[a]).text);
                 ((tk2dTextMesh)b[a]).Commit();
@@ -38,7 +38,7 @@ public class Loading : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         float a = 1 / (768f / UnityEngine.Screen.height);
-        back.localScale = new UnityEngine.Vector3(a, a, (float)1);
+        back.localScale = new UnityEngine.Vector3(a, a, 1);
     }
     public virtual void OnEnable()
     {
@@ -48,15 +48,15 @@ public class Loading : UnityEngine.MonoBehaviour
     }
     public virtual void Open()
     {
-        Progress = (object)0;
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(0)).active = true;
+        Progress = 0;
+        transform.GetChild(0).active = true;
         MapController.instance.Close();
         Cinematic.instance.Close();
         StartCoroutine_Auto(WaitAndLoad());
         int a = UnityEngine.Random.Range(1, 11);
         string b = LanguageManager_js.GetText(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("UI.hint", a >= 10 ? string.Empty : "0"), a.ToString()));
         tk2dTextMesh c = null;
-        c = (tk2dTextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.FindChild("back/text/text")).GetComponent(typeof(tk2dTextMesh));
+        c = (tk2dTextMesh)transform.FindChild("back/text/text").GetComponent(typeof(tk2dTextMesh));
         c.text = b;
         c.Commit();
         PreparedSound = false;
@@ -82,11 +82,11 @@ public class Loading : UnityEngine.MonoBehaviour
         while (elapsed < 1)
         {
             elapsed += Time2.deltaTime;
-            Progress = (object)UnityEngine.Mathf.Clamp(elapsed, (float)0, (float)1);
+            Progress = UnityEngine.Mathf.Clamp(elapsed, 0, 1);
             if (!(elapsed <= 0.2f) && !PreparedSound) PrepareSound();
             yield return null;
         }
-        ((UnityEngine.Collider)((UnityEngine.Component)((UnityEngine.Component)iUI.instance).transform.FindChild("root/pause/collider")).GetComponent(typeof(UnityEngine.Collider))).enabled = false;
+        ((UnityEngine.Collider)iUI.instance.transform.FindChild("root/pause/collider").GetComponent(typeof(UnityEngine.Collider))).enabled = false;
         StartCoroutine_Auto(fade.instance.In(Close));
         bool hasCutscene = CinemaController.instance.IsThere("start");
         if (!hasCutscene) iUI.instance.PauseFast();
@@ -130,7 +130,7 @@ public class Loading : UnityEngine.MonoBehaviour
     }
     public virtual void Close()
     {
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(0)).active = false;
+        transform.GetChild(0).active = false;
         iUI.instance.Enable();
     }
 }
