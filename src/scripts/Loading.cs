@@ -29,10 +29,8 @@ public class Loading : UnityEngine.MonoBehaviour
             float a = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(value);
             float b = 42 + a * 314;
             UnityEngine.Vector2 c = progressSpr.dimensions;
-            float e;
-            c.x = e = b;
-            UnityEngine.Vector2 f;
-            progressSpr.dimensions = f = c;
+            c.x = b;
+            progressSpr.dimensions = c;
         }
     }
     public virtual void Update()
@@ -55,8 +53,7 @@ public class Loading : UnityEngine.MonoBehaviour
         StartCoroutine_Auto(WaitAndLoad());
         int a = UnityEngine.Random.Range(1, 11);
         string b = LanguageManager_js.GetText(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("UI.hint", a >= 10 ? string.Empty : "0"), a.ToString()));
-        tk2dTextMesh c = null;
-        c = (tk2dTextMesh)transform.FindChild("back/text/text").GetComponent(typeof(tk2dTextMesh));
+        tk2dTextMesh c = (tk2dTextMesh)transform.FindChild("back/text/text").GetComponent(typeof(tk2dTextMesh));
         c.text = b;
         c.Commit();
         PreparedSound = false;
