@@ -14,29 +14,29 @@ public class Loading : UnityEngine.MonoBehaviour
     }
     public virtual void Start()
     {
-        int a = 0;
-        UnityEngine.Component[] b = GetComponentsInChildren(typeof(tk2dTextMesh), true);
-        for (int c = b.Length; a < c; a++) if (((tk2dTextMesh)b[a]).text.IndexOf("UI.") == 0)
+        int i = 0;
+        UnityEngine.Component[] texts = GetComponentsInChildren(typeof(tk2dTextMesh), true);
+        for (int n = texts.Length; i < n; i++) if (((tk2dTextMesh)texts[i]).text.IndexOf("UI.") == 0)
             {
-                ((tk2dTextMesh)b[a]).text = LanguageManager_js.GetText(((tk2dTextMesh)b[a]).text);
-                ((tk2dTextMesh)b[a]).Commit();
+                ((tk2dTextMesh)texts[i]).text = LanguageManager_js.GetText(((tk2dTextMesh)texts[i]).text);
+                ((tk2dTextMesh)texts[i]).Commit();
             }
     }
     public virtual object Progress
     {
         set
         {
-            float a = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(value);
-            float b = 42 + a * 314;
-            UnityEngine.Vector2 c = progressSpr.dimensions;
-            c.x = b;
-            progressSpr.dimensions = c;
+            float progress = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(value);
+            float width = 42 + progress * 314;
+            UnityEngine.Vector2 dimensions = progressSpr.dimensions;
+            dimensions.x = width;
+            progressSpr.dimensions = dimensions;
         }
     }
     public virtual void Update()
     {
-        float a = 1 / (768f / UnityEngine.Screen.height);
-        back.localScale = new UnityEngine.Vector3(a, a, 1);
+        float scale = 1 / (768f / UnityEngine.Screen.height);
+        back.localScale = new UnityEngine.Vector3(scale, scale, 1);
     }
     public virtual void OnEnable()
     {
@@ -51,11 +51,11 @@ public class Loading : UnityEngine.MonoBehaviour
         MapController.instance.Close();
         Cinematic.instance.Close();
         StartCoroutine_Auto(WaitAndLoad());
-        int a = UnityEngine.Random.Range(1, 11);
-        string b = LanguageManager_js.GetText(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("UI.hint", a >= 10 ? string.Empty : "0"), a.ToString()));
-        tk2dTextMesh c = (tk2dTextMesh)transform.FindChild("back/text/text").GetComponent(typeof(tk2dTextMesh));
-        c.text = b;
-        c.Commit();
+        int hint = UnityEngine.Random.Range(1, 11);
+        string text = LanguageManager_js.GetText(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("UI.hint", hint >= 10 ? string.Empty : "0"), hint.ToString()));
+        tk2dTextMesh textMesh = (tk2dTextMesh)transform.FindChild("back/text/text").GetComponent(typeof(tk2dTextMesh));
+        textMesh.text = text;
+        textMesh.Commit();
         PreparedSound = false;
     }
     public virtual System.Collections.IEnumerator WaitAndLoad()
