@@ -173,7 +173,7 @@ public class Inventory : MonoBehaviour
 		var array = _items;
 		for (var j = array.Length; i < j; i++)
 		{
-			if (id == ((object)array[i] as Item).id && (item == null || array[i] == item))
+			if (id == array[i].id && (item == null || array[i] == item))
 			{
 				Destroy(array[i].go);
 				legacyArrays.Remove(array[i]);
@@ -193,7 +193,7 @@ public class Inventory : MonoBehaviour
 		var array = _items;
 		for (var j = array.Length; i < j; i++)
 		{
-			if (id == ((object)array[i] as Item).id)
+			if (id == array[i].id)
 			{
 				Destroy(array[i].go);
 				legacyArrays.Remove(array[i]);
@@ -222,18 +222,18 @@ public class Inventory : MonoBehaviour
 
 	public virtual void ShowPanel(string s, Vector2 pos)
 	{
-		var transform = ((Component)instance).transform;
+		var transform = instance.transform;
 		var child = transform.parent.FindChild("itemInfo");
-		var textMesh = (tk2dTextMesh)((Component)child.GetChild(0).GetChild(0)).GetComponent(typeof(tk2dTextMesh));
-		var tk2dSlicedSprite = (tk2dSlicedSprite)((Component)child.GetChild(0)).GetComponent(typeof(tk2dSlicedSprite));
-		((Component)child).active = s != string.Empty;
-		if (!((Component)child).active)
+		var textMesh = (tk2dTextMesh)child.GetChild(0).GetChild(0).GetComponent(typeof(tk2dTextMesh));
+		var tk2dSlicedSprite = (tk2dSlicedSprite)child.GetChild(0).GetComponent(typeof(tk2dSlicedSprite));
+		child.active = s != string.Empty;
+		if (!child.active)
 		{
 			return;
 		}
 		textMesh.text = LanguageManager_js.GetText(s);
 		textMesh.Commit();
-		var num = ((Component)textMesh).renderer.bounds.extents.x * 2f + 30f;
+		var num = textMesh.renderer.bounds.extents.x * 2f + 30f;
 		var dimensions = tk2dSlicedSprite.dimensions;
 		dimensions.x = num;
 		tk2dSlicedSprite.dimensions = dimensions;

@@ -259,7 +259,7 @@ public class Item
 		gameObject.transform.parent = _go.transform;
 		gameObject.transform.localPosition = new Vector3(0f, 0f, -1f);
 		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		var clickable = (clickable)((Component)gameObject.transform.parent).GetComponent(typeof(clickable));
+		var clickable = (clickable)gameObject.transform.parent.GetComponent(typeof(clickable));
 		clickable.command = text;
 		clickable.OnIn = Inventory.instance.ItemIn;
 		clickable.OnOut = delegate { Inventory.instance.ItemOut(); };
