@@ -17,235 +17,234 @@ public class Item
 		_go.transform.localScale = new Vector3(1f, 1f, 1f);
 		GameObject gameObject = null;
 		var text = string.Empty;
-		var num = id;
-		if (num == "posoh1")
+		if (id == "posoh1")
 		{
 			gameObject = Inventory.instance.ItemPosoh1Prefab;
 		}
-		else if (num == "posoh2")
+		else if (id == "posoh2")
 		{
 			gameObject = Inventory.instance.ItemPosoh2Prefab;
 		}
-		else if (num == "posoh3")
+		else if (id == "posoh3")
 		{
 			gameObject = Inventory.instance.ItemPosoh3Prefab;
 		}
-		else if (num == "posoh4")
+		else if (id == "posoh4")
 		{
 			gameObject = Inventory.instance.ItemPosoh4Prefab;
 		}
-		else if (num == "posoh5")
+		else if (id == "posoh5")
 		{
 			gameObject = Inventory.instance.ItemPosoh5Prefab;
 		}
-		else if (num == "potion")
+		else if (id == "potion")
 		{
 			gameObject = Inventory.instance.ItemPotionPrefab;
 		}
-		else if (num == "seed")
+		else if (id == "seed")
 		{
 			gameObject = Inventory.instance.ItemSeedPrefab;
 		}
-		else if (num == "crystall")
+		else if (id == "crystall")
 		{
 			gameObject = Inventory.instance.ItemCrystallPrefab;
 		}
-		else if (num == "handle")
+		else if (id == "handle")
 		{
 			gameObject = Inventory.instance.ItemHandlePrefab;
 		}
-		else if (num == "egg")
+		else if (id == "egg")
 		{
 			gameObject = Inventory.instance.ItemEggPrefab;
 		}
-		else if (num == "lava")
+		else if (id == "lava")
 		{
 			gameObject = Inventory.instance.ItemLavaPrefab;
 		}
-		else if (num == "potion2")
+		else if (id == "potion2")
 		{
 			gameObject = Inventory.instance.ItemPotion2Prefab;
 		}
-		else if (num == "key")
+		else if (id == "key")
 		{
 			gameObject = Inventory.instance.ItemKeyPrefab;
 		}
-		else if (num == "scarecrow_pumpkin")
+		else if (id == "scarecrow_pumpkin")
 		{
 			gameObject = Inventory.instance.Item_ScarecrowPunpkin_Prefab;
 			text = "Item_Scarecrow_Pumpkin_header";
 		}
-		else if (num == "scarecrow_rag")
+		else if (id == "scarecrow_rag")
 		{
 			gameObject = Inventory.instance.Item_ScarecrowRag_Prefab;
 			text = "Item_Scarecrow_Rag_header";
 		}
-		else if (num == "scarecrow_rake")
+		else if (id == "scarecrow_rake")
 		{
 			gameObject = Inventory.instance.Item_ScarecrowRake_Prefab;
 			text = "Item_Scarecrow_Rake_header";
 		}
-		else if (num == "grass")
+		else if (id == "grass")
 		{
 			gameObject = Inventory.instance.Item_Grass_Prefab;
 			text = "ItemGrass_header";
 		}
-		else if (num == "glasses_g1")
+		else if (id == "glasses_g1")
 		{
 			gameObject = Inventory.instance.ItemGlass1;
 			text = "ItemGlassLens_header";
 		}
-		else if (num == "glasses_g2")
+		else if (id == "glasses_g2")
 		{
 			gameObject = Inventory.instance.ItemGlass2;
 			text = "ItemGlassLens_header";
 		}
-		else if (num == "glasses_op")
+		else if (id == "glasses_op")
 		{
 			gameObject = Inventory.instance.ItemGlassop;
 			text = "ItemGlassOp_header";
 		}
-		else if (num == "glasses")
+		else if (id == "glasses")
 		{
 			gameObject = Inventory.instance.ItemGlass;
 			text = "ItemGlass_header";
 		}
-		else if (num == "hummer")
+		else if (id == "hummer")
 		{
 			gameObject = Inventory.instance.ItemHummer;
 			text = "ItemHummer_header";
 		}
-		else if (num == "fakel")
+		else if (id == "fakel")
 		{
 			gameObject = Inventory.instance.ItemFakel;
 			text = "ItemFakel_header";
 		}
-		else if (num == "tea")
+		else if (id == "tea")
 		{
 			gameObject = Inventory.instance.ItemTea;
 			text = "ItemTea_header";
 		}
-		else if (num == "gatekey")
+		else if (id == "gatekey")
 		{
 			gameObject = Inventory.instance.ItemGateKey;
 			text = "ItemGateKey_header";
 		}
-		else if (num == "leaf")
+		else if (id == "leaf")
 		{
 			gameObject = Inventory.instance.ItemLeaf;
 			text = "Item_Leaf_header";
 		}
-		else if (num == "luten")
+		else if (id == "luten")
 		{
 			gameObject = Inventory.instance.ItemLuten;
 			text = "ItemLuten_header";
 		}
-		else if (num == "Boxes")
+		else if (id == "Boxes")
 		{
 			gameObject = Inventory.instance.ItemBoxes;
 			text = "Item_Boxes_header";
 		}
-		else if (num == "SmallPage")
+		else if (id == "SmallPage")
 		{
 			gameObject = Inventory.instance.ItemSmallPage;
 			text = "ItemSmallPage_header";
 		}
-		else if (num == "FullPage")
+		else if (id == "FullPage")
 		{
 			gameObject = Inventory.instance.ItemFullPage;
 			text = "ItemFullPage_header";
 		}
-		else if (num == "Tar")
+		else if (id == "Tar")
 		{
 			gameObject = Inventory.instance.ItemTar;
 			text = "Item_Tar_header";
 		}
-		else if (num == "Moss")
+		else if (id == "Moss")
 		{
 			gameObject = Inventory.instance.ItemMoss;
 			text = "Item_Moss_header";
 		}
-		else if (num == "Vine")
+		else if (id == "Vine")
 		{
 			gameObject = Inventory.instance.ItemVine;
 			text = "Item_Vine_header";
 		}
-		else if (num == "Rune0")
+		else if (id == "Rune0")
 		{
 			gameObject = Inventory.instance.ItemRune0;
 			text = "Item_Rune_header";
 		}
-		else if (num == "Rune1")
+		else if (id == "Rune1")
 		{
 			gameObject = Inventory.instance.ItemRune1;
 			text = "Item_Rune_header";
 		}
-		else if (num == "Rune2")
+		else if (id == "Rune2")
 		{
 			gameObject = Inventory.instance.ItemRune2;
 			text = "Item_Rune_header";
 		}
-		else if (num == "Rune3")
+		else if (id == "Rune3")
 		{
 			gameObject = Inventory.instance.ItemRune3;
 			text = "Item_Rune_header";
 		}
-		else if (num == "elixir")
+		else if (id == "elixir")
 		{
 			gameObject = Inventory.instance.ItemElixir;
 			text = "ItemElixir_header";
 		}
-		else if (num == "cloth")
+		else if (id == "cloth")
 		{
 			gameObject = Inventory.instance.ItemCloth;
 			text = "ItemCloth_header";
 		}
-		else if (num == "equipment")
+		else if (id == "equipment")
 		{
 			gameObject = Inventory.instance.ItemEquipment;
 			text = "ItemEquipment_header";
 		}
-		else if (num == "pot")
+		else if (id == "pot")
 		{
 			gameObject = Inventory.instance.ItemPot;
 			text = "Item_Pot_header";
 		}
-		else if (num == "snow")
+		else if (id == "snow")
 		{
 			gameObject = Inventory.instance.ItemSnow;
 			text = "Item_Snow_header";
 		}
-		else if (num == "ognivo")
+		else if (id == "ognivo")
 		{
 			gameObject = Inventory.instance.ItemOgnivo;
 			text = "Item_Ognivo_header";
 		}
-		else if (num == "shovel")
+		else if (id == "shovel")
 		{
 			gameObject = Inventory.instance.ItemShovel;
 			text = "Item_Shovel_header";
 		}
-		else if (num == "dust")
+		else if (id == "dust")
 		{
 			gameObject = Inventory.instance.ItemDust;
 			text = "Item_Dust_header";
 		}
-		else if (num == "crystalloflight")
+		else if (id == "crystalloflight")
 		{
 			gameObject = Inventory.instance.ItemCrystallOfLight;
 			text = "Item_CrystallOfLight_header";
 		}
-		else if (num == "Map")
+		else if (id == "Map")
 		{
 			gameObject = Inventory.instance.ItemMap;
 			text = "Item_Map_header";
 		}
-		else if (num == "CrystallOfLightFull")
+		else if (id == "CrystallOfLightFull")
 		{
 			gameObject = Inventory.instance.ItemCrystallOfLightFull;
 			text = "Item_CrystallOfLightFull_header";
 		}
-		else if (num == "TorchFire")
+		else if (id == "TorchFire")
 		{
 			gameObject = Inventory.instance.ItemTorchFire;
 			text = "Item_TorchFire_header";
