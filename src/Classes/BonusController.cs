@@ -352,7 +352,7 @@ public class BonusController : UnityEngine.MonoBehaviour
         BonusTime = 0;
         foreach ( Building i in BuildingsController.instance.Buildings )
         {
-            Renewable renewable = (object) i as Renewable;
+            Renewable renewable = i as Renewable;
             if ( renewable )
             {
                 renewable.Renew();
@@ -526,7 +526,7 @@ public class BonusController : UnityEngine.MonoBehaviour
                 const int mint = 0;
                 int maxt = 380;
                 _image.localPosition = new Vector3(mint + (maxt * (((float) _pos) / 100f)), 9, -1f);
-                Activate(!(_pos > ((((float) BonusController.instance.BonusTime) / BonusController.instance.BonusTimeLimit) * 100)));
+                Activate(!(_pos > ((BonusController.instance.BonusTime / BonusController.instance.BonusTimeLimit) * 100)));
                 UpdeteNewProgress();
             }
         }
@@ -553,9 +553,9 @@ public class BonusController : UnityEngine.MonoBehaviour
                 ttf = 1;
             }
             int i = ttf;
-            Color grayColor = ( (tk2dBaseSprite) _gray ).color;
+            Color grayColor = _gray.color;
             grayColor.a = i;
-            ((tk2dBaseSprite)_gray).color = grayColor;
+            _gray.color = grayColor;
             if ( !_ready)
             {
                 if (act)
@@ -597,13 +597,13 @@ public class BonusController : UnityEngine.MonoBehaviour
         #region UpdateNewProgress
         public virtual void UpdeteNewProgress()
         {
-            float t = ((((float) BonusController.instance.BonusTime) / BonusController.instance.BonusTimeLimit) * 100);
+            float t = ((BonusController.instance.BonusTime / BonusController.instance.BonusTimeLimit) * 100);
             int r = 8;
             if ( !(t >= Pos) && !(t <= (Pos - r)) )
             {
-                Color hlColor = ( (tk2dBaseSprite) _hl ).color;
+                Color hlColor = _hl.color;
                 hlColor.a = 1;
-                ((tk2dBaseSprite)_hl).color = hlColor;
+                _hl.color = hlColor;
                 Vector2 clip = _hl.clipTopRight;
                 clip.y = 1 - (Pos - t) / r;
                 _hl.clipTopRight = clip;
@@ -611,7 +611,7 @@ public class BonusController : UnityEngine.MonoBehaviour
             }
             else
             {
-                if ( ((tk2dBaseSprite) _hl).color.a == 0 )
+                if ( _hl.color.a == 0 )
                 {
                     Vector2 clip = _hl.clipTopRight;
                     clip.y = 0;
@@ -620,19 +620,19 @@ public class BonusController : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    if ( !(((tk2dBaseSprite) _hl).color.a <= 0.1f) )
+                    if ( !(_hl.color.a <= 0.1f) )
                     {
-                        float alpha = Mathf.Lerp(((tk2dBaseSprite) _hl).color.a, 0, Time.deltaTime);
-                        Color hlColor = ( (tk2dBaseSprite) _hl ).color;
+                        float alpha = Mathf.Lerp(_hl.color.a, 0, Time.deltaTime);
+                        Color hlColor = _hl.color;
                         hlColor.a = alpha;
-                        ((tk2dBaseSprite) _hl).color = hlColor;
+                        _hl.color = hlColor;
                         return;
                     }
                     else
                     {
-                        Color hlColor = ( (tk2dBaseSprite) _hl ).color;
+                        Color hlColor = _hl.color;
                         hlColor.a = 0;
-                        ((tk2dBaseSprite) _hl).color = hlColor;
+                        _hl.color = hlColor;
                         return;
                     }
 
