@@ -138,9 +138,9 @@ public class LevelController : MonoBehaviour
         (transform.FindChild("Map/Level39/evil_treant_L39")).gameObject.active = false;
         Transform forest = (LevelController.instance.transform.FindChild("Map/level9/forest"));
         (forest.gameObject).active = true;
-        var color = (((tk2dBaseSprite)((tk2dSprite)((forest.gameObject).GetComponent(typeof(tk2dSprite)))))).color;
+        var color = ((tk2dSprite)((forest.gameObject).GetComponent(typeof(tk2dSprite)))).color;
         color.a = 1;
-        ((tk2dBaseSprite)((tk2dSprite)((forest.gameObject).GetComponent(typeof(tk2dSprite)))))
+        ((tk2dSprite)((forest.gameObject).GetComponent(typeof(tk2dSprite))))
             .color = color;
         foreach (string lev in new string[] { "level6", "level11", "level23" })
         {
@@ -687,7 +687,7 @@ public class LevelController : MonoBehaviour
         obj.name = "Background";
         obj.AddComponent(typeof(BoxCollider));
         if (EditorController.instance)
-            ((clickable)obj.AddComponent(typeof(clickable))).OnClick = delegate { ((EditorController)EditorController.instance).backgroundClick(); };
+            ((clickable)obj.AddComponent(typeof(clickable))).OnClick = delegate { EditorController.instance.backgroundClick(); };
         background = obj;
         backgroundSpriteCollection = ((tk2dSprite)obj.GetComponent(typeof(tk2dSprite))).Collection.gameObject;
         // water loader
@@ -723,13 +723,13 @@ public class LevelController : MonoBehaviour
 
     public IEnumerator WaterAnim()
     {
-        tk2dTiledSprite c11 = (tk2dTiledSprite)(((Component)this.transform.FindChild("Map/water/caustic11")).GetComponent(
+        tk2dTiledSprite c11 = (tk2dTiledSprite)(this.transform.FindChild("Map/water/caustic11").GetComponent(
             typeof(tk2dTiledSprite)));
-        tk2dTiledSprite c12 = (tk2dTiledSprite)(((Component)this.transform.FindChild("Map/water/caustic12")).GetComponent(
+        tk2dTiledSprite c12 = (tk2dTiledSprite)(this.transform.FindChild("Map/water/caustic12").GetComponent(
             typeof(tk2dTiledSprite)));
-        tk2dTiledSprite c21 = (tk2dTiledSprite)(((Component)this.transform.FindChild("Map/water/caustic21")).GetComponent(
+        tk2dTiledSprite c21 = (tk2dTiledSprite)(this.transform.FindChild("Map/water/caustic21").GetComponent(
             typeof(tk2dTiledSprite)));
-        tk2dTiledSprite c22 = (tk2dTiledSprite)(((Component)this.transform.FindChild("Map/water/caustic22")).GetComponent(
+        tk2dTiledSprite c22 = (tk2dTiledSprite)(this.transform.FindChild("Map/water/caustic22").GetComponent(
             typeof(tk2dTiledSprite)));
         while (true)
         {
