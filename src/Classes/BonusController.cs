@@ -552,9 +552,8 @@ public class BonusController : UnityEngine.MonoBehaviour
             {
                 ttf = 1;
             }
-            int i = ttf;
             Color grayColor = _gray.color;
-            grayColor.a = i;
+            grayColor.a = ttf;
             _gray.color = grayColor;
             if ( !_ready)
             {

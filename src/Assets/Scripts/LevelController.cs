@@ -423,11 +423,10 @@ public class LevelController : MonoBehaviour
         get { return backgroundImage; }
         set
         {
-            LevelController self_ = this;
             if (value != backgroundImage)
             {
                 backgroundImage = value;
-                self_.LoadBackgroundImage(backgroundImage);
+                LoadBackgroundImage(backgroundImage);
             }
         }
     }
