@@ -30,25 +30,25 @@ public class Localization : UnityEngine.MonoBehaviour
             yield return www;
             xml.LoadXml(www.text);
         }
-        if (!filePath.Contains("://") && !System.IO.File.Exists(filePath)) UnityEngine.Debug.Log((object)"Нет файла конфигурации с дополнительными параметрами");
+        if (!filePath.Contains("://") && !System.IO.File.Exists(filePath)) UnityEngine.Debug.Log("Нет файла конфигурации с дополнительными параметрами");
         else
         {
             try
             {
                 if (!filePath.Contains("://")) xml.Load(filePath);
-                System.Xml.XmlNode globalNode = ((System.Xml.XmlNode)xml).SelectSingleNode("config");
+                System.Xml.XmlNode globalNode = xml.SelectSingleNode("config");
                 System.Xml.XmlNode logo = globalNode.SelectSingleNode("logoDelta");
                 if ((object)logo != null)
                 {
-                    string x = ((System.Xml.XmlNamedNodeMap)logo.Attributes).GetNamedItem("x").Value;
-                    string y = ((System.Xml.XmlNamedNodeMap)logo.Attributes).GetNamedItem("y").Value;
+                    string x = logo.Attributes.GetNamedItem("x").Value;
+                    string y = logo.Attributes.GetNamedItem("y").Value;
                     logoDelta.x = UnityScript.Lang.UnityBuiltins.parseInt(x);
                     logoDelta.y = -UnityScript.Lang.UnityBuiltins.parseInt(y);
                 }
             }
             catch (System.Xml.XmlException a)
             {
-                UnityEngine.Debug.Log((object)a);
+                UnityEngine.Debug.Log(a);
             }
         }
     }
