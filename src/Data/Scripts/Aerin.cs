@@ -176,8 +176,8 @@ public class Aerin : Unit{
 						a2 = a2 - 360;
 					}
 				}
-				float AA = Mathf.Lerp(a,a2,Time.deltaTime*10);
-				Anna.localEulerAngles = new Vector3(0,AA,0);
+				float angle = Mathf.Lerp(a,a2,Time.deltaTime*10);
+				Anna.localEulerAngles = new Vector3(0,angle,0);
 				
 			}
 		} else if (CurrentState==UnitState.Idle || CurrentState==UnitState.Work || CurrentState==UnitState.Speak){

@@ -31,7 +31,7 @@ public class Car : Unit{
 		}
 		set{		
 			if (_unitState == value)return;
-			Transform Anna = transform.FindChild("ModelHolder");
+			Transform holder = transform.FindChild("ModelHolder");
 			active = true;
 			if (value==UnitState.Idle)
 				animator.Play("idle");
@@ -77,8 +77,8 @@ public class Car : Unit{
 				transform.position = Vector2.Lerp(pos1f, pos2f, positA/Vector2.Distance(pos1f, pos2f));
 				transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0);
 
-				Transform Anna = transform.FindChild("ModelHolder");
-				float a = Anna.localEulerAngles.y;
+				Transform holder = transform.FindChild("ModelHolder");
+				float a = holder.localEulerAngles.y;
 				float a2 = axiTools.Angle(pos1f,pos2f);
 				if (Mathf.Abs(a-a2)>180){
 					if (a==Mathf.Max(a,a2)){
@@ -87,8 +87,8 @@ public class Car : Unit{
 						a2 = a2 - 360;
 					}
 				}
-				float AA = Mathf.Lerp(a,a2,Time.deltaTime*10);
-				Anna.localEulerAngles = new Vector3(0,AA,0);
+				float angle = Mathf.Lerp(a,a2,Time.deltaTime*10);
+				holder.localEulerAngles = new Vector3(0,angle,0);
 				
 			}
 		}

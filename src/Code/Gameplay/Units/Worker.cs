@@ -370,16 +370,16 @@ public class Worker : Unit {
 		
 		//rotation
 		Transform holder = transform.FindChild("ModelHolder");
-		float H180 = holder.localEulerAngles.y;
-		float H360 = axiTools.Angle(begin, end);
-		if(Mathf.Abs(H180-H360) <= 180) {
+		float from = holder.localEulerAngles.y;
+		float to = axiTools.Angle(begin, end);
+		if(Mathf.Abs(from-to) <= 180) {
 			
 		} else {
-			if(H180 == Mathf.Max(H180,H360)) H180 -= 360;
-			 else H360 -= 360;
+			if(from == Mathf.Max(from,to)) from -= 360;
+			 else to -= 360;
 		}
 		
-		float angle = Mathf.Lerp(H180,H360, Time.deltaTime*10);
+		float angle = Mathf.Lerp(from,to, Time.deltaTime*10);
 		holder.localEulerAngles = new Vector3(0,angle,0);
 		
 		}
