@@ -112,7 +112,7 @@ public class Inventory : MonoBehaviour
 
 	public virtual int GetCount(string id)
 	{
-		var num = 0;
+		var count = 0;
 		var i = 0;
 		var array = _items;
 		var j = 0;
@@ -120,10 +120,10 @@ public class Inventory : MonoBehaviour
 		{
 			if (id == array[i].id)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public virtual IEnumerator AddTimer(Item i, float timer)
@@ -136,8 +136,8 @@ public class Inventory : MonoBehaviour
 		while (tmr < timer)
 		{
 			tmr += Time.deltaTime;
-			var num = (int)(timer - tmr);
-			textMesh.text = num.ToString();
+			var secondsLeft = (int)(timer - tmr);
+			textMesh.text = secondsLeft.ToString();
 			yield return null;
 		}
 		Del(i.id, i);
@@ -206,17 +206,17 @@ public class Inventory : MonoBehaviour
 
 	public virtual void Rearange()
 	{
-		var num = 0;
-		var num2 = 0;
+		var next = 0;
+		var i = 0;
 		var array = _items;
-		for (var j = array.Length; num2 < j; num2++)
+		for (var j = array.Length; i < j; i++)
 		{
-			var num3 = num;
-			num = num3 + 1;
-			var num4 = num3 * 100;
-			var vector = array[num2].go.transform.localPosition;
-			vector.y = num4;
-			array[num2].go.transform.localPosition = vector;
+			var row = next;
+			next = row + 1;
+			var y = row * 100;
+			var vector = array[i].go.transform.localPosition;
+			vector.y = y;
+			array[i].go.transform.localPosition = vector;
 		}
 	}
 
@@ -233,14 +233,14 @@ public class Inventory : MonoBehaviour
 		}
 		textMesh.text = LanguageManager_js.GetText(s);
 		textMesh.Commit();
-		var num = textMesh.renderer.bounds.extents.x * 2f + 30f;
+		var width = textMesh.renderer.bounds.extents.x * 2f + 30f;
 		var dimensions = tk2dSlicedSprite.dimensions;
-		dimensions.x = num;
+		dimensions.x = width;
 		tk2dSlicedSprite.dimensions = dimensions;
 		child.position = new Vector2(pos.x - 50f, pos.y);
-		var num2 = -5;
+		var z = -5;
 		var localPosition = child.localPosition;
-		localPosition.z = num2;
+		localPosition.z = z;
 		child.localPosition = localPosition;
 	}
 
