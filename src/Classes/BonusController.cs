@@ -543,17 +543,17 @@ public class BonusController : UnityEngine.MonoBehaviour
         #region Methods
         public virtual void Activate( bool act )
         {
-            int ttf;
+            int grayAlpha;
             if ( act || Activated )
             {
-                ttf = 0;
+                grayAlpha = 0;
             }
             else
             {
-                ttf = 1;
+                grayAlpha = 1;
             }
             Color grayColor = _gray.color;
-            grayColor.a = ttf;
+            grayColor.a = grayAlpha;
             _gray.color = grayColor;
             if ( !_ready)
             {
