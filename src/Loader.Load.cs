@@ -1070,7 +1070,7 @@ public partial class Loader : MonoBehaviour {
 					if (decorNode.Attributes.GetNamedItem ("light") != null) {
 						decor.DecorLight = int.Parse (decorNode.Attributes.GetNamedItem ("light").Value);
 					}
-					Color32 color = new Color32 ((byte)255, (byte)255, (byte)255, (byte)255);
+					Color32 color = new Color32 (255, 255, 255, 255);
 					if (decorNode.Attributes.GetNamedItem ("color_r") != null) {
 						color.r = (byte)int.Parse (decorNode.Attributes.GetNamedItem ("color_r").Value);
 					}
