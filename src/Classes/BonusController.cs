@@ -525,7 +525,7 @@ public class BonusController : UnityEngine.MonoBehaviour
                 _pos = value;
                 const int mint = 0;
                 int maxt = 380;
-                _image.localPosition = new Vector3(mint + (maxt * (((float) _pos) / 100f)), 9, -1f);
+                _image.localPosition = new Vector3(mint + (maxt * (_pos / 100f)), 9, -1f);
                 Activate(!(_pos > ((BonusController.instance.BonusTime / BonusController.instance.BonusTimeLimit) * 100)));
                 UpdeteNewProgress();
             }

@@ -97,7 +97,7 @@ public partial class Decor : MonoBehaviour {
 	}
 	
 	void SetColor(){
-		Color32 c = new Color32((byte)(_color_r*((float)_color_l/255f)),(byte)(_color_g*((float)_color_l/255f)),(byte)(_color_b*((float)_color_l/255f)),(byte)_color_a);
+		Color32 c = new Color32((byte)(_color_r*(_color_l/255f)),(byte)(_color_g*(_color_l/255f)),(byte)(_color_b*(_color_l/255f)),(byte)_color_a);
 		foreach (tk2dSprite item in GetComponentsInChildren(typeof(tk2dSprite),true)){
 			item.color=c;
 		}		
