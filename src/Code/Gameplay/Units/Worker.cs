@@ -294,7 +294,7 @@ public class Worker : Unit {
 			if(CurrentState == UnitState.Idle)
 			{
 				CurrentState = UnitState.GoBackWithoutItem;
-				Run((Building)BuildingsController.instance.GetMainBuilding());
+				Run(BuildingsController.instance.GetMainBuilding());
 			}
 		}
 	}
