@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 using UnityScript.Lang;
-using BuildingBase = Building;
-using DecorBase = Decor;
 
 public partial class Loader : MonoBehaviour {
     internal sealed partial class LoadGenerator : Boo.Lang.GenericGenerator<UnityEngine.WWW> {
@@ -162,7 +160,7 @@ public partial class Loader : MonoBehaviour {
 
                 if (config.SelectSingleNode("buildings") != null) {
                     foreach (XmlNode buildingNode in config.SelectSingleNode("buildings").SelectNodes("building")) {
-                        BuildingBase building = null;
+                        Building building = null;
                         string type = buildingNode.Attributes.GetNamedItem("type").Value;
                         if (type == "main") building = BuildingsController.instance.Add(BuildingsController.buildingType.main);
                         if (type == "workshop") building = BuildingsController.instance.Add(BuildingsController.buildingType.workshop);
@@ -598,7 +596,7 @@ public partial class Loader : MonoBehaviour {
                 DecorsController.instance.Clear();
                 if (config.SelectSingleNode("decorations") != null) {
                     foreach (XmlNode decorNode in config.SelectSingleNode("decorations").SelectNodes("decoration")) {
-                        DecorBase decor = DecorsController.instance.Add(decorNode.Attributes.GetNamedItem("name").Value, decorNode.Attributes.GetNamedItem("collection").Value);
+                        Decor decor = DecorsController.instance.Add(decorNode.Attributes.GetNamedItem("name").Value, decorNode.Attributes.GetNamedItem("collection").Value);
                         if (decor) {
                             decor.Name = decorNode.Attributes.GetNamedItem("name").Value;
                             decor.CollectionName = decorNode.Attributes.GetNamedItem("collection").Value;
