@@ -46,9 +46,9 @@ public class Localization : UnityEngine.MonoBehaviour
                     logoDelta.y = -UnityScript.Lang.UnityBuiltins.parseInt(y);
                 }
             }
-            catch (System.Xml.XmlException a)
+            catch (System.Xml.XmlException e)
             {
-                UnityEngine.Debug.Log(a);
+                UnityEngine.Debug.Log(e);
             }
         }
     }
