@@ -112,7 +112,7 @@ public class Inventory : MonoBehaviour
 
 	public virtual int GetCount(string id)
 	{
-		var num = 0;
+		var count = 0;
 		var i = 0;
 		var array = _items;
 		var j = 0;
@@ -120,10 +120,10 @@ public class Inventory : MonoBehaviour
 		{
 			if (id == array[i].id)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public virtual IEnumerator AddTimer(Item i, float timer)
@@ -136,8 +136,8 @@ public class Inventory : MonoBehaviour
 		while (tmr < timer)
 		{
 			tmr += Time.deltaTime;
-			var num = (int)(timer - tmr);
-			textMesh.text = num.ToString();
+			var secondsLeft = (int)(timer - tmr);
+			textMesh.text = secondsLeft.ToString();
 			yield return null;
 		}
 		Del(i.id, i);
@@ -173,7 +173,7 @@ public class Inventory : MonoBehaviour
 		var array = _items;
 		for (var j = array.Length; i < j; i++)
 		{
-			if (id == ((object)array[i] as Item).id && (item == null || array[i] == item))
+			if (id == array[i].id && (item == null || array[i] == item))
 			{
 				Destroy(array[i].go);
 				legacyArrays.Remove(array[i]);
@@ -193,7 +193,7 @@ public class Inventory : MonoBehaviour
 		var array = _items;
 		for (var j = array.Length; i < j; i++)
 		{
-			if (id == ((object)array[i] as Item).id)
+			if (id == array[i].id)
 			{
 				Destroy(array[i].go);
 				legacyArrays.Remove(array[i]);
@@ -206,41 +206,41 @@ public class Inventory : MonoBehaviour
 
 	public virtual void Rearange()
 	{
-		var num = 0;
-		var num2 = 0;
+		var next = 0;
+		var i = 0;
 		var array = _items;
-		for (var j = array.Length; num2 < j; num2++)
+		for (var j = array.Length; i < j; i++)
 		{
-			var num3 = num;
-			num = num3 + 1;
-			var num4 = num3 * 100;
-			var vector = array[num2].go.transform.localPosition;
-			vector.y = num4;
-			array[num2].go.transform.localPosition = vector;
+			var row = next;
+			next = row + 1;
+			var y = row * 100;
+			var vector = array[i].go.transform.localPosition;
+			vector.y = y;
+			array[i].go.transform.localPosition = vector;
 		}
 	}
 
 	public virtual void ShowPanel(string s, Vector2 pos)
 	{
-		var transform = ((Component)instance).transform;
+		var transform = instance.transform;
 		var child = transform.parent.FindChild("itemInfo");
-		var textMesh = (tk2dTextMesh)((Component)child.GetChild(0).GetChild(0)).GetComponent(typeof(tk2dTextMesh));
-		var tk2dSlicedSprite = (tk2dSlicedSprite)((Component)child.GetChild(0)).GetComponent(typeof(tk2dSlicedSprite));
-		((Component)child).active = s != string.Empty;
-		if (!((Component)child).active)
+		var textMesh = (tk2dTextMesh)child.GetChild(0).GetChild(0).GetComponent(typeof(tk2dTextMesh));
+		var tk2dSlicedSprite = (tk2dSlicedSprite)child.GetChild(0).GetComponent(typeof(tk2dSlicedSprite));
+		child.active = s != string.Empty;
+		if (!child.active)
 		{
 			return;
 		}
 		textMesh.text = LanguageManager_js.GetText(s);
 		textMesh.Commit();
-		var num = ((Component)textMesh).renderer.bounds.extents.x * 2f + 30f;
+		var width = textMesh.renderer.bounds.extents.x * 2f + 30f;
 		var dimensions = tk2dSlicedSprite.dimensions;
-		dimensions.x = num;
+		dimensions.x = width;
 		tk2dSlicedSprite.dimensions = dimensions;
 		child.position = new Vector2(pos.x - 50f, pos.y);
-		var num2 = -5;
+		var z = -5;
 		var localPosition = child.localPosition;
-		localPosition.z = num2;
+		localPosition.z = z;
 		child.localPosition = localPosition;
 	}
 

@@ -9,36 +9,34 @@ public class Loading : UnityEngine.MonoBehaviour
     public virtual void Awake()
     {
         instance = this;
-        back = ((UnityEngine.Component)this).transform.FindChild("back");
-        progressSpr = (tk2dSlicedSprite)((UnityEngine.Component)((UnityEngine.Component)this).transform.FindChild("back/loading/progress")).GetComponent(typeof(tk2dSlicedSprite));
+        back = transform.FindChild("back");
+        progressSpr = (tk2dSlicedSprite)transform.FindChild("back/loading/progress").GetComponent(typeof(tk2dSlicedSprite));
     }
     public virtual void Start()
     {
-        int a = 0;
-        UnityEngine.Component[] b = ((UnityEngine.Component)this).GetComponentsInChildren(typeof(tk2dTextMesh), true);
-        for (int c = ((System.Array)b).Length; a < c; a++) if (((tk2dTextMesh)b[a]).text.IndexOf("UI.") == 0)
+        int i = 0;
+        UnityEngine.Component[] texts = GetComponentsInChildren(typeof(tk2dTextMesh), true);
+        for (int n = texts.Length; i < n; i++) if (((tk2dTextMesh)texts[i]).text.IndexOf("UI.") == 0)
             {
-                ((tk2dTextMesh)b[a]).text = LanguageManager_js.GetText(((tk2dTextMesh)b[a]).text);
-                ((tk2dTextMesh)b[a]).Commit();
+                ((tk2dTextMesh)texts[i]).text = LanguageManager_js.GetText(((tk2dTextMesh)texts[i]).text);
+                ((tk2dTextMesh)texts[i]).Commit();
             }
     }
     public virtual object Progress
     {
         set
         {
-            float a = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(value);
-            float b = 42 + a * 314;
-            UnityEngine.Vector2 c = progressSpr.dimensions;
-            float e;
-            c.x = e = b;
-            UnityEngine.Vector2 f;
-            progressSpr.dimensions = f = c;
+            float progress = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(value);
+            float width = 42 + progress * 314;
+            UnityEngine.Vector2 dimensions = progressSpr.dimensions;
+            dimensions.x = width;
+            progressSpr.dimensions = dimensions;
         }
     }
     public virtual void Update()
     {
-        float a = 1 / (768f / UnityEngine.Screen.height);
-        back.localScale = new UnityEngine.Vector3(a, a, (float)1);
+        float scale = 1 / (768f / UnityEngine.Screen.height);
+        back.localScale = new UnityEngine.Vector3(scale, scale, 1);
     }
     public virtual void OnEnable()
     {
@@ -48,17 +46,16 @@ public class Loading : UnityEngine.MonoBehaviour
     }
     public virtual void Open()
     {
-        Progress = (object)0;
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(0)).active = true;
+        Progress = 0;
+        transform.GetChild(0).active = true;
         MapController.instance.Close();
         Cinematic.instance.Close();
         StartCoroutine_Auto(WaitAndLoad());
-        int a = UnityEngine.Random.Range(1, 11);
-        string b = LanguageManager_js.GetText(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("UI.hint", a >= 10 ? string.Empty : "0"), a.ToString()));
-        tk2dTextMesh c = null;
-        c = (tk2dTextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.FindChild("back/text/text")).GetComponent(typeof(tk2dTextMesh));
-        c.text = b;
-        c.Commit();
+        int hint = UnityEngine.Random.Range(1, 11);
+        string text = LanguageManager_js.GetText(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("UI.hint", hint >= 10 ? string.Empty : "0"), hint.ToString()));
+        tk2dTextMesh textMesh = (tk2dTextMesh)transform.FindChild("back/text/text").GetComponent(typeof(tk2dTextMesh));
+        textMesh.text = text;
+        textMesh.Commit();
         PreparedSound = false;
     }
     public virtual System.Collections.IEnumerator WaitAndLoad()
@@ -82,11 +79,11 @@ public class Loading : UnityEngine.MonoBehaviour
         while (elapsed < 1)
         {
             elapsed += Time2.deltaTime;
-            Progress = (object)UnityEngine.Mathf.Clamp(elapsed, (float)0, (float)1);
+            Progress = UnityEngine.Mathf.Clamp(elapsed, 0, 1);
             if (!(elapsed <= 0.2f) && !PreparedSound) PrepareSound();
             yield return null;
         }
-        ((UnityEngine.Collider)((UnityEngine.Component)((UnityEngine.Component)iUI.instance).transform.FindChild("root/pause/collider")).GetComponent(typeof(UnityEngine.Collider))).enabled = false;
+        ((UnityEngine.Collider)iUI.instance.transform.FindChild("root/pause/collider").GetComponent(typeof(UnityEngine.Collider))).enabled = false;
         StartCoroutine_Auto(fade.instance.In(Close));
         bool hasCutscene = CinemaController.instance.IsThere("start");
         if (!hasCutscene) iUI.instance.PauseFast();
@@ -130,7 +127,7 @@ public class Loading : UnityEngine.MonoBehaviour
     }
     public virtual void Close()
     {
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(0)).active = false;
+        transform.GetChild(0).active = false;
         iUI.instance.Enable();
     }
 }
